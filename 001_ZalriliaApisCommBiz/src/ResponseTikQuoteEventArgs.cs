@@ -1,0 +1,28 @@
+using System;
+using Zalrilia.Apis.Data;
+
+namespace Zalrilia.Apis.CommBiz
+{
+    /// <summary>
+    /// Tik行情返回
+    /// </summary>
+    public class ResponseTikQuoteEventArgs : EventArgs
+    {
+        private TikQuote m_TikPart;
+
+        public TikQuote TikQuote
+        {
+            get { return m_TikPart; }
+            set { m_TikPart = value; }
+        }
+
+        /// <summary>
+        /// Wraps one tick quote for the response event. The quote can be replaced through the
+        /// setter.
+        /// </summary>
+        public ResponseTikQuoteEventArgs(TikQuote tikPart)
+        {
+            m_TikPart = tikPart;
+        }
+    }
+}
