@@ -14,6 +14,7 @@ namespace Zalrilia.Diagnostics
       Information = 4,
       
       SuccessAudit = 8,
-      FailureAudit = 16
+      FailureAudit = 16,
+      MemoryQuote = 32
    }
 }
