@@ -1,0 +1,11 @@
+using System;
+
+namespace Zalrilia.Apis.Data
+{
+   /// <summary>
+   /// 首页请求执行一项功能（IWebNavigateFistPage.FunctionEnter）。第一版代码只用到这个类型本身。
+   /// </summary>
+   public class FunctionExcuteArgs : EventArgs
+   {
+   }
+}
