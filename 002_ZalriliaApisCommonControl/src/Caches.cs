@@ -317,7 +317,7 @@ namespace Zalrilia.Apis.CommonControl
         /// <param name="typeData"></param>
         /// <param name="key"></param>
         /// <returns></returns>
-        public static DataRow Find(MemoryCacheType typeData, object[] key)
+        public static DataRow Find(MemoryCacheType typeData, params object[] key)
         {
             // Stays null when the type is absent, the table has no primary key (Find throws,
             // swallowed) or no row matches.

@@ -118,7 +118,7 @@ namespace Zalrilia.Apis.CommonControl
         /// </summary>
         public void UserOperationChange()
         {
-            this.priceDetailTableControl1.UserOpeationChange();
+            this.priceDetailTableControl1.UserOperationChange();
         }
 
         private static object relevanceDetailOpen = new object();

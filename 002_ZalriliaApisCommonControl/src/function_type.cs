@@ -136,7 +136,25 @@ public enum MemoryCacheType
     /// <summary>
     /// 汇率
     /// </summary>
-    RmbRate=26
+    RmbRate=26,
+    /// <summary>
+    /// 股票附加数据: the financial table (ExchangeCode, GoodsCode, Eps ... EndDate) that
+    /// QuoteCategoryManager.FillExtentData reads, so it shares Financial's value.
+    /// </summary>
+    StockAddition = Financial,
+    /// <summary>
+    /// 权证附加数据: the warrant table (WarrantsSort, Direction, Nature, Cbbc, Issuer ...)
+    /// that QuoteCategoryManager.FillExtentData reads, so it shares Warrant's value.
+    /// </summary>
+    WarrantsAddition = Warrant,
+    /// <summary>
+    /// 商品权证: the warrant table again; HKRelevanceGoods reads its char Direction column.
+    /// </summary>
+    QuoteGoodsWarrants = Warrant,
+    /// <summary>
+    /// 商品基本信息: the goods table; QuoteChartManager reads its Sort column by exchange and code.
+    /// </summary>
+    QuoteBaseInfo = Goods
 
 }
 public enum ModuleState
@@ -263,7 +281,16 @@ public enum KeysWizardFilters
      /// <summary>
      /// 过滤周线
      /// </summary>
-     Cycle = 5
+     Cycle = 5,
+     /// <summary>
+     /// 行情: the Type of a keys-wizard row naming a security (Value = exchange, Value2 = code,
+     /// Value3 = sort); choosing it opens that security's quote.
+     /// </summary>
+     Quote = 8,
+     /// <summary>
+     /// 过滤证券: shows the rows of securities, i.e. goods-name rows and quote rows.
+     /// </summary>
+     SecurityType = Goods | Quote
  }
 /// <summary>
 /// 导入导出模式

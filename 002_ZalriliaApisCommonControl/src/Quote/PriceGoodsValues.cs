@@ -41,8 +41,8 @@ namespace Zalrilia.Apis.CommonControl.Quote
         private void PriceColorInit()
         {
             // Overrides the designer colours: column 0 holds labels and column 1 holds values.
-            textTableView1.Columns[0].Appearance.ForeColor = Sources.PriceSources.DefaultColor.Normal;
-            textTableView1.Columns[1].Appearance.ForeColor = Sources.PriceSources.DefaultColor.Sustained;
+            textTableView1.Columns[0].Appearance.ForeColor = PriceSources.DefaultColor.Normal;
+            textTableView1.Columns[1].Appearance.ForeColor = PriceSources.DefaultColor.Sustained;
         }
         /// <summary>
         /// 行情清空
@@ -73,48 +73,48 @@ namespace Zalrilia.Apis.CommonControl.Quote
             if (m_Goods == null) return;
             // A zero amount shows as an empty cell. The rate rows below are formatted even when
             // zero.
-            textTableView1.Rows[0].Cells[1].Text = m_Goods.TotalMarketValue == 0 ? string.Empty : Sources.PriceSources.AmountFormat(m_Goods.TotalMarketValue, m_Goods) + m_Goods.ReportCurrency;
-            textTableView1.Rows[2].Cells[1].Text = m_Goods.OperatingIncome == 0 ? string.Empty : Sources.PriceSources.AmountFormat(m_Goods.OperatingIncome, m_Goods) + m_Goods.ReportCurrency;
-            textTableView1.Rows[3].Cells[1].Text = m_Goods.NetProfit == 0 ? string.Empty : Sources.PriceSources.AmountFormat(m_Goods.NetProfit, m_Goods) + m_Goods.ReportCurrency;
-            textTableView1.Rows[4].Cells[1].Text = Sources.PriceSources.PriceRateFormat(m_Goods.Roe, m_Goods, true);
-            textTableView1.Rows[5].Cells[1].Text = Sources.PriceSources.PriceRateFormat(m_Goods.NetProfitGrowthRate, m_Goods, true);
-            textTableView1.Rows[6].Cells[1].Text = Sources.PriceSources.PriceRateFormat(m_Goods.NetProfitRate, m_Goods, true);
-            textTableView1.Rows[7].Cells[1].Text = m_Goods.Naps == 0 ? string.Empty : Sources.PriceSources.AmountFormat(m_Goods.Naps, m_Goods) + m_Goods.ReportCurrency;
+            textTableView1.Rows[0].Cells[1].Text = m_Goods.TotalMarketValue == 0 ? string.Empty : PriceSources.AmountFormat(m_Goods.TotalMarketValue, m_Goods) + m_Goods.ReportCurrency;
+            textTableView1.Rows[2].Cells[1].Text = m_Goods.OperatingIncome == 0 ? string.Empty : PriceSources.AmountFormat(m_Goods.OperatingIncome, m_Goods) + m_Goods.ReportCurrency;
+            textTableView1.Rows[3].Cells[1].Text = m_Goods.NetProfit == 0 ? string.Empty : PriceSources.AmountFormat(m_Goods.NetProfit, m_Goods) + m_Goods.ReportCurrency;
+            textTableView1.Rows[4].Cells[1].Text = PriceSources.PriceRateFormat(m_Goods.Roe, m_Goods, true);
+            textTableView1.Rows[5].Cells[1].Text = PriceSources.PriceRateFormat(m_Goods.NetProfitGrowthRate, m_Goods, true);
+            textTableView1.Rows[6].Cells[1].Text = PriceSources.PriceRateFormat(m_Goods.NetProfitRate, m_Goods, true);
+            textTableView1.Rows[7].Cells[1].Text = m_Goods.Naps == 0 ? string.Empty : PriceSources.AmountFormat(m_Goods.Naps, m_Goods) + m_Goods.ReportCurrency;
             // Only these two categories write the labels and values of rows 1, 8, 9 and 11 to 14
             // and 17. In any other category those rows keep what was last written to them.
             switch (m_Goods.Category)
             {
                 case QuoteCategory.GP2:
                     textTableView1.Rows[1].Cells[0].Text = "营业净利率";
-                    textTableView1.Rows[1].Cells[1].Text = Sources.PriceSources.PriceRateFormat(m_Goods.OperatingProfitRatio, m_Goods, true);
+                    textTableView1.Rows[1].Cells[1].Text = PriceSources.PriceRateFormat(m_Goods.OperatingProfitRatio, m_Goods, true);
                     textTableView1.Rows[8].Cells[0].Text = "自由现金流";
-                    textTableView1.Rows[8].Cells[1].Text = m_Goods.FreeCashFlow == 0 ? string.Empty : Sources.PriceSources.AmountFormat(m_Goods.FreeCashFlow, m_Goods) + m_Goods.ReportCurrency;
-                    textTableView1.Rows[9].Cells[1].Text = m_Goods.LastDps == 0 ? string.Empty : Sources.PriceSources.AmountFormat(m_Goods.LastDps, m_Goods) + m_Goods.ReportCurrency;
+                    textTableView1.Rows[8].Cells[1].Text = m_Goods.FreeCashFlow == 0 ? string.Empty : PriceSources.AmountFormat(m_Goods.FreeCashFlow, m_Goods) + m_Goods.ReportCurrency;
+                    textTableView1.Rows[9].Cells[1].Text = m_Goods.LastDps == 0 ? string.Empty : PriceSources.AmountFormat(m_Goods.LastDps, m_Goods) + m_Goods.ReportCurrency;
                     textTableView1.Rows[11].Cells[0].Text = "资本充足比率";
-                    textTableView1.Rows[11].Cells[1].Text = m_Goods.CapitalAdequacyRatio == 0 ? string.Empty : Sources.PriceSources.PriceRateFormat(m_Goods.CapitalAdequacyRatio, m_Goods, true);
+                    textTableView1.Rows[11].Cells[1].Text = m_Goods.CapitalAdequacyRatio == 0 ? string.Empty : PriceSources.PriceRateFormat(m_Goods.CapitalAdequacyRatio, m_Goods, true);
                     textTableView1.Rows[12].Cells[0].Text = "资产负债率";
-                    textTableView1.Rows[12].Cells[1].Text = Sources.PriceSources.PriceRateFormat(m_Goods.AssetsLiabilityRatio, m_Goods, true);
+                    textTableView1.Rows[12].Cells[1].Text = PriceSources.PriceRateFormat(m_Goods.AssetsLiabilityRatio, m_Goods, true);
                     textTableView1.Rows[13].Cells[0].Text = "每手份数";
                     // Concatenation turns the lot size into text, so zero shows as "0" rather than
                     // empty.
                     textTableView1.Rows[13].Cells[1].Text = string.Empty + m_Goods.LotSize;
                     textTableView1.Rows[14].Cells[0].Text = "周息率";
-                    textTableView1.Rows[14].Cells[1].Text = Sources.PriceSources.PriceRateFormat(m_Goods.DividendYield, m_Goods, true);
+                    textTableView1.Rows[14].Cells[1].Text = PriceSources.PriceRateFormat(m_Goods.DividendYield, m_Goods, true);
                     textTableView1.Rows[17].Cells[0].Text = "最小报价";
-                    textTableView1.Rows[17].Cells[1].Text = m_Goods.MinimumFluctuation == 0 ? string.Empty : Sources.PriceSources.PriceFormat(m_Goods.MinimumFluctuation, m_Goods) + m_Goods.PriceCurrency;
+                    textTableView1.Rows[17].Cells[1].Text = m_Goods.MinimumFluctuation == 0 ? string.Empty : PriceSources.PriceFormat(m_Goods.MinimumFluctuation, m_Goods) + m_Goods.PriceCurrency;
                     break;
                 case QuoteCategory.HGGP2:
                     textTableView1.Rows[1].Cells[0].Text = "市值";
-                    textTableView1.Rows[1].Cells[1].Text = m_Goods.NegotiableMarketValue == 0 ? string.Empty : Sources.PriceSources.AmountFormat(m_Goods.NegotiableMarketValue, m_Goods) + m_Goods.ReportCurrency;
+                    textTableView1.Rows[1].Cells[1].Text = m_Goods.NegotiableMarketValue == 0 ? string.Empty : PriceSources.AmountFormat(m_Goods.NegotiableMarketValue, m_Goods) + m_Goods.ReportCurrency;
                     textTableView1.Rows[8].Cells[0].Text = "每股经营现金流";
-                    textTableView1.Rows[8].Cells[1].Text = m_Goods.CashFlowPerShare == 0 ? string.Empty : Sources.PriceSources.AmountFormat(m_Goods.CashFlowPerShare, m_Goods) + m_Goods.ReportCurrency;
-                    textTableView1.Rows[9].Cells[1].Text = m_Goods.DividendPerShare1 == 0 ? string.Empty : Sources.PriceSources.AmountFormat(m_Goods.DividendPerShare1, m_Goods) + m_Goods.ReportCurrency;
+                    textTableView1.Rows[8].Cells[1].Text = m_Goods.CashFlowPerShare == 0 ? string.Empty : PriceSources.AmountFormat(m_Goods.CashFlowPerShare, m_Goods) + m_Goods.ReportCurrency;
+                    textTableView1.Rows[9].Cells[1].Text = m_Goods.DividendPerShare1 == 0 ? string.Empty : PriceSources.AmountFormat(m_Goods.DividendPerShare1, m_Goods) + m_Goods.ReportCurrency;
                     textTableView1.Rows[11].Cells[0].Text = "每股现金流";
-                    textTableView1.Rows[11].Cells[1].Text = m_Goods.Cenps == 0 ? string.Empty : Sources.PriceSources.AmountFormat(m_Goods.Cenps, this.m_Goods) + m_Goods.ReportCurrency;
+                    textTableView1.Rows[11].Cells[1].Text = m_Goods.Cenps == 0 ? string.Empty : PriceSources.AmountFormat(m_Goods.Cenps, this.m_Goods) + m_Goods.ReportCurrency;
                     textTableView1.Rows[12].Cells[0].Text = "每股资本公积";
-                    textTableView1.Rows[12].Cells[1].Text = m_Goods.Cps == 0 ? string.Empty : Sources.PriceSources.AmountFormat(m_Goods.Cps, this.m_Goods) + m_Goods.ReportCurrency;
+                    textTableView1.Rows[12].Cells[1].Text = m_Goods.Cps == 0 ? string.Empty : PriceSources.AmountFormat(m_Goods.Cps, this.m_Goods) + m_Goods.ReportCurrency;
                     textTableView1.Rows[13].Cells[0].Text = "每股未分配利润";
-                    textTableView1.Rows[13].Cells[1].Text = m_Goods.Ups == 0 ? string.Empty : Sources.PriceSources.AmountFormat(m_Goods.Ups, m_Goods) + m_Goods.ReportCurrency;
+                    textTableView1.Rows[13].Cells[1].Text = m_Goods.Ups == 0 ? string.Empty : PriceSources.AmountFormat(m_Goods.Ups, m_Goods) + m_Goods.ReportCurrency;
                     textTableView1.Rows[14].Cells[0].Text = "上市日";
                     // The "/" in a custom format is the culture's date separator, so the output
                     // follows the current culture.
@@ -126,9 +126,9 @@ namespace Zalrilia.Apis.CommonControl.Quote
                     break;
             }
             // Rows 10, 15, 16 and 18 are filled for every category.
-            textTableView1.Rows[10].Cells[1].Text = m_Goods.Eps == 0 ? string.Empty : Sources.PriceSources.AmountFormat(m_Goods.Eps, m_Goods) + m_Goods.ReportCurrency;
-            textTableView1.Rows[15].Cells[1].Text = m_Goods.YearHigh == 0 ? string.Empty : Sources.PriceSources.PriceFormat(m_Goods.YearHigh, m_Goods) + m_Goods.PriceCurrency;
-            textTableView1.Rows[16].Cells[1].Text = m_Goods.YearLow == 0 ? string.Empty : Sources.PriceSources.PriceFormat(m_Goods.YearLow, m_Goods) + m_Goods.PriceCurrency;
+            textTableView1.Rows[10].Cells[1].Text = m_Goods.Eps == 0 ? string.Empty : PriceSources.AmountFormat(m_Goods.Eps, m_Goods) + m_Goods.ReportCurrency;
+            textTableView1.Rows[15].Cells[1].Text = m_Goods.YearHigh == 0 ? string.Empty : PriceSources.PriceFormat(m_Goods.YearHigh, m_Goods) + m_Goods.PriceCurrency;
+            textTableView1.Rows[16].Cells[1].Text = m_Goods.YearLow == 0 ? string.Empty : PriceSources.PriceFormat(m_Goods.YearLow, m_Goods) + m_Goods.PriceCurrency;
             textTableView1.Rows[18].Cells[1].Text = m_Goods.FinancialTitle;
             if (this.IsHandleCreated && this.InvokeRequired)
             {

@@ -12,7 +12,6 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Zalrilia.Diagnostics;
 using Zalrilia.Quote.Messages;
-using Zalrilia.Abstracts;
 using Zalrilia.Apis.CommonControl.Quote.Chart;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
@@ -633,7 +632,7 @@ namespace Zalrilia.Apis.CommonControl.Quote
             if (quoteChart.IsSetPreClose)
             {
                 //设置前收盘价
-                FinanceChart.PostFrameMessage2(quoteChart.ViewHanlde, (int)UserDefineWindowsMessage.SetPreClose, quoteChart.Goods.Preclose.ToString(), string.Empty);
+                FinanceChart.PostFrameMessage2(quoteChart.ViewHanlde, (int)UserDefineWindowsMessage.SetPreclose, quoteChart.Goods.Preclose.ToString(), string.Empty);
                 FinanceChart.PostFrameMessage2(quoteChart.ViewHanlde, (int)UserDefineWindowsMessage.SetOpenPrice, quoteChart.Goods.Open.ToString(), string.Empty);
 
             }

@@ -21,7 +21,6 @@ using DevExpress.XtraGrid;
 
 
 using Zalrilia.Apis.Common;
-using Zalrilia.Apis.Common.Threading;
 using Zalrilia.Apis.Data;
 namespace Zalrilia.Apis.CommonControl.Quote
 {

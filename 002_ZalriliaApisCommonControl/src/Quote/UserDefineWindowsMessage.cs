@@ -118,6 +118,44 @@ namespace Zalrilia.Apis.CommonControl.Quote
 
         CloseStatFrom,
         CreateTime,
+        /// <summary>
+        /// Added to the implicit run after CreateTime (Start + 141), so they run from Start + 142
+        /// (GetViewAllIndexInfo) to Start + 150 (SetTransction), below the Start + 200 block.
+        /// 获取图表所有视图上显示的指标
+        /// </summary>
+        GetViewAllIndexInfo,
+        /// <summary>
+        /// 均线显示 WPARAM: 均价线模式
+        /// </summary>
+        SetAvgShow,
+        /// <summary>
+        /// 图表水平移动(走走) WPARAM: 1 开启
+        /// </summary>
+        ChartlevelMove,
+        /// <summary>
+        /// 图表类型 WPARAM: FinanceKlineTypeFlag
+        /// </summary>
+        SetChartType,
+        /// <summary>
+        /// 分时图清算时间 WPARAM: yyyy-MM-dd HH:mm:ss
+        /// </summary>
+        SetClearTime,
+        /// <summary>
+        /// 成交量除数 WPARAM: 除数
+        /// </summary>
+        SetVolumnDigt,
+        /// <summary>
+        /// 指标帮助
+        /// </summary>
+        HelpFormul,
+        /// <summary>
+        /// 实时数据块显示 WPARAM: 0 关闭, 1 打开
+        /// </summary>
+        SetRealTimeDentryDraw,
+        /// <summary>
+        /// 行情跳动 WPARAM: 0 关闭, 1 打开
+        /// </summary>
+        SetTransction,
 
         /// <summary>
         /// This block has explicit values from Start + 200 to Start + 217. Members added to the

@@ -1,0 +1,48 @@
+namespace Zalrilia.Apis.CommonControl.Properties
+{
+   /// <summary>
+   /// The strings of Resources.resx. The code reads them by keys built at run time
+   /// (GoodsField_*, GoodsType_*, PriceCardField_*, FinancialState_*, WarrantsType_*, CbbcType_*,
+   /// WarrantPriceArrow_*, FuturesNature_*) through ResourceManager.GetString.
+   /// </summary>
+   [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+   [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+   [global::System.CodeDom.Compiler.GeneratedCodeAttribute( "System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0" )]
+   internal class Resources
+   {
+
+      private static global::System.Resources.ResourceManager resourceMan;
+
+      private static global::System.Globalization.CultureInfo resourceCulture;
+
+      [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute( "Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode" )]
+      internal Resources() { }
+
+      [global::System.ComponentModel.EditorBrowsableAttribute( global::System.ComponentModel.EditorBrowsableState.Advanced )]
+      internal static global::System.Resources.ResourceManager ResourceManager
+      {
+         get
+         {
+            if ( object.ReferenceEquals( resourceMan, null ) )
+            {
+               global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager( "Zalrilia.Apis.CommonControl.Properties.Resources", typeof( Resources ).Assembly );
+               resourceMan = temp;
+            }
+            return resourceMan;
+         }
+      }
+
+      [global::System.ComponentModel.EditorBrowsableAttribute( global::System.ComponentModel.EditorBrowsableState.Advanced )]
+      internal static global::System.Globalization.CultureInfo Culture
+      {
+         get
+         {
+            return resourceCulture;
+         }
+         set
+         {
+            resourceCulture = value;
+         }
+      }
+   }
+}
