@@ -247,7 +247,7 @@ namespace Zalrilia.Apis.CommonControl.Quote
                 // A value past the row count, or any value when every row fits on one page, resets
                 // to 0. A negative value jumps to the start of the last page, so paging back from
                 // the first page wraps round.
-                if (goodsRows == null || value > goodsRows.Length || goodsRows.Length <= m_VisibleRowCount)
+                if (goodsRows == null || value >= goodsRows.Length || goodsRows.Length <= m_VisibleRowCount)
                 {
                     value = 0;
                 }
