@@ -3,7 +3,9 @@
 # ends with the line "N passed, N failed".
 cd "$(dirname "$0")/.." || exit 1
 dotnet build Zalrilia.slnx -nologo -v q || exit 1
-runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
+# The runner is copied beside the program so that Application.StartupPath (Config\, Data\) is bin/Debug.
+cp ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/* bin/Debug/ || exit 1
+runner=bin/Debug/xunit.console.exe
 export MONO_IOMAP=all
 xvfb=""
 [ -z "$DISPLAY" ] && xvfb="xvfb-run -a"

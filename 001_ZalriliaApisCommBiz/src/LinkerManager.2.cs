@@ -25,7 +25,7 @@ namespace Zalrilia.Apis.CommBiz
         /// 公告数据解析
         /// </summary>
         /// <param name="e"></param>
-        private static void ResponseNoticeData(ResponseEventArgs e)
+        private static void ResponseNoticeData(Communication.ResponseEventArgs e)
         {
             // Every handler starts the same way: the datagram becomes an XML string and then an
             // XmlDataSet, and the string is kept so that failures can be logged with the full
@@ -65,9 +65,9 @@ namespace Zalrilia.Apis.CommBiz
                     }
                     // The list is sent even when every row was filtered out, so listeners can
                     // receive an empty list.
-                    if (c != null)
+                    if (Response != null)
                     {
-                        c(null, new ResponseEventArgs(Data.ServerType.Broker, e.FunctionCode, notices));
+                        Response(null, new ResponseEventArgs(Data.ServerType.Broker, e.FunctionCode, notices));
                     }
                 }
             }
@@ -76,7 +76,7 @@ namespace Zalrilia.Apis.CommBiz
         /// 权证数据解析
         /// </summary>
         /// <param name="e"></param>
-        private static void ResponseWarrantData(ResponseEventArgs e)
+        private static void ResponseWarrantData(Communication.ResponseEventArgs e)
         {
             string msgXML = MessageDataResolver.FromDatagram(e.Datagram);
             Zalrilia.Messages.XmlDataSet xmlDataSet = MessageDataResolver.ToXmlDataSet(msgXML);
@@ -190,9 +190,9 @@ namespace Zalrilia.Apis.CommBiz
                             data.MaturityDays = (int)temp;
                         }
                         // The event is raised inside the loop, once for each warrant row.
-                        if (c != null)
+                        if (Response != null)
                         {
-                            c(null, new ResponseEventArgs(Data.ServerType.Broker, e.FunctionCode, data));
+                            Response(null, new ResponseEventArgs(Data.ServerType.Broker, e.FunctionCode, data));
                         }
                     }
                 }
@@ -202,7 +202,7 @@ namespace Zalrilia.Apis.CommBiz
         /// 附加信息数据解析
         /// </summary>
         /// <param name="e"></param>
-        private static void ResponseAdditionalQuoteData(ResponseEventArgs e)
+        private static void ResponseAdditionalQuoteData(Communication.ResponseEventArgs e)
         {
             string msgXML = MessageDataResolver.FromDatagram(e.Datagram);
             Zalrilia.Messages.XmlDataSet xmlDataSet = MessageDataResolver.ToXmlDataSet(msgXML);
@@ -246,9 +246,9 @@ namespace Zalrilia.Apis.CommBiz
                         temp = 0;
                     data.MarketValue = temp;
                 }
-                if (c != null)
+                if (Response != null)
                 {
-                    c(null, new ResponseEventArgs(Data.ServerType.Broker, e.FunctionCode, data));
+                    Response(null, new ResponseEventArgs(Data.ServerType.Broker, e.FunctionCode, data));
                 }
             }
         }
@@ -256,7 +256,7 @@ namespace Zalrilia.Apis.CommBiz
         /// 指标内容数据解析
         /// </summary>
         /// <param name="e"></param>
-        private static void ResponseFactorContent(ResponseEventArgs e)
+        private static void ResponseFactorContent(Communication.ResponseEventArgs e)
         {
             string msgXML = MessageDataResolver.FromDatagram(e.Datagram);
             Zalrilia.Messages.XmlDataSet xmlDataSet = MessageDataResolver.ToXmlDataSet(msgXML);
@@ -301,7 +301,7 @@ namespace Zalrilia.Apis.CommBiz
 
                 // Listeners get the table as a DataTable. The header row comes first, followed by
                 // the rows of each table in order.
-                c(null, new ResponseEventArgs(Data.ServerType.Broker, e.FunctionCode, dt));
+                Response(null, new ResponseEventArgs(Data.ServerType.Broker, e.FunctionCode, dt));
             }
             catch (Exception)
             {
@@ -312,7 +312,7 @@ namespace Zalrilia.Apis.CommBiz
         /// 指标信息列表
         /// </summary>
         /// <param name="e"></param>
-        private static void ResponseFactorOption(ResponseEventArgs e)
+        private static void ResponseFactorOption(Communication.ResponseEventArgs e)
         {
             string msgXML = MessageDataResolver.FromDatagram(e.Datagram);
             Zalrilia.Messages.XmlDataSet xmlDataSet = MessageDataResolver.ToXmlDataSet(msgXML);
@@ -352,7 +352,7 @@ namespace Zalrilia.Apis.CommBiz
                         xNode_Row.AppendChild(xNode_F);
                     }
                 }
-                c(null, new ResponseEventArgs(Data.ServerType.Broker, e.FunctionCode, xDoc));
+                Response(null, new ResponseEventArgs(Data.ServerType.Broker, e.FunctionCode, xDoc));
             }
             catch (Exception)
             {
@@ -378,7 +378,7 @@ namespace Zalrilia.Apis.CommBiz
         /// 分类指数内容数据解析
         /// </summary>
         /// <param name="e"></param>
-        private static void ResponseDistllContent(ResponseEventArgs e)
+        private static void ResponseDistllContent(Communication.ResponseEventArgs e)
         {
             string msgXML = MessageDataResolver.FromDatagram(e.Datagram);
             Zalrilia.Messages.XmlDataSet xmlDataSet = MessageDataResolver.ToXmlDataSet(msgXML);
@@ -416,7 +416,7 @@ namespace Zalrilia.Apis.CommBiz
             {
                 // The table is sent even if no rows qualified.
                 object data = contentTable;
-                c(null, new ResponseEventArgs(Data.ServerType.Broker, e.FunctionCode, data));
+                Response(null, new ResponseEventArgs(Data.ServerType.Broker, e.FunctionCode, data));
             }
         }
 
@@ -424,7 +424,7 @@ namespace Zalrilia.Apis.CommBiz
         /// 解析复权数据
         /// </summary>
         /// <param name="e"></param>
-        private static void ResponseMineReright(ResponseEventArgs e)
+        private static void ResponseMineReright(Communication.ResponseEventArgs e)
         {
             string msgXML = MessageDataResolver.FromDatagram(e.Datagram);
             Zalrilia.Messages.XmlDataSet xmlDataSet = MessageDataResolver.ToXmlDataSet(msgXML);
@@ -504,7 +504,7 @@ namespace Zalrilia.Apis.CommBiz
         /// 解析信息地雷
         /// </summary>
         /// <param name="e"></param>
-        private static void ResponseMine(ResponseEventArgs e)
+        private static void ResponseMine(Communication.ResponseEventArgs e)
         {
             string msgXML = MessageDataResolver.FromDatagram(e.Datagram);
             Zalrilia.Messages.XmlDataSet xmlDataSet = MessageDataResolver.ToXmlDataSet(msgXML);
@@ -561,7 +561,7 @@ namespace Zalrilia.Apis.CommBiz
         /// 滚动新闻列表信息
         /// </summary>
         /// <param name="e"></param>
-        private static void ResponseRollingNews(ResponseEventArgs e)
+        private static void ResponseRollingNews(Communication.ResponseEventArgs e)
         {
             string msgXML = MessageDataResolver.FromDatagram(e.Datagram);
             Zalrilia.Messages.XmlDataSet xmlDataSet = MessageDataResolver.ToXmlDataSet(msgXML);
@@ -570,7 +570,7 @@ namespace Zalrilia.Apis.CommBiz
             NewsResponseData data = UnpackRollingNews(xmlDataSet);
             if (data != null)
             {
-                c(null, new ResponseEventArgs(Data.ServerType.Broker, e.FunctionCode, data));
+                Response(null, new ResponseEventArgs(Data.ServerType.Broker, e.FunctionCode, data));
             }
         }
 
@@ -637,14 +637,14 @@ namespace Zalrilia.Apis.CommBiz
         /// 解析新闻数据
         /// </summary>
         /// <param name="e"></param>
-        private static void ResponseNews(ResponseEventArgs e)
+        private static void ResponseNews(Communication.ResponseEventArgs e)
         {
             string msgXML = MessageDataResolver.FromDatagram(e.Datagram);
             Zalrilia.Messages.XmlDataSet xmlDataSet = MessageDataResolver.ToXmlDataSet(msgXML);
             QuoteNews data = UnpackNews(xmlDataSet);
             if (data != null)
             {
-                c(null, new ResponseEventArgs(Data.ServerType.Broker, e.FunctionCode, data));
+                Response(null, new ResponseEventArgs(Data.ServerType.Broker, e.FunctionCode, data));
             }
         }
     }

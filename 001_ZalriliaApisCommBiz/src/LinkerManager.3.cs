@@ -88,7 +88,7 @@ namespace Zalrilia.Apis.CommBiz
             return fRet;
         }
 
-        private static void ResponseCache(ResponseEventArgs e)
+        private static void ResponseCache(Communication.ResponseEventArgs e)
         {
             string msg = MessageDataResolver.FromDatagram(e.Datagram);
             XmlDataSet pRs = MessageDataResolver.ToXmlDataSet(msg);
@@ -118,7 +118,7 @@ namespace Zalrilia.Apis.CommBiz
                     response.DataCollection.Add(cacheData);
                 }
             }
-            c(null, new ResponseEventArgs(ServerType.Main, e.FunctionCode, response));
+            Response(null, new ResponseEventArgs(ServerType.Main, e.FunctionCode, response));
         }
 
         private static Dictionary<string, string> BuildCacheData(XmlDataRow items)
@@ -137,7 +137,7 @@ namespace Zalrilia.Apis.CommBiz
             return dic;
         }
 
-        private static void ResponseRepeat(ResponseEventArgs e)
+        private static void ResponseRepeat(Communication.ResponseEventArgs e)
         {
             string msg = MessageDataResolver.FromDatagram(e.Datagram);
             XmlDataSet pRs = MessageDataResolver.ToXmlDataSet(msg);
@@ -258,7 +258,7 @@ namespace Zalrilia.Apis.CommBiz
                         netlinkerList[ServerGrup.Key].NetLinker.Quote -= new EventHandler<QuoteTickEventArgs>(netLinkers_QuoteMsg);
                         netlinkerList[ServerGrup.Key].NetLinker.HistoryQuoteReceive -= new EventHandler<HistoryQuoteEventArgs>(netLinkers_HisQuoteMsg);
                         netlinkerList[ServerGrup.Key].NetLinker.QuoteControl -= new EventHandler<QuoteControlEventArgs>(netLinkers_QuoteCtrlMsg);
-                        netlinkerList[ServerGrup.Key].NetLinker.Response -= new EventHandler<ResponseEventArgs>(QuoteLink_Response);
+                        netlinkerList[ServerGrup.Key].NetLinker.Response -= new EventHandler<Communication.ResponseEventArgs>(QuoteLink_Response);
                         netlinkerList[ServerGrup.Key].Close();
                         // Remove and Add run under the same SyncRoot, so code holding this lock
                         // never sees the key missing.
@@ -287,7 +287,7 @@ namespace Zalrilia.Apis.CommBiz
                             newLinker.NetLinker.Quote += new EventHandler<QuoteTickEventArgs>(netLinkers_QuoteMsg);
                             newLinker.NetLinker.HistoryQuoteReceive += new EventHandler<HistoryQuoteEventArgs>(netLinkers_HisQuoteMsg);
                             newLinker.NetLinker.QuoteControl += new EventHandler<QuoteControlEventArgs>(netLinkers_QuoteCtrlMsg);
-                            newLinker.NetLinker.Response += new EventHandler<ResponseEventArgs>(QuoteLink_Response);
+                            newLinker.NetLinker.Response += new EventHandler<Communication.ResponseEventArgs>(QuoteLink_Response);
                             newLinker.Connect();
                             netlinkerList.Add(ServerGrup.Key, newLinker);
                         };

@@ -74,7 +74,7 @@ namespace Zalrilia.Apis.CommBiz
                 state = LogOnState.Removed;
                 data = new LogOnResponseData(state, maxVersion, updateMode);
                 args = new ResponseEventArgs(ServerType.App, e.FunctionCode, data);
-                c(null, args);
+                Response(null, args);
             }
             else
             {
@@ -193,14 +193,14 @@ namespace Zalrilia.Apis.CommBiz
                                 if (server.ServerType == ServerType.AppUpgrades && server.Level == ServerLevel.Basal)
                                 {
                                     Uri url = null;
-                                    if (!Uri.TryCreate(Uri.UriSchemeHttp + Uri.SchemeDelimiter + server.Address + Path.AltDirectorySeparatorChar + maxVersion, UriKind.RelativeOrAbsolute, out url)) url = null;
+                                    if (!Uri.TryCreate(Uri.UriSchemeHttp + Uri.SchemeDelimiter + server.Address + '/' + maxVersion, UriKind.RelativeOrAbsolute, out url)) url = null;
                                     UpdateManager.UpdateInfo.Url = url;
                                     SetLinkerStatus((int)server.ServerType, "升级服务", server.Address, server.Port.ToString(), true);
                                 }
                                 if (server.ServerType == ServerType.DataAccess && server.Level == ServerLevel.Basal)
                                 {
                                     Uri url = null;
-                                    if (!Uri.TryCreate(Uri.UriSchemeHttp + Uri.SchemeDelimiter + server.Address + ":" + server.Port.ToString() + Path.AltDirectorySeparatorChar, UriKind.Absolute, out url)) url = null;
+                                    if (!Uri.TryCreate(Uri.UriSchemeHttp + Uri.SchemeDelimiter + server.Address + ":" + server.Port.ToString() + '/', UriKind.Absolute, out url)) url = null;
                                     ApplicationParamater.InformationRoot = url;
                                     SetLinkerStatus((int)server.ServerType, "资讯服务", server.Address, server.Port.ToString(), true);
                                 }
@@ -209,7 +209,7 @@ namespace Zalrilia.Apis.CommBiz
                                     Uri url = null;
                                     // Unlike the other services, a failed parse leaves
                                     // PassWordService unchanged instead of setting it to null.
-                                    if (Uri.TryCreate(Uri.UriSchemeHttp + Uri.SchemeDelimiter + server.Address + ":" + server.Port.ToString() + Path.AltDirectorySeparatorChar, UriKind.Absolute, out url))
+                                    if (Uri.TryCreate(Uri.UriSchemeHttp + Uri.SchemeDelimiter + server.Address + ":" + server.Port.ToString() + '/', UriKind.Absolute, out url))
                                     {
                                         ApplicationParamater.PassWordService = url;
                                         SetLinkerStatus((int)server.ServerType, "密码修改服务", server.Address, server.Port.ToString(), true);
@@ -222,11 +222,11 @@ namespace Zalrilia.Apis.CommBiz
                                     // the port out of the URL.
                                     if (server.Port == 0)
                                     {
-                                        if (!Uri.TryCreate(Uri.UriSchemeHttp + Uri.SchemeDelimiter + server.Address + Path.AltDirectorySeparatorChar, UriKind.Absolute, out url)) url = null;
+                                        if (!Uri.TryCreate(Uri.UriSchemeHttp + Uri.SchemeDelimiter + server.Address + '/', UriKind.Absolute, out url)) url = null;
                                     }
                                     else
                                     {
-                                        if (!Uri.TryCreate(Uri.UriSchemeHttp + Uri.SchemeDelimiter + server.Address + ":" + server.Port.ToString() + Path.AltDirectorySeparatorChar, UriKind.Absolute, out url)) url = null;
+                                        if (!Uri.TryCreate(Uri.UriSchemeHttp + Uri.SchemeDelimiter + server.Address + ":" + server.Port.ToString() + '/', UriKind.Absolute, out url)) url = null;
                                     }
                                     ApplicationParamater.MyInfromationRoot = url;
                                     SetLinkerStatus((int)server.ServerType, "我的资讯服务", server.Address, server.Port.ToString(), true);
@@ -235,7 +235,7 @@ namespace Zalrilia.Apis.CommBiz
                                 if (server.ServerType == ServerType.NewsAddress && server.Level == ServerLevel.Basal)
                                 {
                                     Uri url = null;
-                                    if (!Uri.TryCreate(Uri.UriSchemeHttp + Uri.SchemeDelimiter + server.Address + ":" + server.Port.ToString() + Path.AltDirectorySeparatorChar, UriKind.Absolute, out url)) url = null;
+                                    if (!Uri.TryCreate(Uri.UriSchemeHttp + Uri.SchemeDelimiter + server.Address + ":" + server.Port.ToString() + '/', UriKind.Absolute, out url)) url = null;
                                     ApplicationParamater.NewsAddressRoot = url;
                                     SetLinkerStatus((int)server.ServerType, "综合新闻服务", server.Address, server.Port.ToString(), true);
                                 }
@@ -297,7 +297,7 @@ namespace Zalrilia.Apis.CommBiz
                     bool update = updateMode == UpdateMode.Hard;
                     if (updateMode == UpdateMode.Soft)
                     {
-                        c(null, new ResponseEventArgs(ServerType.App, e.FunctionCode, data));
+                        Response(null, new ResponseEventArgs(ServerType.App, e.FunctionCode, data));
                         if (data.Update)
                         {
                             update = true;
@@ -427,9 +427,9 @@ namespace Zalrilia.Apis.CommBiz
                     data.MaturityDate = time;
                     ResponseEventArgs args2 = new ResponseEventArgs(ServerType.App, e.FunctionCode, data);
                     //报文响应
-                    if (c != null)
+                    if (Response != null)
                     {
-                        c(null, args2);
+                        Response(null, args2);
                     }
                 }
                 else
@@ -440,7 +440,7 @@ namespace Zalrilia.Apis.CommBiz
                     data = new LogOnResponseData(state, maxVersion, updateMode);
                     ResponseEventArgs args2 = new ResponseEventArgs(ServerType.App, e.FunctionCode, data);
                     //报文响应
-                    c(null, args2);
+                    Response(null, args2);
 
                     if (AppLink != null)
                     {
@@ -517,17 +517,17 @@ namespace Zalrilia.Apis.CommBiz
             {
                 AppLink.SetNewPassWord();
                 ResponseEventArgs args = new ResponseEventArgs(ServerType.App, e.FunctionCode, ModifyPasswordState.Success);
-                c(null, args);
+                Response(null, args);
             }
             else if (state == "2")
             {
                 ResponseEventArgs args = new ResponseEventArgs(ServerType.App, e.FunctionCode, ModifyPasswordState.NotAllowed);
-                c(null, args);
+                Response(null, args);
             }
             else
             {
                 ResponseEventArgs args = new ResponseEventArgs(ServerType.App, e.FunctionCode, ModifyPasswordState.Failure);
-                c(null, args);
+                Response(null, args);
             }
         }
 
@@ -556,9 +556,9 @@ namespace Zalrilia.Apis.CommBiz
         /// <param name="e"></param>
         private static void RaiseNetEvent(NetEventsEventArgs e)
         {
-            if (d != null)
+            if (NetEvents != null)
             {
-                d(null, new ClientNetEventArgs(e.ServerInfo, (ClientNetState)e.Code));
+                NetEvents(null, new ClientNetEventArgs(e.ServerInfo, (ClientNetState)e.Code));
             }
         }
 
@@ -725,13 +725,13 @@ namespace Zalrilia.Apis.CommBiz
         private static void netLinkers_QuoteMsg(object sender, QuoteTickEventArgs e)
         {
             //for Monitor
-            if (f != null)
+            if (TikQuote != null)
             {
                 ResponseTikQuoteEventArgs args = new ResponseTikQuoteEventArgs(ComboTikQuote(e.Quote));
                 // Ticks are converted only when a handler is subscribed. A tick whose combined
                 // quote is null or has no time is dropped.
                 if (args.TikQuote == null || args.TikQuote.Time == DateTime.MinValue) return;
-                f(null, args);
+                TikQuote(null, args);
             }
 
         }

@@ -143,10 +143,10 @@ namespace Zalrilia.Apis.CommBiz
                 return;
             // The first byte selects the message type. A value matching no case skips the switch
             // and goes straight to the g call.
-            CommResponse.QuoteHistoryRequestType respType = (CommResponse.QuoteHistoryRequestType)firstByte;
+            Data.CommResponse.QuoteHistoryRequestType respType = (Data.CommResponse.QuoteHistoryRequestType)firstByte;
             switch (respType)
             {
-                case CommResponse.QuoteHistoryRequestType.TransactionDate://交易日数据
+                case Data.CommResponse.QuoteHistoryRequestType.TransactionDate://交易日数据
                         #region
                         //从第10个字节开始，每条6个字节：交易所代码（1个字节）+商品类型（1个字节）+交易日时间（4个字节，UTC时间）
                         if (e.Data.Length < 10)
@@ -234,7 +234,7 @@ namespace Zalrilia.Apis.CommBiz
                         return;
                         #endregion
                      //---------------------------------------------------------
-                case CommResponse.QuoteHistoryRequestType.OpenClose:
+                case Data.CommResponse.QuoteHistoryRequestType.OpenClose:
                     #region
                     {
                                 //消息类型（1个字节）+交易所代码（1个字节）+商品类型（1个字节）+6个4字节的开收盘数据
@@ -404,7 +404,7 @@ namespace Zalrilia.Apis.CommBiz
                         #endregion
                         // Opening and closing packets also return before the g call at the end.
                         return;
-                    case CommResponse.QuoteHistoryRequestType.RealTimeExchangeChange :
+                    case Data.CommResponse.QuoteHistoryRequestType.RealTimeExchangeChange :
                         #region
                         //交易所变动数据
                         if (e.Data.Length < 10)
@@ -561,8 +561,8 @@ namespace Zalrilia.Apis.CommBiz
             }
             #endregion
             //通知监听器
-            if (g != null)
-                g(null, new ResponseEventArgs((ServerType)linker.Id, (int)respType, e.Data));
+            if (HisResponse != null)
+                HisResponse(null, new ResponseEventArgs((ServerType)linker.Id, (int)respType, e.Data));
         }
         
     }

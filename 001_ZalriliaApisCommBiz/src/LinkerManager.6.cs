@@ -504,7 +504,7 @@ namespace Zalrilia.Apis.CommBiz
                         QuoteLinker link = netlinkerList[serverId];
                         // The request is sent straight to the routed quote linker as a tick
                         // request, with the trailing "t" argument.
-                        link.RequestQuoteData(ReqHisQuote.ReqHisQuoteTick, conv.BuildRow(
+                        link.RequestQuoteData(ReqHisQuote.ReqHisQuoteTik, conv.BuildRow(
                             CreatePack.CreateRequestPack(PackType.RequestHisQuoteTick),
                             goods.ExchangeCode,
                             goods.GoodsCode,

@@ -8,10 +8,7 @@ using System.Windows.Forms;
 using Zalrilia.Apis.Data;
 using Zalrilia.Apis.Data.Analyze;
 using Zalrilia.Apis.Data.CommResponse;
-using Zalrilia.Apis.Data.CommRequest;
 using Zalrilia.Apis.Users;
-using Zalrilia.Apis.Users.UserData;
-using Zalrilia.Apis.CommBiz.Message;
 using Zalrilia.Apis.Data.DataManager;
 
 using Zalrilia.Diagnostics;
@@ -282,6 +279,16 @@ namespace Zalrilia.Apis.CommBiz
         InformationMineSimply = 3028,
 
         /// <summary>
+        ///信息地雷(分时图)
+        /// </summary>
+        MineTimeShare = 3030,
+
+        /// <summary>
+        ///信息地雷(分笔图)
+        /// </summary>
+        MineTick = 3032,
+
+        /// <summary>
         ///最新财经指标数据
         /// </summary>
         LastFinancialIndicatorsData = 4029,
@@ -367,6 +374,11 @@ namespace Zalrilia.Apis.CommBiz
         HotPointPlate = 4048,
 
         /// <summary>
+        ///信息地雷(经纪人买卖盘)
+        /// </summary>
+        MineMarketMakerInfo = 3049,
+
+        /// <summary>
         ///公司新闻
         /// </summary>
         CompanyNews = 3050,
@@ -375,6 +387,16 @@ namespace Zalrilia.Apis.CommBiz
         ///财经新闻
         /// </summary>
         FinanceNews = 3051,
+
+        /// <summary>
+        ///因素数据
+        /// </summary>
+        FactorData = 4055,
+
+        /// <summary>
+        ///品种值数据
+        /// </summary>
+        ExchangeClassPrice = 4056,
 
         /// <summary>
         ///商品列表
@@ -407,6 +429,11 @@ namespace Zalrilia.Apis.CommBiz
         AHGoods = 4062,
 
         /// <summary>
+        ///品种权证列表
+        /// </summary>
+        WarrantList = 4063,
+
+        /// <summary>
         ///数据一览
         /// </summary>
         DataExtractorList = 4064,
@@ -420,6 +447,11 @@ namespace Zalrilia.Apis.CommBiz
         ///AB股联动清单
         /// </summary>
         ABGoods = 4066,
+
+        /// <summary>
+        ///数据展开项目数据
+        /// </summary>
+        DataExtractorData = 4067,
 
         /// <summary>
         ///数据展开项目内容

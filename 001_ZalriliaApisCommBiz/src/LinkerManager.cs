@@ -1,17 +1,12 @@
 using System;
 using System.Collections.ObjectModel;
 using Zalrilia.Apis.CommBiz.DataModel;
-using Zalrilia.Apis.CommBiz.DataModel.Cache;
 using Zalrilia.Apis.Communication;
 using Zalrilia.Apis.CommonControl;
 using Zalrilia.Apis.CommonControl.Quote;
 using Zalrilia.Apis.Data;
 using Zalrilia.Apis.Data.CommResponse;
 using Zalrilia.Messages;
-using Zalrilia.Messages.Data;
-using Zalrilia.Quote.Messages.BasicData;
-using Zalrilia.Quote.Messages.Charting;
-using Zalrilia.Quote.Messages.Trader;
 
 namespace Zalrilia.Apis.CommBiz {
 	/// <summary>

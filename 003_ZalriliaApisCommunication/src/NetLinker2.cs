@@ -12,7 +12,6 @@ using ApisMessages=Zalrilia.Apis.Messages;
 using XmlData=Zalrilia.Messages;
 using Zalrilia.Apis.CommonControl;
 using Zalrilia.Apis.Messages;
-using Zalrilia.Apis.Messages.Messages;
 
 using Zalrilia.Apis.Data;
 

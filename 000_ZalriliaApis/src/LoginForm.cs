@@ -1,0 +1,348 @@
+using System;
+using System.Drawing;
+using System.Threading;
+using System.Windows.Forms;
+using Zalrilia.Apis.CommBiz;
+using Zalrilia.Apis.CommonControl;
+using Zalrilia.Apis.Data;
+using Zalrilia.Apis.Data.CommResponse;
+
+namespace Zalrilia.Apis
+{
+   /// <summary>
+   /// 登录窗口: user name, password and the application servers (Config\ServerList.xml) with their
+   /// speed. Logs in through LinkerManager and closes with DialogResult.OK when the logon reply says
+   /// Success; otherwise it stays and shows the reason in its message line.
+   /// </summary>
+   public class LoginForm : Form
+   {
+      /// <summary>
+      /// 等待登录应答的时间 (毫秒)
+      /// </summary>
+      private const int LogOnTimeout = 15000;
+
+      private const string Unreachable = "> 6000";
+
+      private TextBox txtUserName;
+      private TextBox txtPassword;
+      private ListView lvServers;
+      private Button btnLogOn;
+      private Button btnModifyPassword;
+      private Button btnCancel;
+      private Label lblMessage;
+      private ProgressBar progress;
+      private System.Windows.Forms.Timer timeoutTimer;
+      private bool loggingOn;
+
+      public LoginForm()
+      {
+         Nominal nominal = ApplicationParamater.NominalInfo;
+         this.Text = nominal.LogOnFormText;
+         if ( nominal.ApplicationIcon != null )
+         {
+            this.Icon = nominal.ApplicationIcon;
+         }
+         this.BackgroundImage = nominal.LogOnImage;
+         this.FormBorderStyle = FormBorderStyle.FixedDialog;
+         this.MaximizeBox = false;
+         this.MinimizeBox = false;
+         this.StartPosition = FormStartPosition.CenterScreen;
+         this.ClientSize = new Size( nominal.LoginPanelLocation.X * 2 + 380, nominal.ProgressLocation.Y + 40 );
+
+         Panel panel = new Panel();
+         panel.BackColor = Color.Transparent;
+         panel.ForeColor = nominal.LoginFormTextColor;
+         panel.Location = nominal.LoginPanelLocation;
+         panel.Size = new Size( 380, nominal.ProgressLocation.Y - nominal.LoginPanelLocation.Y );
+
+         txtUserName = new TextBox();
+         txtPassword = new TextBox();
+         txtPassword.PasswordChar = '*';
+         AddField( panel, "用户名:", txtUserName, 0 );
+         AddField( panel, "密  码:", txtPassword, 30 );
+
+         Label lblServer = new Label();
+         lblServer.Text = "服务器:";
+         lblServer.Location = new Point( 0, 63 );
+         lblServer.AutoSize = true;
+         panel.Controls.Add( lblServer );
+         lvServers = new ListView();
+         lvServers.View = View.Details;
+         lvServers.FullRowSelect = true;
+         lvServers.HeaderStyle = ColumnHeaderStyle.Nonclickable;
+         lvServers.Location = new Point( 70, 60 );
+         lvServers.Size = new Size( 310, 70 );
+         lvServers.Columns.Add( "名称", 100 );
+         lvServers.Columns.Add( "地址", 130 );
+         lvServers.Columns.Add( "速度(毫秒)", 76 );
+         foreach ( ServerInfo server in ApplicationParamater.ServerList )
+         {
+            ListViewItem item = new ListViewItem( new string[] { server.Name, server.Address + ":" + server.Port, "" } );
+            item.Tag = server;
+            lvServers.Items.Add( item );
+         }
+         panel.Controls.Add( lvServers );
+
+         if ( nominal.ShowDisclaimer )
+         {
+            Label lblDeclare = new Label();
+            lblDeclare.Text = nominal.DeclareContent;
+            lblDeclare.Location = new Point( 0, 137 );
+            lblDeclare.Size = new Size( 380, 32 );
+            panel.Controls.Add( lblDeclare );
+         }
+
+         btnLogOn = AddButton( panel, "登录(&L)", 70 );
+         btnModifyPassword = AddButton( panel, "修改密码(&P)", 175 );
+         btnCancel = AddButton( panel, "退出(&X)", 280 );
+         btnLogOn.Click += delegate { LogOn(); };
+         btnModifyPassword.Click += new EventHandler( btnModifyPassword_Click );
+         btnCancel.DialogResult = DialogResult.Cancel;
+         this.AcceptButton = btnLogOn;
+         this.CancelButton = btnCancel;
+
+         lblMessage = new Label();
+         lblMessage.ForeColor = Color.Red;
+         lblMessage.Location = new Point( 0, panel.Height - 18 );
+         lblMessage.Size = new Size( 380, 18 );
+         panel.Controls.Add( lblMessage );
+         this.Controls.Add( panel );
+
+         progress = new ProgressBar();
+         progress.Style = ProgressBarStyle.Marquee;
+         progress.Location = nominal.ProgressLocation;
+         progress.Size = new Size( 380, 14 );
+         progress.Visible = false;
+         this.Controls.Add( progress );
+
+         timeoutTimer = new System.Windows.Forms.Timer();
+         timeoutTimer.Interval = LogOnTimeout;
+         timeoutTimer.Tick += delegate { LogOnFailed( "服务器无响应，请稍后再试。" ); };
+
+         LinkerManager.Response += new EventHandler<Zalrilia.Apis.CommBiz.ResponseEventArgs>( LinkerManager_Response );
+      }
+
+      /// <summary>
+      /// 用户名
+      /// </summary>
+      public string UserName
+      {
+         get { return txtUserName.Text.Trim(); }
+         set { txtUserName.Text = value; }
+      }
+
+      /// <summary>
+      /// 密码
+      /// </summary>
+      public string Password
+      {
+         get { return txtPassword.Text; }
+         set { txtPassword.Text = value; }
+      }
+
+      /// <summary>
+      /// 提示信息 (登录失败的原因)
+      /// </summary>
+      public string Message
+      {
+         get { return lblMessage.Text; }
+      }
+
+      protected override void OnShown( EventArgs e )
+      {
+         base.OnShown( e );
+         txtUserName.Focus();
+         ThreadPool.QueueUserWorkItem( delegate { TestServerSpeed(); } );
+      }
+
+      protected override void OnFormClosed( FormClosedEventArgs e )
+      {
+         LinkerManager.Response -= new EventHandler<Zalrilia.Apis.CommBiz.ResponseEventArgs>( LinkerManager_Response );
+         timeoutTimer.Dispose();
+         base.OnFormClosed( e );
+      }
+
+      /// <summary>
+      /// 登录: an empty user name is refused here; otherwise the servers are tested, the
+      /// application link is opened on them and the logon is sent. The reply comes through
+      /// LinkerManager.Response.
+      /// </summary>
+      public void LogOn()
+      {
+         if ( loggingOn )
+         {
+            return;
+         }
+         string userName = UserName;
+         string password = Password;
+         if ( userName.Length == 0 )
+         {
+            ShowMessage( "请输入用户名。" );
+            txtUserName.Focus();
+            return;
+         }
+         SetBusy( true );
+         ShowMessage( string.Empty );
+         timeoutTimer.Start();
+         ThreadPool.QueueUserWorkItem( delegate
+         {
+            try
+            {
+               if ( !TestServerSpeed() )
+               {
+                  BeginInvoke( new MethodInvoker( delegate { LogOnFailed( "无法连接到服务器，请检查网络。" ); } ) );
+                  return;
+               }
+               LinkerManager.InitAppLinker( ApplicationParamater.ServerList );
+               LinkerManager.Login( userName, password );
+            }
+            catch ( Exception ex )
+            {
+               BeginInvoke( new MethodInvoker( delegate { LogOnFailed( "登录失败：" + ex.Message ); } ) );
+            }
+         } );
+      }
+
+      /// <summary>
+      /// 测试各服务器的速度并显示; true when at least one answered.
+      /// </summary>
+      private bool TestServerSpeed()
+      {
+         bool reachable = false;
+         foreach ( ServerInfo server in ApplicationParamater.ServerList )
+         {
+            string speed = LinkerManager.TestServerSpeed( server.Address, server.Port, null );
+            if ( speed != Unreachable )
+            {
+               reachable = true;
+            }
+            ServerInfo tested = server;
+            BeginInvoke( new MethodInvoker( delegate { ShowSpeed( tested, speed ); } ) );
+         }
+         return reachable;
+      }
+
+      private void ShowSpeed( ServerInfo server, string speed )
+      {
+         foreach ( ListViewItem item in lvServers.Items )
+         {
+            if ( item.Tag == server )
+            {
+               item.SubItems[2].Text = speed;
+            }
+         }
+      }
+
+      /// <summary>
+      /// 登录应答 (network thread). An offered update is accepted here, before LinkerManager goes
+      /// on, when the user agrees; the final reply is handled on the window's thread.
+      /// </summary>
+      private void LinkerManager_Response( object sender, Zalrilia.Apis.CommBiz.ResponseEventArgs e )
+      {
+         if ( e.ServerType != ServerType.App || e.FunCode != (int)AppFunction.LogOn )
+         {
+            return;
+         }
+         LogOnResponseData data = e.Data as LogOnResponseData;
+         if ( data == null || !loggingOn )
+         {
+            return;
+         }
+         if ( data.State == LogOnState.Success && data.UpdateMode == UpdateMode.Soft )
+         {
+            Invoke( new MethodInvoker( delegate
+            {
+               data.Update = MessageDialog.Show( this, "发现新版本 " + data.MaxVersion + "，是否现在升级？", this.Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question ) == DialogResult.Yes;
+            } ) );
+            return;
+         }
+         BeginInvoke( new MethodInvoker( delegate { LogOnReplied( data ); } ) );
+      }
+
+      private void LogOnReplied( LogOnResponseData data )
+      {
+         switch ( data.State )
+         {
+            case LogOnState.Success:
+               timeoutTimer.Stop();
+               loggingOn = false;
+               this.DialogResult = DialogResult.OK;
+               Close();
+               break;
+            case LogOnState.Error:
+               LogOnFailed( "用户名或密码错误。" );
+               break;
+            case LogOnState.Removed:
+               // 强制升级: the updater downloads and installs, and this program ends.
+               LogOnFailed( "当前版本已停止使用，请升级到 " + data.MaxVersion + " 版本。" );
+               UpdateManager.Update( data.UpdateMode );
+               break;
+            default:
+               LogOnFailed( "登录失败。" );
+               break;
+         }
+      }
+
+      private void LogOnFailed( string message )
+      {
+         if ( !loggingOn )
+         {
+            return;
+         }
+         timeoutTimer.Stop();
+         SetBusy( false );
+         ShowMessage( message );
+      }
+
+      private void btnModifyPassword_Click( object sender, EventArgs e )
+      {
+         using ( ModifyPasswordForm form = new ModifyPasswordForm( UserName, false ) )
+         {
+            if ( form.ShowDialog( this ) == DialogResult.OK )
+            {
+               Password = string.Empty;
+               ShowMessage( "密码修改成功，请用新密码登录。" );
+            }
+         }
+      }
+
+      private void SetBusy( bool busy )
+      {
+         loggingOn = busy;
+         progress.Visible = busy;
+         btnLogOn.Enabled = !busy;
+         btnModifyPassword.Enabled = !busy;
+         txtUserName.Enabled = !busy;
+         txtPassword.Enabled = !busy;
+      }
+
+      private void ShowMessage( string message )
+      {
+         lblMessage.Text = message;
+      }
+
+      private static void AddField( Panel panel, string text, TextBox box, int top )
+      {
+         Label label = new Label();
+         label.Text = text;
+         label.Location = new Point( 0, top + 3 );
+         label.AutoSize = true;
+         box.Location = new Point( 70, top );
+         box.Width = 310;
+         panel.Controls.Add( label );
+         panel.Controls.Add( box );
+      }
+
+      private static Button AddButton( Panel panel, string text, int left )
+      {
+         Button button = new Button();
+         button.Text = text;
+         button.Location = new Point( left, 175 );
+         button.Size = new Size( 100, 26 );
+         button.BackColor = SystemColors.Control;
+         button.ForeColor = SystemColors.ControlText;
+         panel.Controls.Add( button );
+         return button;
+      }
+   }
+}

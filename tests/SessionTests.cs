@@ -1,0 +1,120 @@
+using System;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+using Zalrilia.Apis.CommBiz;
+using Zalrilia.Apis.CommonControl;
+using Zalrilia.Apis.Data;
+using Zalrilia.Apis.Data.CommResponse;
+
+namespace Zalrilia.Tests
+{
+   /// <summary>
+   /// Log in, change the password and test the speed through LinkerManager against the stand-in
+   /// server, started in-process from a copy of its settings and data.
+   /// </summary>
+   [Collection( "LinkerManager" )]
+   public class SessionTests : IDisposable
+   {
+      private readonly int m_Port;
+
+      public SessionTests()
+      {
+         m_Port = StartServer();
+         UpdateManager.Load( Path.Combine( Application.StartupPath, @"Config\Update.config" ) );
+      }
+
+      public void Dispose()
+      {
+         QuoteServer.QuoteServerHost.Stop();
+      }
+
+      /// <summary>Starts the stand-in server from a temporary copy of its settings and data; returns its port.</summary>
+      internal static int StartServer()
+      {
+         string dir = Path.Combine( Path.GetTempPath(), "quoteserver-" + Guid.NewGuid().ToString( "N" ) );
+         Directory.CreateDirectory( Path.Combine( dir, "QuoteServer" ) );
+         string config = Path.Combine( dir, "QuoteServer.config" );
+         File.WriteAllText( config, File.ReadAllText( QuoteServer.QuoteServerHost.DefaultConfigFile ).Replace( "<Port>9100</Port>", "<Port>0</Port>" ) );
+         foreach ( string file in Directory.GetFiles( Path.Combine( Application.StartupPath, "QuoteServer" ) ) )
+         {
+            File.Copy( file, Path.Combine( dir, "QuoteServer", Path.GetFileName( file ) ) );
+         }
+         return QuoteServer.QuoteServerHost.Start( config );
+      }
+
+      /// <summary>Waits for the next Response of the given function code while running the action.</summary>
+      internal static object WaitResponse( int funCode, ThreadStart action )
+      {
+         object data = null;
+         ManualResetEvent got = new ManualResetEvent( false );
+         EventHandler<ResponseEventArgs> handler = delegate( object sender, ResponseEventArgs e )
+         {
+            if ( e.FunCode == funCode )
+            {
+               data = e.Data;
+               got.Set();
+            }
+         };
+         LinkerManager.Response += handler;
+         try
+         {
+            action();
+            Assert.True( got.WaitOne( 10000 ), "no reply " + funCode );
+         }
+         finally
+         {
+            LinkerManager.Response -= handler;
+         }
+         return data;
+      }
+
+      /// <summary>A first login of the process: a logon reply after a successful one is taken as a relogin.</summary>
+      internal static LogOnState Login( int port, string user, string password )
+      {
+         Zalrilia.Apis.Communication.NetLinker.ApplicotionLogOn = false;
+         Collection<ServerInfo> servers = new Collection<ServerInfo>();
+         servers.Add( new ServerInfo( ServerType.AppServer, "127.0.0.1", (short)port, ServerLevel.Basal ) );
+         LinkerManager.InitAppLinker( servers );
+         LogOnState state = ( (LogOnResponseData)WaitResponse( (int)AppFunction.LogOn, delegate { LinkerManager.Login( user, password ); } ) ).State;
+         if ( state != LogOnState.Success )
+         {
+            // a refused logon drops the app link right after its Response event
+            Thread.Sleep( 500 );
+         }
+         return state;
+      }
+
+      [Fact]
+      public void RightPasswordLogsInAndAWrongOneIsRefused()
+      {
+         Assert.Equal( LogOnState.Error, Login( m_Port, "demo", "wrong" ) );
+         Assert.Equal( LogOnState.Success, Login( m_Port, "demo", "demo123" ) );
+         Assert.True( LinkerManager.IsEnabled() );
+         LinkerManager.CloseAllLinker();
+      }
+
+      [Fact]
+      public void ChangedPasswordIsTheOneThatLogsInNext()
+      {
+         Assert.Equal( LogOnState.Success, Login( m_Port, "guest", "guest123" ) );
+         Assert.False( LinkerManager.IsPassWord( "not-the-old-one" ) );
+         object state = WaitResponse( (int)AppFunction.ModifyPassword, delegate { LinkerManager.ModifyPassword( "guest", "guest123", "guest456" ); } );
+         Assert.Equal( ModifyPasswordState.Success, (ModifyPasswordState)state );
+         Assert.Equal( LogOnState.Error, Login( m_Port, "guest", "guest123" ) );
+         Assert.Equal( LogOnState.Success, Login( m_Port, "guest", "guest456" ) );
+         LinkerManager.CloseAllLinker();
+      }
+
+      [Fact]
+      public void ServerSpeedIsMeasuredAndAnUnreachableServerIsReported()
+      {
+         int ms = int.Parse( LinkerManager.TestServerSpeed( "127.0.0.1", (short)m_Port, null ) );
+         Assert.InRange( ms, 0, 6000 );
+         QuoteServer.QuoteServerHost.Stop();
+         Assert.Equal( "> 6000", LinkerManager.TestServerSpeed( "127.0.0.1", (short)m_Port, null ) );
+      }
+   }
+}
