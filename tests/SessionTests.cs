@@ -109,6 +109,29 @@ namespace Zalrilia.Tests
       }
 
       [Fact]
+      public void PasswordChangesBeforeLoginThroughTheTemporaryLink()
+      {
+         ManualResetEvent accepted = new ManualResetEvent( false );
+         EventHandler onAccepted = delegate { accepted.Set(); };
+         LinkerManager.TempResponse += onAccepted;
+         try
+         {
+            LinkerManager.CreateTempAppLink( new ServerInfo( ServerType.PasswordService, "127.0.0.1", (short)m_Port, ServerLevel.Basal ) );
+            LinkerManager.TempLogin( "demo", "demo123" );
+            Assert.True( accepted.WaitOne( 10000 ) );
+         }
+         finally
+         {
+            LinkerManager.TempResponse -= onAccepted;
+         }
+         object state = WaitResponse( (int)AppFunction.ModifyPassword, delegate { LinkerManager.ModifyTempServerPassWord( "demo", "demo123", "demo789" ); } );
+         Assert.Equal( ModifyPasswordState.Success, (ModifyPasswordState)state );
+         LinkerManager.CloseTempLinke();
+         Assert.Equal( LogOnState.Success, Login( m_Port, "demo", "demo789" ) );
+         LinkerManager.CloseAllLinker();
+      }
+
+      [Fact]
       public void ServerSpeedIsMeasuredAndAnUnreachableServerIsReported()
       {
          int ms = int.Parse( LinkerManager.TestServerSpeed( "127.0.0.1", (short)m_Port, null ) );

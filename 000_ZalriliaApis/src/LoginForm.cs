@@ -292,6 +292,8 @@ namespace Zalrilia.Apis
          timeoutTimer.Stop();
          SetBusy( false );
          ShowMessage( message );
+         txtPassword.Focus();
+         txtPassword.SelectAll();
       }
 
       private void btnModifyPassword_Click( object sender, EventArgs e )

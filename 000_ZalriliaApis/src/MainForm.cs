@@ -209,7 +209,7 @@ namespace Zalrilia.Apis
                state = "已连接";
                break;
             case ClientNetState.Disabled:
-               state = "已断开，正在重连";
+               state = "已断开";
                break;
             case ClientNetState.ConnectTimeout:
                state = "连接超时";

@@ -168,7 +168,8 @@ namespace Zalrilia.Apis
             try
             {
                LinkerManager.CreateTempAppLink( server );
-               //TEMP LinkerManager.TempLogin( userName, oldPassword );
+               // once the temporary link has accepted the user, TempResponse sends the change
+               LinkerManager.TempLogin( userName, oldPassword );
             }
             catch ( Exception ex )
             {

@@ -40,7 +40,7 @@ namespace Zalrilia.Apis
       /// 读取配置 (Config\ under the program folder); Nominal.config and ServerList.xml are read
       /// by ApplicationParamater on first use. Returns the user menu.
       /// </summary>
-      private static UserCustomConfig LoadConfig()
+      internal static UserCustomConfig LoadConfig()
       {
          string folder = Path.Combine( Application.StartupPath, "Config" );
          UpdateManager.Load( Path.Combine( folder, "Update.config" ) );

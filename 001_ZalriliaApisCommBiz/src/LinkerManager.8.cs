@@ -27,6 +27,14 @@ namespace Zalrilia.Apis.CommBiz
       }
 
       /// <summary>
+      /// 临时链路（CreateTempAppLink，登陆前修改密码用）的登陆：登陆成功经 TempResponse 事件通知。
+      /// </summary>
+      public static void TempLogin( string userName, string password )
+      {
+         TempAppLink.Login( userName, password, Assembly.GetEntryAssembly().GetName().Version.ToString() );
+      }
+
+      /// <summary>
       /// 请求缓存数据（商品、财务、权证、板块等清单）：mdate 为本地已有数据的时间，DateTime.MinValue 表示全部。
       /// 应答由 ResponseCache 解析，经 Response 事件返回（ServerType.Main，code，CacheResponseData）。
       /// </summary>

@@ -191,9 +191,9 @@ namespace Zalrilia.Communication
       /// </summary>
       private void ReadLoop()
       {
-         BinaryReader reader = new BinaryReader( m_Stream );
          try
          {
+            BinaryReader reader = new BinaryReader( m_Stream );
             while ( true )
             {
                byte tag = reader.ReadByte();
