@@ -16,7 +16,7 @@ namespace Zalrilia.Apis
    /// (LinkerManager.NetEvents) and the server time. Opens the quote links when shown and closes
    /// every link when closed.
    /// </summary>
-   public class MainForm : Form
+   public partial class MainForm : Form
    {
       /// <summary>
       /// 菜单动作 (UserCustomMenuDate.Action)
@@ -24,6 +24,16 @@ namespace Zalrilia.Apis
       private const string ActionAbout = "About";
       private const string ActionModifyPassword = "ModifyPassword";
       private const string ActionExit = "Exit";
+
+      /// <summary>
+      /// 其它功能的菜单动作 (action name → handler), registered by the other parts of the main
+      /// window (MainForm.*.cs) in their Init* methods
+      /// </summary>
+      private readonly Dictionary<string, MethodInvoker> actions = new Dictionary<string, MethodInvoker>();
+
+      partial void InitQuote();
+      partial void InitInformation();
+      partial void InitRequests();
 
       private readonly string userName;
       private MenuStrip menuStrip;
@@ -74,6 +84,10 @@ namespace Zalrilia.Apis
          LinkerManager.NetEvents += new EventHandler<ClientNetEventArgs>( LinkerManager_NetEvents );
          linkTexts[ServerType.App] = LinkText( ServerType.App, "已登录" );
          lblLink.Text = LinkStatusText;
+
+         InitQuote();
+         InitInformation();
+         InitRequests();
       }
 
       /// <summary>
@@ -137,7 +151,7 @@ namespace Zalrilia.Apis
       }
 
       /// <summary>
-      /// 执行菜单动作; actions of later functions do nothing yet.
+      /// 执行菜单动作
       /// </summary>
       private void MenuItem_Click( object sender, EventArgs e )
       {
@@ -157,6 +171,13 @@ namespace Zalrilia.Apis
                break;
             case ActionExit:
                Close();
+               break;
+            default:
+               MethodInvoker action;
+               if ( actions.TryGetValue( (string)( (ToolStripItem)sender ).Tag, out action ) )
+               {
+                  action();
+               }
                break;
          }
       }
