@@ -9,6 +9,9 @@ using Zalrilia.Apis.Data;
 
 namespace Zalrilia.Tests
 {
+   // Caches and QuoteCategoryManager are static and the main window's goods data (QuoteListTests)
+   // fills them too: not at the same time.
+   [Collection( "LinkerManager" )]
    public class CommonControlTests
    {
       // The goods and financial tables as the cache loader keeps them: 002's columns, keyed on

@@ -19,6 +19,9 @@ namespace Zalrilia.Tests
    /// Application.StartupPath then holds the configuration, LinkerManager's statics start empty
    /// and an update may end the process.
    /// </summary>
+   // Not beside the in-process servers of the other tests: a child restarts its server on the port
+   // it had, which one of theirs (the first free port from 9100) would take meanwhile.
+   [Collection( "LinkerManager" )]
    public class StartTests
    {
       /// <summary>Set in the child process: its program folder.</summary>

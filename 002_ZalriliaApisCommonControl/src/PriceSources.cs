@@ -262,6 +262,13 @@ namespace Zalrilia.Apis.CommonControl
                     {
                         flag = xmlNode.Attributes["LayoutUse"].Value;
                     }
+                    // The goods type codes of the category (QuoteCategoryManager.GetCategory reads
+                    // them from the head), e.g. Sorts="1,2,3".
+                    string sorts = string.Empty;
+                    if (xmlNode.Attributes["Sorts"] != null)
+                    {
+                        sorts = xmlNode.Attributes["Sorts"].Value;
+                    }
                     // The first entry wins. A repeated Code in the XML, or a category already
                     // present in the dictionary, is skipped without merging its fields.
                     if (dictionary.Find((QuoteCategory)code) == null)
@@ -290,7 +297,7 @@ namespace Zalrilia.Apis.CommonControl
                             QuoteCategoryDetail detail = new QuoteCategoryDetail(name, width, showFlag != 0);
                             collection.Add(detail);
                         }
-                        dictionary.Add(new QuoteCategoryHead((QuoteCategory)code, string.Empty, flag), collection);
+                        dictionary.Add(new QuoteCategoryHead((QuoteCategory)code, sorts, flag), collection);
                     }
                 }
 
@@ -309,6 +316,13 @@ namespace Zalrilia.Apis.CommonControl
                     if (xmlNode.Attributes["LayoutUse"] != null)
                     {
                         flag = xmlNode.Attributes["LayoutUse"].Value;
+                    }
+                    // The goods type codes of the category (QuoteCategoryManager.GetCategory reads
+                    // them from the head), e.g. Sorts="1,2,3".
+                    string sorts = string.Empty;
+                    if (xmlNode.Attributes["Sorts"] != null)
+                    {
+                        sorts = xmlNode.Attributes["Sorts"].Value;
                     }
                     if (dictionary.Find((QuoteCategory)code) == null)
                     {
@@ -329,7 +343,7 @@ namespace Zalrilia.Apis.CommonControl
                             QuoteCategoryDetail detail = new QuoteCategoryDetail(name, width, show != 0);
                             collection.Add(detail);
                         }
-                        dictionary.Add(new QuoteCategoryHead((QuoteCategory)code, string.Empty, flag), collection);
+                        dictionary.Add(new QuoteCategoryHead((QuoteCategory)code, sorts, flag), collection);
                     }
                 }
 

@@ -92,9 +92,12 @@ namespace Zalrilia.Apis.CommonControl
         [Category("Data"), Description("获取或设置当前文档的 URL。")]
         public Uri Url
         {
-            get { return this.webBrowser.Url; }
-            set { this.webBrowser.Url = value; }
+            // Without a browser engine (Mono) the browser reports no URL; the one handed over
+            // is then the current one.
+            get { return this.webBrowser.Url ?? this.m_Url; }
+            set { this.m_Url = value; this.webBrowser.Url = value; }
         }
+        private Uri m_Url;
 
         /// <summary>
         /// 获取当前活动的HtmlDocument
@@ -309,6 +312,16 @@ namespace Zalrilia.Apis.CommonControl
             if (m_bIsContainInputKey) return;
             if (e.Modifiers == Keys.Control) return;//当网页模块Alt+F4、Ctrl+F4关闭后还会随主程序关闭
             if (!isSendKey) return;
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                // user32 is Windows only: elsewhere (Mono) a letter key gives its letter (capital
+                // with Shift) and a digit key its digit.
+                char key = KeyChar(e);
+                if (key != '\0') this.OnKeyPress(new KeyPressEventArgs(key));
+                this.OnKeyUp(new KeyEventArgs(e.KeyData));
+                e.IsInputKey = true;
+                return;
+            }
             // GetKeyboardState needs a 256-byte buffer, one byte per virtual key.
             byte[] keyState = new byte[256];
             int[] charVal = new int[4];
@@ -325,6 +338,20 @@ namespace Zalrilia.Apis.CommonControl
                 this.OnKeyUp(new KeyEventArgs(e.KeyData));
                 e.IsInputKey = true;
             }
+        }
+
+        /// <summary>
+        /// The letter or digit of a key without user32 ('\0': none).
+        /// </summary>
+        private static char KeyChar(PreviewKeyDownEventArgs e)
+        {
+            if (e.KeyCode >= Keys.A && e.KeyCode <= Keys.Z)
+                return e.Shift ? (char)e.KeyCode : char.ToLowerInvariant((char)e.KeyCode);
+            if (e.KeyCode >= Keys.D0 && e.KeyCode <= Keys.D9 && !e.Shift)
+                return (char)e.KeyCode;
+            if (e.KeyCode >= Keys.NumPad0 && e.KeyCode <= Keys.NumPad9)
+                return (char)('0' + (e.KeyCode - Keys.NumPad0));
+            return '\0';
         }
 
         /// <summary>

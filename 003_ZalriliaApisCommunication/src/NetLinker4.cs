@@ -760,7 +760,18 @@ namespace Zalrilia.Apis.Communication
                             dataLength = Int16.Parse(datalen);
                         }
                     }
-                    rs.SetData(GetResQuoteHistoryData(exchange, goodCode, groupId, GoodsCode, dataLength, start, end));
+                    // A ranking row (LinkerManager's sort requests) also carries the columns to rank
+                    // by, Column1..Column10: they follow the record, one byte each.
+                    List<byte> data = new List<byte>(GetResQuoteHistoryData(exchange, goodCode, groupId, GoodsCode, dataLength, start, end));
+                    for (int column = 1; column <= 10; column++)
+                    {
+                        byte columnCode;
+                        if (row.Contains("Column" + column) && byte.TryParse(row["Column" + column].Value.ToString(), out columnCode))
+                        {
+                            data.Add(columnCode);
+                        }
+                    }
+                    rs.SetData(data.ToArray());
 
                 }
                 RequestData(rs);

@@ -9,6 +9,7 @@ namespace Zalrilia.Apis.QuoteList
    /// <summary>
    /// 实时行情列表窗口: hosts one QuoteList (plate tabs above the quote grid). The title is
    /// QuoteListFormTextNormal followed by the title of the goods shown, e.g. "行情报价 - 自选股".
+   /// The paging keys page through the goods.
    /// </summary>
    public class QuoteListForm : Form
    {
@@ -44,6 +45,34 @@ namespace Zalrilia.Apis.QuoteList
          quoteGrid1.Grid.Filter = null;
          quoteGrid1.ShowGoods( rows, title );
          SetTitle( title );
+      }
+
+      /// <summary>
+      /// 翻页键: Page Down / Page Up show the next / previous page of the goods (past the last
+      /// page back to the first and the other way round), Home / End the first / last page.
+      /// </summary>
+      protected override void OnKeyDown( KeyEventArgs e )
+      {
+         switch ( e.KeyCode )
+         {
+            case Keys.Next:
+               quoteGrid1.Grid.MoveNextPage();
+               e.Handled = true;
+               break;
+            case Keys.Prior:
+               quoteGrid1.Grid.MovePrevPage();
+               e.Handled = true;
+               break;
+            case Keys.Home:
+               quoteGrid1.Grid.MoveFirst();
+               e.Handled = true;
+               break;
+            case Keys.End:
+               quoteGrid1.Grid.MoveLast();
+               e.Handled = true;
+               break;
+         }
+         base.OnKeyDown( e );
       }
 
       private void SetTitle( string title )
@@ -86,6 +115,7 @@ namespace Zalrilia.Apis.QuoteList
          this.AutoScaleDimensions = new SizeF( 6F, 12F );
          this.AutoScaleMode = AutoScaleMode.Font;
          this.ClientSize = new Size( 800, 500 );
+         this.KeyPreview = true;
          this.Controls.Add( this.quoteGrid1 );
          this.Name = "QuoteListForm";
          this.ShowIcon = false;

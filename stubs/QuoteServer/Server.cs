@@ -36,6 +36,11 @@ namespace QuoteServer
          UserHandlers.Register( Dispatcher );
          LinkHandlers.Register( Dispatcher );
          QuoteHandlers.Register( Dispatcher );
+         CacheHandlers.Register( Dispatcher );
+         MarketHandlers.Register( Dispatcher );
+         RequestHandlers.Register( Dispatcher );
+         PushHandlers.Register( Dispatcher );
+         NewsHandlers.Register( Dispatcher );
       }
 
       public ServerSettings Settings { get; private set; }

@@ -30,6 +30,9 @@ namespace QuoteServer
       /// <summary>登录成功的用户名，未登录时为 null</summary>
       public string User { get; set; }
 
+      /// <summary>连接已断开（之后不再发送，如行情推送的定时器据此停止）</summary>
+      public bool Closed { get; private set; }
+
       public void Open()
       {
          m_Point.Open();
@@ -97,6 +100,7 @@ namespace QuoteServer
       {
          if ( e.State == CommunicationState.ERROR || e.State == CommunicationState.QUIT )
          {
+            Closed = true;
             Server.Remove( this );
          }
       }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using DevExpress.XtraTab;
@@ -15,6 +16,9 @@ namespace Zalrilia.Apis.CommonControl.Quote
    /// (QuoteCategoryManager.NominalExchangeAbbr, when HasNominalQuote) and one tab per
    /// CategoryMenuManager entry (strModeName). Selecting a tab shows that plate's goods in the
    /// grid and sets Text to the plate's title; the "自定" tab instead shows its menu when clicked.
+   /// The grid's columns are the PriceSources layout of the goods' category (the default layout
+   /// when the goods are of several categories) and its cells are drawn by PriceSources; the host
+   /// passes the quote updates of the shown goods to UpdateTik / UpdateLastTik.
    /// </summary>
    public class QuoteList : UserControl
    {
@@ -58,8 +62,86 @@ namespace Zalrilia.Apis.CommonControl.Quote
       /// </summary>
       public void ShowGoods( DataRow[] rows, string title )
       {
+         QuoteCategory category = CommonCategory( rows );
+         if ( QuoteCategoryManager.CurrentSource.Find( category ) == null )
+         {
+            category = QuoteCategory.Null;
+         }
+         PriceSources.CreateField( quoteGrid.Columns, category );
          quoteGrid.GoodsRows = rows;
          Text = title;
+      }
+
+      /// <summary>
+      /// The category shared by the goods of the rows (that of the first goods of each goods
+      /// type), or Null when they differ or there are none.
+      /// </summary>
+      private static QuoteCategory CommonCategory( DataRow[] rows )
+      {
+         Dictionary<string, QuoteCategory> categories = new Dictionary<string, QuoteCategory>();
+         foreach ( DataRow row in rows )
+         {
+            string sort = row["Sort"] + string.Empty;
+            if ( !categories.ContainsKey( sort ) )
+            {
+               QuoteGoods goods = QuoteCategoryManager.FindGoods( row["Exchange"] + string.Empty, row["SecCode"] + string.Empty );
+               categories.Add( sort, goods == null ? QuoteCategory.Null : goods.Category );
+            }
+         }
+         QuoteCategory category = QuoteCategory.Null;
+         foreach ( QuoteCategory item in categories.Values )
+         {
+            if ( category != QuoteCategory.Null && item != category )
+            {
+               return QuoteCategory.Null;
+            }
+            category = item;
+         }
+         return category;
+      }
+
+      /// <summary>
+      /// 更新行情: repaints the row of the updated goods when it is on the grid's page.
+      /// </summary>
+      public void UpdateTik( UpdateTikQuoteEventArgs tik )
+      {
+         if ( quoteGrid.VisibleGoods == null )
+         {
+            return;
+         }
+         int index = quoteGrid.VisibleGoods.IndexOf( tik.Goods );
+         if ( index > -1 )
+         {
+            quoteGrid.RefreshRow( quoteGrid.GetRowHandle( index ) );
+         }
+      }
+
+      /// <summary>
+      /// 更新成交行情: repaints the rows of the goods on the grid's page.
+      /// </summary>
+      public void UpdateLastTik( UpdateLastTikEventArgs lastTik )
+      {
+         if ( quoteGrid.VisibleGoods == null )
+         {
+            return;
+         }
+         foreach ( LastTikQuote tik in lastTik.QuoteTiks )
+         {
+            int index = quoteGrid.VisibleGoods.IndexOf( tik.Goods.Id );
+            if ( index > -1 )
+            {
+               quoteGrid.RefreshRow( quoteGrid.GetRowHandle( index ) );
+            }
+         }
+      }
+
+      private void quoteGrid_CustomDrawCell( object sender, CustomDrawCellEventArgs e )
+      {
+         QuoteGoods goods = e.View.GetRow( e.DrawArgs.RowHandle ) as QuoteGoods;
+         if ( goods != null )
+         {
+            PriceSources.CustomDrawCell( goods.Category, goods, e );
+         }
       }
 
       private void InitTabs()
@@ -179,6 +261,7 @@ namespace Zalrilia.Apis.CommonControl.Quote
          this.quoteGrid.Dock = DockStyle.Fill;
          this.quoteGrid.Name = "quoteGrid";
          this.quoteGrid.TabIndex = 1;
+         this.quoteGrid.CustomDrawCell += new EventHandler<CustomDrawCellEventArgs>( this.quoteGrid_CustomDrawCell );
          // 
          // m_CustomMenu
          // 

@@ -20,13 +20,16 @@ namespace QuoteServer.Handlers
       }
 
       /// <summary>
-      /// 行情权限（链路连通后发出，不带数据）：应答组报文 Tag2=RequestHqPremiss，RetCode 1 允许
+      /// 行情权限（链路连通后发出，不带数据）：应答组报文 Tag2=RequestHqPremiss，RetCode 1 允许；
+      /// 随后推送交易日等（PushHandlers）
       /// </summary>
       private static void HqPremiss( Session session, Datagram datagram )
       {
          XmlDataRow reply = new XmlDataRow();
          reply.Add( new XmlFieldValue( "RetCode", FieldValueType.Int, (int)LogOnState.Success ) );
          session.SendXml( PrimaryFunction.CommodityQuote, (int)QuoteFunction.RequestHqPremiss, reply );
+         // 行情链路已登录：推送交易日、开收盘、交易所变动与行情控制
+         PushHandlers.Push( session );
       }
    }
 }
