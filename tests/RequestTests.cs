@@ -138,6 +138,18 @@ namespace Zalrilia.Tests
       }
 
       [Fact]
+      public void NominalQuoteLinkAsksForTheTradingDateOfTheNominalGroup()
+      {
+         lock ( GroupConfigManager.SyncRoot )
+         {
+            GroupConfigManager.Configs.Remove( "250 38" );
+         }
+         LinkerManager.CreateQuoteLinker();
+         // only link 999's trading-date request brings the nominal exchange's groups
+         Assert.True( WaitFor( delegate { return GroupConfigManager.Configs.Contains( "250 38" ) && GroupConfigManager.Configs["250 38"].TradeDate == TradeDate(); } ) );
+      }
+
+      [Fact]
       public void ExchangeChangesReachTheExchangeManagerAndHisResponse()
       {
          ManualResetEvent got = new ManualResetEvent( false );

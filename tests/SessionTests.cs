@@ -3,6 +3,7 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml;
 using Xunit;
 using Zalrilia.Apis.CommBiz;
 using Zalrilia.Apis.CommonControl;
@@ -94,6 +95,23 @@ namespace Zalrilia.Tests
          Assert.Equal( LogOnState.Success, Login( m_Port, "demo", "demo123" ) );
          Assert.True( LinkerManager.IsEnabled() );
          LinkerManager.CloseAllLinker();
+      }
+
+      [Fact]
+      public void LogonReplyGivesTheNominalExchangeAndTheTradeSystemPosition()
+      {
+         Assert.Equal( LogOnState.Success, Login( m_Port, "demo", "demo123" ) );
+         LinkerManager.CloseAllLinker();
+         Assert.True( QuoteCategoryManager.HasNominalQuote );
+         Assert.Equal( "250", QuoteCategoryManager.NominalExchangeCode );
+         Assert.Equal( "差价合约", QuoteCategoryManager.NominalExchangeAbbr );
+         Assert.Equal( "Exchange='250'", QuoteCategoryManager.NominalQuoteFilterExpression );
+         Assert.True( ExchangeManager.Exchanges.Contains( "250" ) );
+         XmlDocument nominal = new XmlDocument();
+         nominal.Load( Path.Combine( Application.StartupPath, @"Config\Nominal.config" ) );
+         XmlElement tradeSystem = (XmlElement)nominal.SelectSingleNode( "configuration/Application/TradeSystem" );
+         Assert.Equal( "1", tradeSystem.GetAttribute( "Type" ) );
+         Assert.Equal( @"HKEY_CURRENT_USER\Software\Zalrilia\TradeSystem,Path", tradeSystem.GetAttribute( "Path" ) );
       }
 
       [Fact]

@@ -121,7 +121,7 @@ namespace Zalrilia.Apis
       /// <summary>
       /// 新闻面板的商品: the panel shows its news; the HK panel only for a Hong Kong goods.
       /// </summary>
-      internal void SetNewsGoods( QuoteGoods goods )
+      private void SetNewsGoods( QuoteGoods goods )
       {
          if ( goods == null )
          {
@@ -129,11 +129,6 @@ namespace Zalrilia.Apis
          }
          hkRelevance.Visible = goods.ExchangeCode == "81";
          newsFeed.SetGoods( goods );
-      }
-
-      internal QuoteNewsRelevance NewsRelevance
-      {
-         get { return newsRelevance; }
       }
 
       /// <summary>
@@ -246,7 +241,6 @@ namespace Zalrilia.Apis
       private void KeysWizard_KeyPress( object sender, KeyPressEventArgs e )
       {
          Form form = (Form)sender;
-         AddinConsole.FileLog.Write( "DEBUGKEY " + e.KeyChar + " " + form.ActiveControl );
          if ( !char.IsLetterOrDigit( e.KeyChar ) || form.ActiveControl is TextBoxBase )
          {
             return;
@@ -262,12 +256,11 @@ namespace Zalrilia.Apis
       }
 
       /// <summary>
-      /// 打开商品. Until the goods detail window exists: the quote list with that goods alone.
+      /// 打开商品: its goods detail window.
       /// </summary>
       internal void OpenGoods( QuoteGoods goods )
       {
-         ShowQuoteList( QuoteListManager.OpenQuoteList( string.IsNullOrEmpty( goods.Name ) ? goods.GoodsCode : goods.Name,
-            "Exchange='" + goods.ExchangeCode + "' And SecCode='" + goods.GoodsCode + "'" ) );
+         GoodsDetailForm.Open( this, goods );
       }
    }
 }

@@ -28,11 +28,11 @@ namespace Zalrilia.Apis
    /// default indexes into QuoteCategoryManager.StaticIndex; the exchanges into
    /// ExchangeManager.Exchanges; the goods groups (with their trading hours) into
    /// GroupConfigManager.Configs; the market categories into CategoryMenuManager (the quote list's
-   /// tabs); the static quotes into QuoteFeed.</item>
+   /// tabs); the static quotes into QuoteFeed; the brokers into BrokerManager.Brokers.</item>
    /// <item>the 行情 menu opens the quote list (QuoteListManager); its page of goods is kept up to
    /// date by QuoteFeed, and a header click sorts its goods by the server's ranking of that column
    /// (LinkerManager.RequestQuoteSort), or here by the goods' values for a column the server does not
-   /// rank.</item>
+   /// rank; a row's double click or Enter opens the goods (GoodsDetailForm).</item>
    /// </list>
    /// </summary>
    public partial class MainForm
@@ -73,7 +73,7 @@ namespace Zalrilia.Apis
       {
          AppFunction.ExchangeList, AppFunction.GoodsGroupInfo, AppFunction.MarketCatagory, AppFunction.GoodsList, AppFunction.QuoteHead,
          AppFunction.HKStockFinanceList, AppFunction.DomesticStockFinanceList, AppFunction.HKWarrantList, AppFunction.DomesticWarrantList,
-         AppFunction.ExponentList, AppFunction.DefaultExponent, AppFunction.SectorList
+         AppFunction.ExponentList, AppFunction.DefaultExponent, AppFunction.SectorList, AppFunction.BrokerList
       };
 
       /// <summary>
@@ -184,6 +184,9 @@ namespace Zalrilia.Apis
                break;
             case AppFunction.QuoteHead:
                QuoteFeed.SetStaticQuotes( data );
+               break;
+            case AppFunction.BrokerList:
+               GoodsDetailForm.SetBrokers( data );
                break;
          }
       }
@@ -353,8 +356,8 @@ namespace Zalrilia.Apis
 
       /// <summary>
       /// Shows the quote list window; the first time for this window its grid is joined to the
-      /// feed (its page of goods is shown goods, their updates repaint its rows), to the sort and to
-      /// the keys wizard.
+      /// feed (its page of goods is shown goods, their updates repaint its rows), to the sort, to
+      /// the keys wizard and to the chart (F5, right-click).
       /// </summary>
       internal void ShowQuoteList( QuoteListForm form )
       {
@@ -364,6 +367,8 @@ namespace Zalrilia.Apis
             quoteListForm = form;
             grid.VisibleGoodsChanged += delegate { QuoteFeed.SetVisibleGoods( form, grid.VisibleGoods ); };
             grid.ColumnSort += new EventHandler<QuoteSortEventArgs>( QuoteGrid_ColumnSort );
+            // a row's double click or Enter opens its goods (the detail window)
+            grid.FocusedRowOpen += delegate { OpenGoods( (QuoteGoods)grid.GetRow( grid.FocusedRowHandle ) ); };
             form.FormClosed += delegate
             {
                QuoteFeed.SetVisibleGoods( form, null );
@@ -373,6 +378,7 @@ namespace Zalrilia.Apis
                }
             };
             AttachKeysWizard( form );
+            ChartForm.Attach( form );
          }
          QuoteFeed.SetVisibleGoods( form, grid.VisibleGoods );
          form.Show();

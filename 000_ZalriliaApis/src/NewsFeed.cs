@@ -12,7 +12,7 @@ namespace Zalrilia.Apis
    /// 新闻: requests the news of the current goods and the rolling news through LinkerManager and
    /// hands the replies (LinkerManager.Response) to the news views: the home-page strip
    /// (QuoteNewsRelevance: 最新新闻 = the rolling news, 公司新闻, 财经新闻, 会员金评) and the HK
-   /// panel (HKRelevance: 最新新闻 = the goods' news, 公司新闻, 财经新闻).
+   /// panel (HKRelevance: 最新新闻 = the goods' news, 公司新闻, 财经新闻). Either view may be null.
    /// </summary>
    internal class NewsFeed : IDisposable
    {
@@ -65,7 +65,10 @@ namespace Zalrilia.Apis
             rollingNews.Clear();
             rollingTime = DateTime.MinValue;
          }
-         strip.Goods = goods;
+         if ( strip != null )
+         {
+            strip.Goods = goods;
+         }
          if ( relevance != null )
          {
             relevance.Goods = goods;
@@ -83,7 +86,12 @@ namespace Zalrilia.Apis
       /// </summary>
       public void RequestRollingNews()
       {
-         LinkerManager.RequestRollingNews( rollingTime, NewsLength );
+         DateTime time;
+         lock ( syncRoot )
+         {
+            time = rollingTime;
+         }
+         LinkerManager.RequestRollingNews( time, NewsLength );
       }
 
       /// <summary>
@@ -155,7 +163,7 @@ namespace Zalrilia.Apis
          }
          MethodInvoker show = delegate
          {
-            if ( toStrip )
+            if ( toStrip && strip != null )
             {
                strip.ResponseNews( news );
             }
@@ -164,9 +172,10 @@ namespace Zalrilia.Apis
                relevance.ResponseNews( news );
             }
          };
-         if ( strip.IsHandleCreated )
+         Control view = strip ?? (Control)relevance;
+         if ( view.IsHandleCreated )
          {
-            strip.BeginInvoke( show );
+            view.BeginInvoke( show );
          }
          else
          {

@@ -39,6 +39,11 @@ namespace Zalrilia.Apis
       private static Dictionary<string, Dictionary<string, string>> staticQuotes = new Dictionary<string, Dictionary<string, string>>();
 
       /// <summary>
+      /// 成交明细: the trades of each goods (by "exchange code") since it was first shown, in order.
+      /// </summary>
+      private static Dictionary<string, List<GoodsChangeDetail>> changes = new Dictionary<string, List<GoodsChangeDetail>>();
+
+      /// <summary>
       /// 商品行情已更新: raised for each shown goods a tick was written into.
       /// </summary>
       public static event EventHandler<GoodsUpdatedEventArgs> GoodsUpdated;
@@ -64,6 +69,7 @@ namespace Zalrilia.Apis
          {
             visible.Clear();
             subscribed.Clear();
+            changes.Clear();
             QuoteCategoryManager.VisibleGoods = null;
          }
          invoker = null;
@@ -197,8 +203,21 @@ namespace Zalrilia.Apis
       }
 
       /// <summary>
+      /// 成交明细: a copy of the goods' trades received so far (the list a PriceChangeView shows and
+      /// its host adds each new trade to).
+      /// </summary>
+      public static List<GoodsChangeDetail> GetChanges( Goods goods )
+      {
+         lock ( syncRoot )
+         {
+            List<GoodsChangeDetail> list;
+            return changes.TryGetValue( goods.Id, out list ) ? new List<GoodsChangeDetail>( list ) : new List<GoodsChangeDetail>();
+         }
+      }
+
+      /// <summary>
       /// Writes the tick into each shown goods of its exchange and code and raises GoodsUpdated
-      /// for each; ticks of goods not shown are dropped.
+      /// for each; ticks of goods not shown are dropped. A trade is kept in the goods' trades.
       /// </summary>
       public static void Apply( TikQuote tik )
       {
@@ -219,6 +238,17 @@ namespace Zalrilia.Apis
          foreach ( QuoteGoods goods in targets )
          {
             GoodsChangeDetail detail = Write( goods, tik );
+            if ( detail != null && goods == targets[0] )
+            {
+               lock ( syncRoot )
+               {
+                  if ( !changes.ContainsKey( goods.Id ) )
+                  {
+                     changes.Add( goods.Id, new List<GoodsChangeDetail>() );
+                  }
+                  changes[goods.Id].Add( detail );
+               }
+            }
             if ( GoodsUpdated != null )
             {
                GoodsUpdated( null, new GoodsUpdatedEventArgs( goods, tik, detail ) );
@@ -228,12 +258,15 @@ namespace Zalrilia.Apis
 
       /// <summary>
       /// Writes the tick's fields into the goods; the change, change rate and amplitude follow from
-      /// the previous close. Returns the trade of a tick with a trade volume, else null.
+      /// the previous close. Returns the trade of a tick with a trade volume, else null; a trade
+      /// adds its volume to the outside (buyer "B") or inside (seller "S") volume, and its
+      /// increment is the change of the open interest.
       /// </summary>
       private static GoodsChangeDetail Write( QuoteGoods goods, TikQuote tik )
       {
          Dictionary<QuoteTikPart, object> values = tik.TikValue;
          object value;
+         long openInterest = goods.OpenInterest;
          goods.Time = tik.Time;
          if ( values.TryGetValue( QuoteTikPart.Last, out value ) ) goods.Last = (decimal)value;
          if ( values.TryGetValue( QuoteTikPart.Open, out value ) ) goods.Open = (decimal)value;
@@ -273,9 +306,21 @@ namespace Zalrilia.Apis
          detail.Time = tik.Time;
          detail.Price = goods.Last;
          detail.Volume = goods.Volume;
+         if ( values.ContainsKey( QuoteTikPart.OpenInterest ) )
+         {
+            detail.Incremental = (int)( goods.OpenInterest - openInterest );
+         }
          if ( values.TryGetValue( QuoteTikPart.DirectionTag, out value ) )
          {
             detail.DirectionTag = (string)value;
+            if ( detail.DirectionTag == "B" )
+            {
+               goods.OutsideVolume += detail.Volume;
+            }
+            else if ( detail.DirectionTag == "S" )
+            {
+               goods.InsideVolume += detail.Volume;
+            }
          }
          if ( values.TryGetValue( QuoteTikPart.Nature, out value ) )
          {

@@ -3,10 +3,19 @@
 // rebuilt: this plain class draws nothing. It keeps what it is sent (wares, views, frame
 // messages, history bytes, ticks, adjustment and mine info), answers the Get*/Export*/Is*
 // calls from that, and raises RequestHistoryPrice when a view is created or its ware or cycle
-// changes. GetViewSummary returns what it holds for one view as plain text.
+// changes (a time-share view also when its trade date is set). GetViewSummary returns what it
+// holds for one view as plain text; the view's window (the view handle is its window handle) is
+// repainted when the view's history or ticks arrive and on Refresh, as the engine redraws it.
+// Like the engine it asks its container through OnMenuMessage for an unknown ware's attributes
+// (UNKNOWN_WARE_INFO) and, once a view's history has arrived, for the mines (information
+// markers) of its time range (OpenRequestMine). It has no mouse: TakeMenuClick is how a
+// container's menu hands it a click.
+// History bars as it reads them: after the 10-byte header, 36 bytes each: int32 time (seconds
+// since 1970-01-01 08:00), float32 open, high, low, close, double volume, double amount.
 using System;
 using System.Collections.Generic;
 using System.Text;
+using System.Windows.Forms;
 
 namespace FINANCEPRICELib
 {
@@ -17,17 +26,29 @@ namespace FINANCEPRICELib
       /// </summary>
       public const int RequestBarCount = 300;
 
-      // definedex.h: change the cycle of a view, WPARAM = the new cycle (QuoteChartManager.cs:31).
+      // definedex.h / UserDefineWindowsMessage (002): the frame messages and menu messages the
+      // stand-in acts on.
+      // change the cycle of a view, WPARAM = the new cycle (QuoteChartManager.cs:31)
       private const int FUN_CHANGE_VIEW_CYCLE = 1126;
+      // the trade date of a view, "yyyyMMdd" (SetTradeDate)
+      private const int FUN_SET_TRADE_DATE = 1137;
+      private const int MSG_OPEN_REQUEST_MINE = 1233;
+      private const int MSG_OPEN_KLINE_NODE = 1234;
+      private const int MSG_UNKNOWN_WARE_INFO = 1239;
+      // the time-share cycle (CycleType.MinuteTk): its history is kept per trade date
+      private const int CycleMinuteTk = 1;
       // A history reply: a 10-byte header, then 36-byte bars (QuoteChartManager.cs:833-846).
       private const int HistoryHeaderLength = 10;
       private const int HistoryBarLength = 36;
+      private static readonly DateTime BarTimeBase = new DateTime( 1970, 1, 1, 8, 0, 0 );
 
       private class ChartView
       {
          public string Ware;
          public int Cycle;
          public int Exchange;
+         // "yyyyMMdd" as last set (FUN_SET_TRADE_DATE), null before
+         public string TradeDate;
          // The stand-in draws no cross line.
          public int CrossLine;
       }
@@ -50,12 +71,15 @@ namespace FINANCEPRICELib
          public double BounsPShare, AllotPShare, SubdiPShare, ConsolPShare, CashPShare, ScashPShare, AllotPrice, TrunPShare;
       }
 
+      // History and ticks arrive on the network threads, the views are read on the window's.
+      private readonly object m_Sync = new object();
       private Dictionary<string, WareAttributeClass> m_Wares = new Dictionary<string, WareAttributeClass>();
       private Dictionary<string, string> m_WareNames = new Dictionary<string, string>();
       private Dictionary<int, ChartView> m_Views = new Dictionary<int, ChartView>();
       // key "view msg" -> { first, second } parameter as last posted
       private Dictionary<string, string[]> m_Messages = new Dictionary<string, string[]>();
-      // key "exchange ware cycle" -> the reply bytes as received
+      // key "exchange ware cycle [date]" -> the reply bytes as received (a time-share reply under
+      // the date of its bars and under "" as the latest)
       private Dictionary<string, byte[]> m_History = new Dictionary<string, byte[]>();
       // key "exchange ware"
       private Dictionary<string, TickPrice> m_Ticks = new Dictionary<string, TickPrice>();
@@ -63,15 +87,17 @@ namespace FINANCEPRICELib
       private Dictionary<string, List<DataChangeDetail>> m_DataChanges = new Dictionary<string, List<DataChangeDetail>>();
 
       /// <summary>
-      /// Raised when a view needs history: CreateChartView2, UpdateWareOfView2/3 and a
-      /// FUN_CHANGE_VIEW_CYCLE frame message. Start and end are empty (the latest
-      /// RequestBarCount bars).
+      /// Raised when a view needs history: CreateChartView2, UpdateWareOfView2/3, a
+      /// FUN_CHANGE_VIEW_CYCLE frame message and a new trade date of a time-share view. Start and
+      /// end are empty (the latest RequestBarCount bars), for a time-share view with a trade date
+      /// that day ("yyyyMMdd235959", "yyyyMMdd000000").
       /// </summary>
       public event _IPriceChartEvents_RequestHistoryPriceEventHandler RequestHistoryPrice;
 
       /// <summary>
-      /// Menu and mouse messages of the views. The stand-in has no user input, so it never
-      /// raises this event.
+      /// Menu and mouse messages of the views: UNKNOWN_WARE_INFO for a view's ware the engine
+      /// has not been given (param: the ware), OpenRequestMine once a view's history has arrived
+      /// (param: "last,first" bar time, yyyyMMddHHmmss), and the clicks TakeMenuClick hands it.
       /// </summary>
       public event _IPriceChartEvents_OnMenuMessageEventHandler OnMenuMessage;
 
@@ -79,37 +105,61 @@ namespace FINANCEPRICELib
 
       public void AddWare( WareAttributeClass pWare )
       {
-         m_Wares[pWare.Ware] = pWare;
+         lock ( m_Sync )
+         {
+            m_Wares[pWare.Ware] = pWare;
+         }
       }
 
       public void UpdateWare( WareAttributeClass pWare )
       {
-         m_Wares[pWare.Ware] = pWare;
+         lock ( m_Sync )
+         {
+            m_Wares[pWare.Ware] = pWare;
+         }
       }
 
       public void SetWareName( string strWare, string strName )
       {
-         m_WareNames[strWare] = strName;
+         lock ( m_Sync )
+         {
+            m_WareNames[strWare] = strName;
+         }
       }
 
       public void Destory()
       {
-         m_Wares.Clear();
-         m_WareNames.Clear();
-         m_Views.Clear();
-         m_Messages.Clear();
-         m_History.Clear();
-         m_Ticks.Clear();
-         m_Mines.Clear();
-         m_DataChanges.Clear();
+         lock ( m_Sync )
+         {
+            m_Wares.Clear();
+            m_WareNames.Clear();
+            m_Views.Clear();
+            m_Messages.Clear();
+            m_History.Clear();
+            m_Ticks.Clear();
+            m_Mines.Clear();
+            m_DataChanges.Clear();
+         }
       }
 
       public void HideTip()
       {
       }
 
+      /// <summary>
+      /// Repaints every view.
+      /// </summary>
       public void Refresh()
       {
+         List<int> views;
+         lock ( m_Sync )
+         {
+            views = new List<int>( m_Views.Keys );
+         }
+         foreach ( int view in views )
+         {
+            Repaint( view );
+         }
       }
 
       #endregion
@@ -122,7 +172,10 @@ namespace FINANCEPRICELib
          view.Ware = strWare;
          view.Cycle = lCycle;
          view.Exchange = lExchangeCode;
-         m_Views[lViewHandle] = view;
+         lock ( m_Sync )
+         {
+            m_Views[lViewHandle] = view;
+         }
          RequestHistory( view );
       }
 
@@ -150,20 +203,86 @@ namespace FINANCEPRICELib
 
       private ChartView GetView( int lViewHandle )
       {
-         ChartView view;
-         if ( !m_Views.TryGetValue( lViewHandle, out view ) )
+         lock ( m_Sync )
          {
-            view = new ChartView();
-            m_Views.Add( lViewHandle, view );
+            ChartView view;
+            if ( !m_Views.TryGetValue( lViewHandle, out view ) )
+            {
+               view = new ChartView();
+               m_Views.Add( lViewHandle, view );
+            }
+            return view;
          }
-         return view;
       }
 
+      /// <summary>
+      /// Asks the container for the ware's attributes when it has none, then for the history.
+      /// </summary>
       private void RequestHistory( ChartView view )
       {
+         bool known;
+         lock ( m_Sync )
+         {
+            known = m_Wares.ContainsKey( view.Ware );
+         }
+         if ( !known && OnMenuMessage != null )
+         {
+            OnMenuMessage( MSG_UNKNOWN_WARE_INFO, 0, view.Exchange, view.Ware, view.Ware );
+         }
          if ( RequestHistoryPrice != null )
          {
-            RequestHistoryPrice( view.Exchange, view.Ware, string.Empty, string.Empty, RequestBarCount, view.Cycle );
+            if ( view.Cycle == CycleMinuteTk && view.TradeDate != null )
+            {
+               RequestHistoryPrice( view.Exchange, view.Ware, view.TradeDate + "235959", view.TradeDate + "000000", RequestBarCount, view.Cycle );
+            }
+            else
+            {
+               RequestHistoryPrice( view.Exchange, view.Ware, string.Empty, string.Empty, RequestBarCount, view.Cycle );
+            }
+         }
+      }
+
+      /// <summary>
+      /// The stand-in's way of taking a click on a view's menu (it has no mouse): raises
+      /// OnMenuMessage as the engine does for that click, with the view's exchange and ware. A
+      /// node click (OpenKLineNode) lands on the view's last bar: sub-type the view's cycle,
+      /// parameter the bar's time (yyyyMMddHHmmss; no message without bars); any other message
+      /// carries the view handle as its parameter (OpenClickExportData reads it so).
+      /// </summary>
+      public void TakeMenuClick( int lViewHandle, int lMessageType )
+      {
+         ChartView view = GetView( lViewHandle );
+         int subMessage = 0;
+         string param = lViewHandle.ToString();
+         if ( lMessageType == MSG_OPEN_KLINE_NODE )
+         {
+            byte[] data;
+            lock ( m_Sync )
+            {
+               data = History( view );
+            }
+            if ( BarCount( data ) == 0 )
+            {
+               return;
+            }
+            subMessage = view.Cycle;
+            param = BarTime( data, BarCount( data ) - 1 ).ToString( "yyyyMMddHHmmss" );
+         }
+         if ( OnMenuMessage != null )
+         {
+            OnMenuMessage( lMessageType, subMessage, view.Exchange, view.Ware, param );
+         }
+      }
+
+      /// <summary>
+      /// Repaints the view's window (the view handle is its window handle), on its thread.
+      /// </summary>
+      private static void Repaint( int lViewHandle )
+      {
+         Control control = Control.FromHandle( new IntPtr( lViewHandle ) );
+         if ( control != null && control.IsHandleCreated && !control.IsDisposed )
+         {
+            control.BeginInvoke( new MethodInvoker( control.Invalidate ) );
          }
       }
 
@@ -177,17 +296,40 @@ namespace FINANCEPRICELib
       /// </summary>
       public void PostFrameMessage( int lViewHandle, int lMessage, int wParam, int lParam )
       {
-         m_Messages[lViewHandle + " " + lMessage] = new string[] { wParam.ToString(), lParam.ToString() };
-         if ( lMessage == FUN_CHANGE_VIEW_CYCLE && m_Views.ContainsKey( lViewHandle ) )
+         ChartView view;
+         lock ( m_Sync )
          {
-            m_Views[lViewHandle].Cycle = wParam;
-            RequestHistory( m_Views[lViewHandle] );
+            m_Messages[lViewHandle + " " + lMessage] = new string[] { wParam.ToString(), lParam.ToString() };
+            if ( lMessage != FUN_CHANGE_VIEW_CYCLE || !m_Views.TryGetValue( lViewHandle, out view ) )
+            {
+               return;
+            }
+            view.Cycle = wParam;
          }
+         RequestHistory( view );
       }
 
+      /// <summary>
+      /// Keeps the parameters per view and message for GetFrameMessage2. A trade date that
+      /// changes that of a time-share view asks for that day's history.
+      /// </summary>
       public void PostFrameMessage2( int lViewHandle, int lMessage, string strParam1, string strParam2 )
       {
-         m_Messages[lViewHandle + " " + lMessage] = new string[] { strParam1, strParam2 };
+         ChartView view;
+         lock ( m_Sync )
+         {
+            m_Messages[lViewHandle + " " + lMessage] = new string[] { strParam1, strParam2 };
+            if ( lMessage != FUN_SET_TRADE_DATE || !m_Views.TryGetValue( lViewHandle, out view ) || view.TradeDate == strParam1 )
+            {
+               return;
+            }
+            view.TradeDate = strParam1;
+            if ( view.Cycle != CycleMinuteTk )
+            {
+               return;
+            }
+         }
+         RequestHistory( view );
       }
 
       /// <summary>
@@ -197,11 +339,15 @@ namespace FINANCEPRICELib
       public void GetFrameMessage2( int lViewHandle, int lMessage, ref string pStr1, ref string pSubRet )
       {
          string[] param;
-         if ( m_Messages.TryGetValue( lViewHandle + " " + lMessage, out param ) )
+         lock ( m_Sync )
          {
-            pStr1 = param[0];
-            pSubRet = param[1];
+            if ( !m_Messages.TryGetValue( lViewHandle + " " + lMessage, out param ) )
+            {
+               return;
+            }
          }
+         pStr1 = param[0];
+         pSubRet = param[1];
       }
 
       #endregion
@@ -210,8 +356,10 @@ namespace FINANCEPRICELib
 
       /// <summary>
       /// Keeps a history reply as received, replacing the previous one of the same exchange,
-      /// ware and cycle. Header as QuoteChartManager.ResponseHistoryData reads it: byte 0 the
-      /// request type (cycle + '0'), byte 1 the exchange, bytes 2-7 the ware code.
+      /// ware and cycle (a time-share: and the same date of its first bar). Header as
+      /// QuoteChartManager.ResponseHistoryData reads it: byte 0 the request type (cycle + '0'),
+      /// byte 1 the exchange, bytes 2-7 the ware code. Then repaints the views showing it and
+      /// asks for their mines.
       /// </summary>
       public void ResponseHistoryPrice( byte[] pData, int lLength )
       {
@@ -224,18 +372,53 @@ namespace FINANCEPRICELib
          int cycle = data[0] - '0';
          int exchange = data[1];
          string ware = Encoding.UTF8.GetString( data, 2, 6 ).Trim( ' ', '\0' );
-         m_History[HistoryKey( exchange, ware, cycle )] = data;
+         int bars = BarCount( data );
+         List<int> views = new List<int>();
+         lock ( m_Sync )
+         {
+            m_History[HistoryKey( exchange, ware, cycle, string.Empty )] = data;
+            if ( cycle == CycleMinuteTk && bars > 0 )
+            {
+               m_History[HistoryKey( exchange, ware, cycle, BarTime( data, 0 ).ToString( "yyyyMMdd" ) )] = data;
+            }
+            foreach ( KeyValuePair<int, ChartView> view in m_Views )
+            {
+               if ( History( view.Value ) == data )
+               {
+                  views.Add( view.Key );
+               }
+            }
+         }
+         foreach ( int view in views )
+         {
+            Repaint( view );
+         }
+         if ( views.Count > 0 && bars > 0 && OnMenuMessage != null )
+         {
+            OnMenuMessage( MSG_OPEN_REQUEST_MINE, 0, exchange, ware, BarTime( data, bars - 1 ).ToString( "yyyyMMddHHmmss" ) + "," + BarTime( data, 0 ).ToString( "yyyyMMddHHmmss" ) );
+         }
       }
 
       /// <summary>
-      /// Hands back the history reply held for the exchange, ware and cycle (the whole reply,
-      /// header included, as a byte[]) and its number of bars; null and 0 when none is held.
-      /// The time bounds are not applied.
+      /// Hands back the history reply held for the view (or, for another view handle, for the
+      /// exchange, ware and cycle): the whole reply, header included, as a byte[], and its number
+      /// of bars; null and 0 when none is held. The time bounds are not applied.
       /// </summary>
       public void ExportHistoryPrice( int lViewHandle, int lExchangeCode, string strWare, string strEndTime, string strStartTime, int lCycle, ref object pData, ref int pCount )
       {
          byte[] data;
-         m_History.TryGetValue( HistoryKey( lExchangeCode, strWare, lCycle ), out data );
+         lock ( m_Sync )
+         {
+            ChartView view;
+            if ( m_Views.TryGetValue( lViewHandle, out view ) && view.Exchange == lExchangeCode && view.Ware == strWare && view.Cycle == lCycle )
+            {
+               data = History( view );
+            }
+            else
+            {
+               m_History.TryGetValue( HistoryKey( lExchangeCode, strWare, lCycle, string.Empty ), out data );
+            }
+         }
          pData = data;
          pCount = BarCount( data );
       }
@@ -256,7 +439,22 @@ namespace FINANCEPRICELib
          tick.AskSize = dbAskSize;
          tick.Time = strTime;
          tick.Amount = dbAmount;
-         m_Ticks[lExchangeCode + " " + strWare] = tick;
+         List<int> views = new List<int>();
+         lock ( m_Sync )
+         {
+            m_Ticks[lExchangeCode + " " + strWare] = tick;
+            foreach ( KeyValuePair<int, ChartView> view in m_Views )
+            {
+               if ( view.Value.Exchange == lExchangeCode && view.Value.Ware == strWare )
+               {
+                  views.Add( view.Key );
+               }
+            }
+         }
+         foreach ( int view in views )
+         {
+            Repaint( view );
+         }
       }
 
       /// <summary>
@@ -275,11 +473,15 @@ namespace FINANCEPRICELib
          detail.AllotPrice = dbAllotPrice;
          detail.TrunPShare = dbTrunPShare;
          string key = lExchangeCode + " " + strWare;
-         if ( !m_DataChanges.ContainsKey( key ) )
+         lock ( m_Sync )
          {
-            m_DataChanges.Add( key, new List<DataChangeDetail>() );
+            if ( !m_DataChanges.ContainsKey( key ) )
+            {
+               m_DataChanges.Add( key, new List<DataChangeDetail>() );
+            }
+            m_DataChanges[key].RemoveAll( d => d.Time == bstrTime );
+            m_DataChanges[key].Add( detail );
          }
-         m_DataChanges[key].Add( detail );
       }
 
       /// <summary>
@@ -293,63 +495,92 @@ namespace FINANCEPRICELib
          mine.Time = strTime;
          mine.Title = strTitle;
          string key = lExchangeCode + " " + strWare;
-         if ( !m_Mines.ContainsKey( key ) )
+         lock ( m_Sync )
          {
-            m_Mines.Add( key, new List<MineInfo>() );
+            if ( !m_Mines.ContainsKey( key ) )
+            {
+               m_Mines.Add( key, new List<MineInfo>() );
+            }
+            m_Mines[key].RemoveAll( m => m.Id == strId );
+            m_Mines[key].Add( mine );
          }
-         m_Mines[key].RemoveAll( m => m.Id == strId );
-         m_Mines[key].Add( mine );
       }
 
       #endregion
 
       /// <summary>
       /// What the chart holds for one view, as plain text lines:
-      /// Goods (exchange, code, name), Cycle, Bars (bars and bytes of the history reply held),
-      /// Last bar (time of the last bar: its first 4 bytes as seconds since 1970-01-01 08:00,
-      /// read as ResponseHistoryData reads the first), Last tick (last price and time).
+      /// Goods (exchange, code, name), Cycle (a time-share: and its trade date), Bars (bars and
+      /// bytes of the history reply held), Last bar (time of the last bar: its first 4 bytes as
+      /// seconds since 1970-01-01 08:00, read as ResponseHistoryData reads the first; and its
+      /// close), Last tick (last price and time), Mines and adjustments (how many of the ware).
       /// Empty for an unknown view.
       /// </summary>
       public string GetViewSummary( int lViewHandle )
       {
-         ChartView view;
-         if ( !m_Views.TryGetValue( lViewHandle, out view ) )
+         lock ( m_Sync )
          {
-            return string.Empty;
-         }
-         string name;
-         m_WareNames.TryGetValue( view.Ware, out name );
-         byte[] data;
-         m_History.TryGetValue( HistoryKey( view.Exchange, view.Ware, view.Cycle ), out data );
-         int bars = BarCount( data );
-         TickPrice tick;
-         m_Ticks.TryGetValue( view.Exchange + " " + view.Ware, out tick );
+            ChartView view;
+            if ( !m_Views.TryGetValue( lViewHandle, out view ) )
+            {
+               return string.Empty;
+            }
+            string name;
+            m_WareNames.TryGetValue( view.Ware, out name );
+            byte[] data = History( view );
+            int bars = BarCount( data );
+            string key = view.Exchange + " " + view.Ware;
+            TickPrice tick;
+            m_Ticks.TryGetValue( key, out tick );
+            List<MineInfo> mines;
+            m_Mines.TryGetValue( key, out mines );
+            List<DataChangeDetail> changes;
+            m_DataChanges.TryGetValue( key, out changes );
 
-         StringBuilder text = new StringBuilder();
-         text.AppendLine( "Goods: " + view.Exchange + " " + view.Ware + " " + name );
-         text.AppendLine( "Cycle: " + view.Cycle );
-         text.AppendLine( "Bars: " + bars + " (" + ( data == null ? 0 : data.Length ) + " bytes)" );
-         if ( bars > 0 )
-         {
-            int seconds = BitConverter.ToInt32( data, HistoryHeaderLength + ( bars - 1 ) * HistoryBarLength );
-            text.AppendLine( "Last bar: " + new DateTime( 1970, 1, 1, 8, 0, 0 ).AddSeconds( seconds ).ToString( "yyyy-MM-dd HH:mm:ss" ) );
+            StringBuilder text = new StringBuilder();
+            text.AppendLine( "Goods: " + view.Exchange + " " + view.Ware + " " + name );
+            text.AppendLine( "Cycle: " + view.Cycle + ( view.Cycle == CycleMinuteTk && view.TradeDate != null ? " " + view.TradeDate : "" ) );
+            text.AppendLine( "Bars: " + bars + " (" + ( data == null ? 0 : data.Length ) + " bytes)" );
+            if ( bars > 0 )
+            {
+               int offset = HistoryHeaderLength + ( bars - 1 ) * HistoryBarLength;
+               text.AppendLine( "Last bar: " + BarTime( data, bars - 1 ).ToString( "yyyy-MM-dd HH:mm:ss" ) + " close " + BitConverter.ToSingle( data, offset + 16 ) );
+            }
+            else
+            {
+               text.AppendLine( "Last bar: -" );
+            }
+            text.AppendLine( "Last tick: " + ( tick == null ? "-" : tick.Last + " " + tick.Time ) );
+            text.Append( "Mines: " + ( mines == null ? 0 : mines.Count ) + ", adjustments: " + ( changes == null ? 0 : changes.Count ) );
+            return text.ToString();
          }
-         else
-         {
-            text.AppendLine( "Last bar: -" );
-         }
-         text.Append( "Last tick: " + ( tick == null ? "-" : tick.Last + " " + tick.Time ) );
-         return text.ToString();
       }
 
-      private static string HistoryKey( int exchange, string ware, int cycle )
+      /// <summary>
+      /// The history held for the view (under m_Sync): a time-share view with a trade date that
+      /// day's, else the latest of its exchange, ware and cycle.
+      /// </summary>
+      private byte[] History( ChartView view )
       {
-         return exchange + " " + ware + " " + cycle;
+         byte[] data;
+         string date = view.Cycle == CycleMinuteTk && view.TradeDate != null ? view.TradeDate : string.Empty;
+         m_History.TryGetValue( HistoryKey( view.Exchange, view.Ware, view.Cycle, date ), out data );
+         return data;
+      }
+
+      private static string HistoryKey( int exchange, string ware, int cycle, string date )
+      {
+         return exchange + " " + ware + " " + cycle + " " + date;
       }
 
       private static int BarCount( byte[] data )
       {
          return data == null ? 0 : ( data.Length - HistoryHeaderLength ) / HistoryBarLength;
+      }
+
+      private static DateTime BarTime( byte[] data, int bar )
+      {
+         return BarTimeBase.AddSeconds( BitConverter.ToInt32( data, HistoryHeaderLength + bar * HistoryBarLength ) );
       }
    }
 }

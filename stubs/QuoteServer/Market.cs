@@ -5,7 +5,8 @@
 // of the previous close (whole price steps, MiniFluct), within 10% of the previous close, and adds
 // to the day's volume and turnover. The ticks sent to
 // the quote links (QuoteTik, the QuoteTikPart fields LinkerManager.ComboTikQuote reads) are made
-// from these prices, and the rankings sort the goods on them.
+// from these prices (five levels of the book with volumes and, for Hong Kong, order counts; a trade's
+// volume and direction, and for a futures trade its nature), and the rankings sort the goods on them.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -37,6 +38,9 @@ namespace QuoteServer
       public decimal TotalTurnover;
       public string Direction = "B";
       public int OpenInterest;
+      /// <summary>期货成交性质（FuturesNature 的字符）：持仓增为开仓，减为平仓，不变为换手；买方成交（B）为多开、空平、多换，
+      /// 卖方成交（S）为空开、多平、空换</summary>
+      public string Nature = "";
 
       /// <summary>排行的字段值（QuoteSortColumn 编号：10 涨跌幅、11 最新、12 涨跌、14 总量、15 现手、17 开盘、
       /// 18 昨收、19 最高、20 最低、21 总额、22 振幅、29 买价、30 卖价），其它为 0</summary>
@@ -187,7 +191,10 @@ namespace QuoteServer
             goods.TotalTurnover += goods.Volume * price;
             if ( goods.Sort == 25 )
             {
-               goods.OpenInterest += m_Random.Next( -5, 6 );
+               int change = m_Random.Next( -5, 6 );
+               goods.OpenInterest += change;
+               bool buyer = goods.Direction == "B";
+               goods.Nature = change > 0 ? ( buyer ? "C" : "D" ) : change < 0 ? ( buyer ? "F" : "E" ) : ( buyer ? "G" : "H" );
             }
             return ToTik( goods, true );
          }
@@ -227,6 +234,10 @@ namespace QuoteServer
          {
             tik.Fields[QuoteTikPart.Volume] = goods.Volume;
             tik.Fields[QuoteTikPart.DirectionTag] = goods.Direction;
+            if ( goods.Sort == 25 )
+            {
+               tik.Fields[QuoteTikPart.Nature] = goods.Nature;
+            }
          }
          return tik;
       }

@@ -41,6 +41,8 @@ namespace QuoteServer
          RequestHandlers.Register( Dispatcher );
          PushHandlers.Register( Dispatcher );
          NewsHandlers.Register( Dispatcher );
+         HistoryHandlers.Register( Dispatcher );
+         BrokerHandlers.Register( Dispatcher );
       }
 
       public ServerSettings Settings { get; private set; }

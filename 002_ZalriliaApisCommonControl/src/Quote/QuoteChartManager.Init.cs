@@ -35,5 +35,16 @@ namespace Zalrilia.Apis.CommonControl.Quote
          }
          return FinanceChart.GetViewSummary( viewHandle );
       }
+
+      /// <summary>
+      /// A click on a view's menu, handed to the chart (the chart stand-in has no mouse: a host's
+      /// menu gives it the click this way). The chart answers as for its own click, through
+      /// the menu-message handler above (View_ZOOM_IN/OUT, Add/DeleteFromCustomBoard,
+      /// OpenKLineNode, OpenClickExportData).
+      /// </summary>
+      public static void MenuClick( int viewHandle, UserDefineWindowsMessage message )
+      {
+         FinanceChart.TakeMenuClick( viewHandle, (int)message );
+      }
    }
 }

@@ -7,6 +7,8 @@ namespace Zalrilia.Apis.Data
    /// int values: configuration files (PriceQuote@Code, GoodsGroup@Category) and
    /// QuoteCategoryManager.GetCategory (4 stock, 5 index, 7 futures, 10 warrants, 12 warrants/CBBC,
    /// 13 CBBC, 14 futures option; 3 is the fallback for a sort no header lists) use the numbers.
+   /// A control's own name for a configured category is an alias of it (W, WNT, WarrantCategory =
+   /// Warrants; BB, CBCB = Cbbc; EqHkGoods = Stock), so the goods of that category take its layout.
    /// </summary>
    public enum QuoteCategory
    {
@@ -68,12 +70,12 @@ namespace Zalrilia.Apis.Data
       SpecialGroup = 35,
 
       // 港股（HKPriceCard / HKFinancePanel / PriceGoodsValue）
-      /// <summary>权证</summary>
-      W = 40,
+      /// <summary>权证: the HK warrants' category (Warrants), so HKPriceCard shows them in its warrant layout</summary>
+      W = Warrants,
       /// <summary>衍生权证</summary>
       DW = 41,
-      /// <summary>牛熊证</summary>
-      BB = 42,
+      /// <summary>牛熊证: the CBBCs' category (Cbbc), HKPriceCard's call price layout</summary>
+      BB = Cbbc,
       /// <summary>指数权证</summary>
       IW = 43,
       /// <summary>股票</summary>
@@ -86,10 +88,10 @@ namespace Zalrilia.Apis.Data
       BWRT = 47,
       /// <summary>单位信托</summary>
       UT = 48,
-      /// <summary>权证</summary>
-      WNT = 49,
-      /// <summary>牛熊证</summary>
-      CBCB = 50,
+      /// <summary>权证: the HK warrants' category (Warrants), HKFinancePanel's warrant layout</summary>
+      WNT = Warrants,
+      /// <summary>牛熊证: the CBBCs' category (Cbbc), HKFinancePanel's warrant layout</summary>
+      CBCB = Cbbc,
       /// <summary>指数权证</summary>
       IWNT = 51,
       /// <summary>衍生权证</summary>
@@ -162,8 +164,8 @@ namespace Zalrilia.Apis.Data
       GoldCategory = 97,
       /// <summary>其他</summary>
       OtherCategory = 98,
-      /// <summary>权证</summary>
-      WarrantCategory = 99,
+      /// <summary>权证: the warrants' category (Warrants), PriceChangeView's volume and direction columns</summary>
+      WarrantCategory = Warrants,
       /// <summary>自定义期货</summary>
       DefinitionFutures = 100,
       /// <summary>期权</summary>
@@ -180,8 +182,8 @@ namespace Zalrilia.Apis.Data
       HscGoods = 112,
       /// <summary>国企指数</summary>
       HscIndex = 113,
-      /// <summary>港股</summary>
-      EqHkGoods = 114,
+      /// <summary>港股: the stocks' category (Stock); the detail window asks for the broker queue of Hong Kong goods only</summary>
+      EqHkGoods = Stock,
       /// <summary>恒指远期</summary>
       HsiJkForward = 115,
    }

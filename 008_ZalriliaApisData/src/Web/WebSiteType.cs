@@ -4,13 +4,15 @@ namespace Zalrilia.Apis.Data
 {
    /// <summary>
    /// 资讯网页的种类（InfoManager 按它打开页面，InformationForm 按它处理按键）。
+   /// 0 names none: an InformationForm whose CurrentSiteType InfoManager leaves unset (every page
+   /// but the F10/F11 ones) takes no stock lookup for a typed key.
    /// </summary>
    public enum WebSiteType
    {
       /// <summary>
       /// A 股 F10
       /// </summary>
-      ASharesF10,
+      ASharesF10 = 1,
       /// <summary>
       /// 港股 F10
       /// </summary>

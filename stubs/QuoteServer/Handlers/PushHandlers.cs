@@ -4,9 +4,10 @@
 // date ('T'), the open/close times ('O') and the exchange changes ('R') as HistoryQuote2 packets
 // (the layouts LinkerManager.netLinkers_HisQuoteMsg reads), then the quote control (HQControl,
 // 128 bytes) and reckon (HQControlReckon, 132 bytes) messages (the layouts
-// NetLinker.ResolverQuoteControl reads). They are pushed when a quote link has asked for its quote
-// permission (its first request after connecting, QuoteHandlers) and on the trading-date request
-// (ReqHisQuote.ReqQuoteExchangeDate, which the client sends on link 999).
+// NetLinker.ResolverQuoteControl reads). Those of the nominal exchange's groups (Nominal="true") are
+// pushed on the trading-date request (ReqHisQuote.ReqQuoteExchangeDate, which the client sends only
+// on link 999, the nominal quote link), those of the other groups when a quote link has asked for its
+// quote permission (its first request after connecting, QuoteHandlers).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -38,19 +39,25 @@ namespace QuoteServer.Handlers
          dispatcher.Add( (int)ControlFunction.HistoryMerge30SecondQuote, ReqQuoteExchangeDate, ExchangeDate );
       }
 
-      /// <summary>交易日请求（不带数据）：推送全部</summary>
+      /// <summary>交易日请求（不带数据，名义行情链路发出）：推送名义交易所的品种组</summary>
       private static void ExchangeDate( Session session, Datagram datagram )
       {
-         Push( session );
+         Push( session, "Groups/Group[@Nominal='true']" );
+      }
+
+      /// <summary>行情权限之后：推送名义交易所以外的品种组</summary>
+      public static void Push( Session session )
+      {
+         Push( session, "Groups/Group[not(@Nominal='true')]" );
       }
 
       /// <summary>
       /// 推送交易日、各品种组的开收盘与交易所变动，再推送各交易所的行情控制和各品种组的计价控制：
       /// 品种组及其开盘、收盘、清算时刻（hhmm）取自 goods.xml 的 Groups（Market.Data）
       /// </summary>
-      public static void Push( Session session )
+      private static void Push( Session session, string path )
       {
-         XmlNodeList groups = Market.Of( session.Server ).Data.SelectNodes( "Groups/Group" );
+         XmlNodeList groups = Market.Of( session.Server ).Data.SelectNodes( path );
          DateTime now = DateTime.Now;
          DateTime date = TradeDate( now );
 

@@ -76,11 +76,15 @@ namespace QuoteServer.Handlers
          AddUserField( row, server, user, "UserGroupCode", FieldValueType.String );
          AddUserField( row, server, user, "Hq", FieldValueType.String );
          row.Add( new XmlFieldValue( "HqCheck", FieldValueType.String, server.GetCheckCode( user ) ) );
-         row.Add( new XmlFieldValue( "Server", FieldValueType.String, ServerList( server ) ) );
+         row.Add( new XmlFieldValue( "Server", FieldValueType.String, ServerList( server, user ) ) );
          AddUserField( row, server, user, "IMenu", FieldValueType.Int );
          AddUserField( row, server, user, "Mod", FieldValueType.String );
          AddUserField( row, server, user, "NewsMod", FieldValueType.String );
          AddUserField( row, server, user, "ExpireDate", FieldValueType.Datetime );
+         // 报价交易：名义交易所、其标签名与交易系统的注册表位置
+         AddUserField( row, server, user, "TradeExchangeCode", FieldValueType.String );
+         AddUserField( row, server, user, "TradeHqName", FieldValueType.String );
+         AddUserField( row, server, user, "Position", FieldValueType.String );
          row.Add( new XmlFieldValue( "ServerTime", FieldValueType.Datetime, DateTime.Now ) );
          return row;
       }
@@ -106,14 +110,19 @@ namespace QuoteServer.Handlers
       }
 
       /// <summary>
-      /// 服务器列表 "类型_地址:端口_级别_名称,..."：logon.xml 的各 Server 项，地址与端口缺省为本服务器的
+      /// 服务器列表 "类型_地址:端口_级别_名称,..."：logon.xml 的各 Server 项，地址与端口缺省为本服务器的；
+      /// 名义行情服务器（Undefined）只给有名义交易所（TradeExchangeCode）的用户
       /// </summary>
-      private static string ServerList( Server server )
+      private static string ServerList( Server server, string user )
       {
          StringBuilder list = new StringBuilder();
          foreach ( XmlElement element in server.Logon.DocumentElement.SelectNodes( "Server" ) )
          {
             ServerType type = (ServerType)Enum.Parse( typeof( ServerType ), element.GetAttribute( "Type" ) );
+            if ( type == ServerType.Undefined && server.Users.Get( user, "TradeExchangeCode" ) == null )
+            {
+               continue;
+            }
             string host = element.HasAttribute( "Host" ) ? element.GetAttribute( "Host" ) : "{host}";
             string port = element.HasAttribute( "Port" ) ? element.GetAttribute( "Port" ) : "{port}";
             string level = element.HasAttribute( "Level" ) ? element.GetAttribute( "Level" ) : ( (int)ServerLevel.Basal ).ToString();
