@@ -25,7 +25,7 @@ namespace Zalrilia.Apis
    /// <item>Its right-click menu changes the cycle (分时, K线, 日线) and hands the other clicks to the
    /// engine (QuoteChartManager.MenuClick), whose menu messages come back as QuoteChartManager's
    /// events; the window acts on those it raised: 历史分时 (a K-line node: the day's minute ticks
-   /// in HistoryMinuteTikForm), 放大/缩小 (the window maximized/restored), 加入自选股/从自选股删除
+   /// in HistoryMinuteTikForm), 放大/缩小 (the window filling the screen, or back), 加入自选股/从自选股删除
    /// (the ZXG plate), 导出数据 (the view's history as a text file, Export\ beside the
    /// program).</item>
    /// </list>
@@ -45,6 +45,10 @@ namespace Zalrilia.Apis
       /// this window's to act on.
       /// </summary>
       private bool m_Clicking;
+      /// <summary>
+      /// The window's bounds before 放大 (empty when not zoomed in).
+      /// </summary>
+      private Rectangle m_NormalBounds;
 
       internal QuoteChart quoteChart1;
       internal ContextMenuStrip chartMenu;
@@ -242,19 +246,28 @@ namespace Zalrilia.Apis
          form.Activate();
       }
 
+      /// <summary>
+      /// 放大: the window fills the screen's working area (as maximized, also where no window
+      /// manager maximizes).
+      /// </summary>
       private void QuoteChartManager_ViewZoomIn( object sender, WareInfoArgs e )
       {
-         if ( m_Clicking )
+         if ( m_Clicking && m_NormalBounds.IsEmpty )
          {
-            WindowState = FormWindowState.Maximized;
+            m_NormalBounds = Bounds;
+            Bounds = Screen.FromControl( this ).WorkingArea;
          }
       }
 
+      /// <summary>
+      /// 缩小: the window's size and place before 放大.
+      /// </summary>
       private void QuoteChartManager_ViewZoomOut( object sender, WareInfoArgs e )
       {
-         if ( m_Clicking )
+         if ( m_Clicking && !m_NormalBounds.IsEmpty )
          {
-            WindowState = FormWindowState.Normal;
+            Bounds = m_NormalBounds;
+            m_NormalBounds = Rectangle.Empty;
          }
       }
 

@@ -78,7 +78,18 @@ namespace Zalrilia.Apis
          QuoteFeed.GoodsUpdated += new EventHandler<GoodsUpdatedEventArgs>( QuoteFeed_GoodsUpdated );
          LinkerManager.HisResponse += new EventHandler<ResponseEventArgs>( LinkerManager_HisResponse );
          m_Main.GoodsDataReceived += new EventHandler<QuoteGoodsEventArgs>( Main_GoodsDataReceived );
-         ShowGoods( goods );
+         m_Goods = goods;
+         AddChartButton();
+      }
+
+      /// <summary>
+      /// The goods is shown once the window has its handle (the replies to its requests are shown
+      /// on the window's thread).
+      /// </summary>
+      protected override void OnLoad( EventArgs e )
+      {
+         base.OnLoad( e );
+         ShowGoods( m_Goods );
       }
 
       /// <summary>
@@ -385,6 +396,30 @@ namespace Zalrilia.Apis
          TradeDetailForm form = new TradeDetailForm( goods );
          form.Owner = this;
          form.Show();
+      }
+
+      /// <summary>
+      /// 图表: a strip along the top whose button (or F5) opens the chart window of the goods shown
+      /// (ChartForm).
+      /// </summary>
+      private void AddChartButton()
+      {
+         ToolStrip strip = new ToolStrip();
+         strip.Dock = DockStyle.Top;
+         strip.GripStyle = ToolStripGripStyle.Hidden;
+         ToolStripButton chart = new ToolStripButton( "图表 (F5)" );
+         chart.Click += delegate { ChartForm.Open( m_Goods ); };
+         strip.Items.Add( chart );
+         Controls.Add( strip );
+         this.KeyPreview = true;
+         this.KeyDown += delegate( object sender, KeyEventArgs e )
+         {
+            if ( e.KeyCode == Keys.F5 )
+            {
+               e.Handled = true;
+               ChartForm.Open( m_Goods );
+            }
+         };
       }
 
       protected override void OnFormClosed( FormClosedEventArgs e )
