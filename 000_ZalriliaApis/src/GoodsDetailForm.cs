@@ -51,14 +51,14 @@ namespace Zalrilia.Apis
       private readonly bool m_HK;
       private QuoteGoods m_Goods;
 
-      private PricePanel pricePanel;
+      internal PricePanel pricePanel;
 
-      private HKPriceCard hkPriceCard;
-      private HKPriceBoard hkPriceBoard;
-      private PriceBrokerOrder brokerOrder;
-      private PriceChangeView changeView;
-      private HKFinancePanel financePanel;
-      private HKRelevance relevance;
+      internal HKPriceCard hkPriceCard;
+      internal HKPriceBoard hkPriceBoard;
+      internal PriceBrokerOrder brokerOrder;
+      internal PriceChangeView changeView;
+      internal HKFinancePanel financePanel;
+      internal HKRelevance relevance;
 
       private GoodsDetailForm( MainForm main, QuoteGoods goods )
       {

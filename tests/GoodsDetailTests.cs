@@ -1,0 +1,219 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+using Zalrilia.Apis;
+using Zalrilia.Apis.CommonControl;
+using Zalrilia.Apis.CommonControl.Quote;
+using Zalrilia.Apis.Data;
+using Zalrilia.Apis.Data.CommResponse;
+using Zalrilia.Apis.QuoteList;
+
+namespace Zalrilia.Tests
+{
+   /// <summary>
+   /// The goods detail window (GoodsDetailForm) opened from the quote list of the main window, fed
+   /// by the stand-in server: logged in as demo, the HK list open.
+   /// </summary>
+   [Collection( "LinkerManager" )]
+   public class GoodsDetailTests : IDisposable
+   {
+      private readonly MainForm m_Main;
+
+      public GoodsDetailTests()
+      {
+         QuoteCategoryManager.Default.Clear();
+         QuoteCategoryManager.CurrentSource.Clear();
+         UserCustomConfig menu = Program.LoadConfig();
+         Assert.Equal( LogOnState.Success, SessionTests.Login( SessionTests.StartServer(), "demo", "demo123" ) );
+         QuoteCategoryManager.CustomPlate = null;
+         m_Main = new MainForm( "demo", menu );
+         m_Main.Show();
+         Assert.True( WaitFor( delegate { return QuoteCategoryManager.CustomPlate != null && BrokerManager.Brokers.Contains( "1011" ) && m_Main.LinkStatusText.Contains( "港股行情:已连接" ); } ) );
+      }
+
+      public void Dispose()
+      {
+         foreach ( Form form in new List<Form>( OpenForms() ) )
+         {
+            if ( form != m_Main )
+            {
+               form.Close();
+            }
+         }
+         m_Main.Close();
+         QuoteServer.QuoteServerHost.Stop();
+      }
+
+      [Fact]
+      public void OpeningAHKGoodsFillsTheCardFromItsGoods()
+      {
+         GoodsDetailForm form = OpenFromList( "00700" );
+         QuoteGoods goods = form.Goods;
+         TextTableView card = Table( form.hkPriceCard, "textTableView1" );
+         Assert.Equal( "腾讯控股(00700)", card.Text );
+         Assert.True( WaitFor( delegate { return goods.Last != 0 && card.Rows[0].Cells[1].Text == PriceSources.PriceFormat( goods.Last, goods ); } ) );
+         Assert.Equal( "385.600", card.Rows[4].Cells[1].Text );
+         Assert.Equal( PriceSources.VolumeFormat( goods.TotalVolume, goods ), card.Rows[9].Cells[1].Text );
+         // the financial data of the goods list (HKFinancePanel, EPS)
+         Assert.Equal( "11.39", Table( form.financePanel, "textTableView1" ).Rows[2].Cells[1].Text );
+      }
+
+      [Fact]
+      public void APushedTickUpdatesTheBoardAndTheTimeAndSales()
+      {
+         GoodsDetailForm form = OpenFromList( "00700" );
+         QuoteGoods goods = form.Goods;
+         Assert.True( WaitFor( delegate { return goods.Time != DateTime.MinValue; } ) );
+         long volume = goods.TotalVolume;
+         Assert.True( WaitFor( delegate { return goods.TotalVolume > volume; } ) );
+         TextTableView board = Table( form.hkPriceBoard, "textTableView1" );
+         Assert.Equal( PriceSources.AmountFormat( goods.Bid, goods ), board.Rows[0].Cells[0].Text );
+         for ( int level = 0; level < 5; level++ )
+         {
+            Assert.Equal( Level( goods, goods.BidList[level] ), board.Rows[2 + level].Cells[0].Text );
+            Assert.Equal( Level( goods, goods.AskList[level] ), board.Rows[2 + level].Cells[1].Text );
+         }
+         GoodsChangeDetail last = form.changeView.DataSource[form.changeView.DataSource.Count - 1];
+         Assert.Equal( goods.Last, last.Price );
+         Assert.Equal( goods.Volume, last.Volume );
+      }
+
+      [Fact]
+      public void TheBrokerQueueShowsTheRanksTheServerSent()
+      {
+         GoodsDetailForm form = OpenFromList( "00700" );
+         QuoteGoods goods = form.Goods;
+         Assert.True( WaitFor( delegate { return goods.BidBroker != null; } ) );
+         Assert.Equal( Ranks( goods.BidBroker, '-' ), Shown( Table( form.brokerOrder, "textTableView1" ) ) );
+         Assert.Equal( Ranks( goods.AskBroker, '+' ), Shown( Table( form.brokerOrder, "textTableView3" ) ) );
+         // the brokers are those of the broker list
+         Broker first = new List<Broker>( goods.BidBroker[""] )[0];
+         Assert.Same( BrokerManager.Brokers[first.Code], first );
+      }
+
+      [Fact]
+      public void TheBrokerReplyGivesEachTierItsKey()
+      {
+         byte[] reply = { (byte)'t', 81, (byte)'1', (byte)'2', 0, 2, 1, (byte)'1', (byte)'0', (byte)'1', (byte)'1', 0, 1, (byte)'9', 0, 1, 1, (byte)'1', (byte)'0', (byte)'2', (byte)'7', 0 };
+         string id;
+         BrokerOrderRank bid;
+         BrokerOrderRank ask;
+         GoodsDetailForm.ReadBrokers( reply, out id, out bid, out ask );
+         Assert.Equal( "81 12", id );
+         Assert.Equal( new string[] { "1011|甲银证券", "-1s|rank", "9|" }, Ranks( bid, '-' ).ToArray() );
+         Assert.Equal( new string[] { "1027|乙证券" }, Ranks( ask, '+' ).ToArray() );
+      }
+
+      [Fact]
+      public void ARelatedGoodsClickedIsShownWithItsWarrantData()
+      {
+         GoodsDetailForm form = OpenFromList( "00700" );
+         Assert.True( WaitFor( delegate { return form.Goods.BidBroker != null; } ) );
+         Button call = FindButton( form.relevance, "13579" );
+         call.PerformClick();
+         Assert.Equal( "13579", form.Goods.GoodsCode );
+         Assert.Equal( "腾讯甲银购A(13579)", Table( form.hkPriceCard, "textTableView1" ).Text );
+         // the warrant has no broker queue; its exercise price from the warrant data
+         Assert.Empty( Shown( Table( form.brokerOrder, "textTableView1" ) ) );
+         Assert.True( WaitFor( delegate { return Table( form.financePanel, "textTableView1" ).Rows[0].Cells[5].Text == "420.00"; } ) );
+      }
+
+      private GoodsDetailForm OpenFromList( string code )
+      {
+         QuoteGrid grid = QuoteListManager.OpenQuoteListByPlateName( "港股" ).quoteGrid1.Grid;
+         m_Main.ShowQuoteList( (QuoteListForm)grid.FindForm() );
+         int handle = 0;
+         while ( ( (QuoteGoods)grid.GetRow( handle ) ).GoodsCode != code )
+         {
+            handle++;
+         }
+         grid.FocusedRowHandle = handle;
+         typeof( QuoteGrid ).GetMethod( "gridView1_KeyPress", BindingFlags.NonPublic | BindingFlags.Instance ).Invoke( grid, new object[] { null, new KeyPressEventArgs( '\r' ) } );
+         foreach ( Form form in OpenForms() )
+         {
+            if ( form is GoodsDetailForm && ( (GoodsDetailForm)form ).Goods.GoodsCode == code )
+            {
+               return (GoodsDetailForm)form;
+            }
+         }
+         throw new InvalidOperationException( "no detail window" );
+      }
+
+      private static string Level( QuoteGoods goods, Zalrilia.Apis.Quote.PriceLevel level )
+      {
+         return PriceSources.VolumeFormat( level.Volume, goods ) + " " + level.Order.ToString().PadLeft( 3, ' ' );
+      }
+
+      /// <summary>The rows PriceBrokerOrder should show: per tier its separator ("-ns|rank") and brokers ("code|abbreviation").</summary>
+      private static List<string> Ranks( BrokerOrderRank rank, char sign )
+      {
+         List<string> rows = new List<string>();
+         for ( int i = 0; i < rank.RankCount; i++ )
+         {
+            string key = i == 0 ? "" : sign + i.ToString() + "s";
+            if ( i > 0 )
+            {
+               rows.Add( key + "|rank" );
+            }
+            foreach ( Broker broker in rank[key] )
+            {
+               rows.Add( broker.Code + "|" + broker.Abbreviation );
+            }
+         }
+         return rows;
+      }
+
+      private static List<string> Shown( TextTableView table )
+      {
+         List<string> rows = new List<string>();
+         foreach ( TextTableViewRow row in table.Rows )
+         {
+            if ( row.Height > 0 )
+            {
+               rows.Add( row.Cells[0].Text + "|" + row.Cells[1].Text );
+            }
+         }
+         return rows;
+      }
+
+      private static TextTableView Table( Control control, string field )
+      {
+         return (TextTableView)control.GetType().GetField( field, BindingFlags.NonPublic | BindingFlags.Instance ).GetValue( control );
+      }
+
+      private static Button FindButton( Control parent, string text )
+      {
+         foreach ( Control control in parent.Controls )
+         {
+            Button found = control is Button && control.Text == text ? (Button)control : FindButton( control, text );
+            if ( found != null )
+            {
+               return found;
+            }
+         }
+         return null;
+      }
+
+      private static IEnumerable<Form> OpenForms()
+      {
+         foreach ( Form form in Application.OpenForms )
+         {
+            yield return form;
+         }
+      }
+
+      private static bool WaitFor( Func<bool> condition )
+      {
+         DateTime end = DateTime.Now.AddSeconds( 15 );
+         while ( !condition() && DateTime.Now < end )
+         {
+            Application.DoEvents();
+            Thread.Sleep( 20 );
+         }
+         return condition();
+      }
+   }
+}
