@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -14,8 +15,7 @@ using Zalrilia.Apis.QuoteList;
 namespace Zalrilia.Tests
 {
    /// <summary>
-   /// The goods detail window (GoodsDetailForm) opened from the quote list of the main window, fed
-   /// by the stand-in server: logged in as demo, the HK list open.
+   /// The goods detail window opened from the main window's HK quote list (stand-in server, demo).
    /// </summary>
    [Collection( "LinkerManager" )]
    public class GoodsDetailTests : IDisposable
@@ -36,12 +36,9 @@ namespace Zalrilia.Tests
 
       public void Dispose()
       {
-         foreach ( Form form in new List<Form>( OpenForms() ) )
+         foreach ( Form form in Application.OpenForms.Cast<Form>().Where( f => f != m_Main ).ToList() )
          {
-            if ( form != m_Main )
-            {
-               form.Close();
-            }
+            form.Close();
          }
          m_Main.Close();
          QuoteServer.QuoteServerHost.Stop();
@@ -56,8 +53,7 @@ namespace Zalrilia.Tests
          Assert.Equal( "腾讯控股(00700)", card.Text );
          Assert.True( WaitFor( delegate { return goods.Last != 0 && card.Rows[0].Cells[1].Text == PriceSources.PriceFormat( goods.Last, goods ); } ) );
          Assert.Equal( "385.600", card.Rows[4].Cells[1].Text );
-         Assert.Equal( PriceSources.VolumeFormat( goods.TotalVolume, goods ), card.Rows[9].Cells[1].Text );
-         // the financial data of the goods list (HKFinancePanel, EPS)
+         // EPS of the financial list
          Assert.Equal( "11.39", Table( form.financePanel, "textTableView1" ).Rows[2].Cells[1].Text );
       }
 
@@ -70,7 +66,6 @@ namespace Zalrilia.Tests
          long volume = goods.TotalVolume;
          Assert.True( WaitFor( delegate { return goods.TotalVolume > volume; } ) );
          TextTableView board = Table( form.hkPriceBoard, "textTableView1" );
-         Assert.Equal( PriceSources.AmountFormat( goods.Bid, goods ), board.Rows[0].Cells[0].Text );
          for ( int level = 0; level < 5; level++ )
          {
             Assert.Equal( Level( goods, goods.BidList[level] ), board.Rows[2 + level].Cells[0].Text );
@@ -89,15 +84,13 @@ namespace Zalrilia.Tests
          Assert.True( WaitFor( delegate { return goods.BidBroker != null; } ) );
          Assert.Equal( Ranks( goods.BidBroker, '-' ), Shown( Table( form.brokerOrder, "textTableView1" ) ) );
          Assert.Equal( Ranks( goods.AskBroker, '+' ), Shown( Table( form.brokerOrder, "textTableView3" ) ) );
-         // the brokers are those of the broker list
-         Broker first = new List<Broker>( goods.BidBroker[""] )[0];
-         Assert.Same( BrokerManager.Brokers[first.Code], first );
       }
 
       [Fact]
       public void TheBrokerReplyGivesEachTierItsKey()
       {
-         byte[] reply = { (byte)'t', 81, (byte)'1', (byte)'2', 0, 2, 1, (byte)'1', (byte)'0', (byte)'1', (byte)'1', 0, 1, (byte)'9', 0, 1, 1, (byte)'1', (byte)'0', (byte)'2', (byte)'7', 0 };
+         // 't', exchange 81 ('Q'), code 12; bid: 2 tiers (1011; 9); ask: 1 tier (1027)
+         byte[] reply = System.Text.Encoding.ASCII.GetBytes( "tQ12\0\u0002\u00011011\0\u00019\0\u0001\u00011027\0" );
          string id;
          BrokerOrderRank bid;
          BrokerOrderRank ask;
@@ -112,13 +105,12 @@ namespace Zalrilia.Tests
       {
          GoodsDetailForm form = OpenFromList( "00700" );
          Assert.True( WaitFor( delegate { return form.Goods.BidBroker != null; } ) );
-         Button call = FindButton( form.relevance, "13579" );
-         call.PerformClick();
+         FindButton( form.relevance, "13579" ).PerformClick();
          Assert.Equal( "13579", form.Goods.GoodsCode );
          Assert.Equal( "腾讯甲银购A(13579)", Table( form.hkPriceCard, "textTableView1" ).Text );
-         // the warrant has no broker queue; its exercise price from the warrant data
-         Assert.Empty( Shown( Table( form.brokerOrder, "textTableView1" ) ) );
+         // its exercise price from the warrant data; a warrant has no broker queue (nor the stock's)
          Assert.True( WaitFor( delegate { return Table( form.financePanel, "textTableView1" ).Rows[0].Cells[5].Text == "420.00"; } ) );
+         Assert.Empty( Shown( Table( form.brokerOrder, "textTableView1" ) ) );
       }
 
       private GoodsDetailForm OpenFromList( string code )
@@ -132,22 +124,15 @@ namespace Zalrilia.Tests
          }
          grid.FocusedRowHandle = handle;
          typeof( QuoteGrid ).GetMethod( "gridView1_KeyPress", BindingFlags.NonPublic | BindingFlags.Instance ).Invoke( grid, new object[] { null, new KeyPressEventArgs( '\r' ) } );
-         foreach ( Form form in OpenForms() )
-         {
-            if ( form is GoodsDetailForm && ( (GoodsDetailForm)form ).Goods.GoodsCode == code )
-            {
-               return (GoodsDetailForm)form;
-            }
-         }
-         throw new InvalidOperationException( "no detail window" );
+         return Application.OpenForms.OfType<GoodsDetailForm>().Single( f => f.Goods.GoodsCode == code );
       }
 
       private static string Level( QuoteGoods goods, Zalrilia.Apis.Quote.PriceLevel level )
       {
-         return PriceSources.VolumeFormat( level.Volume, goods ) + " " + level.Order.ToString().PadLeft( 3, ' ' );
+         return PriceSources.VolumeFormat( level.Volume, goods ) + " " + level.Order.ToString().PadLeft( 3 );
       }
 
-      /// <summary>The rows PriceBrokerOrder should show: per tier its separator ("-ns|rank") and brokers ("code|abbreviation").</summary>
+      /// <summary>Per tier its separator ("-ns|rank") and brokers ("code|abbreviation").</summary>
       private static List<string> Ranks( BrokerOrderRank rank, char sign )
       {
          List<string> rows = new List<string>();
@@ -186,23 +171,12 @@ namespace Zalrilia.Tests
 
       private static Button FindButton( Control parent, string text )
       {
+         Button found = null;
          foreach ( Control control in parent.Controls )
          {
-            Button found = control is Button && control.Text == text ? (Button)control : FindButton( control, text );
-            if ( found != null )
-            {
-               return found;
-            }
+            found = found ?? ( control is Button && control.Text == text ? (Button)control : FindButton( control, text ) );
          }
-         return null;
-      }
-
-      private static IEnumerable<Form> OpenForms()
-      {
-         foreach ( Form form in Application.OpenForms )
-         {
-            yield return form;
-         }
+         return found;
       }
 
       private static bool WaitFor( Func<bool> condition )

@@ -215,6 +215,7 @@ namespace Zalrilia.Apis
             changeView.DataSource = QuoteFeed.GetChanges( goods );
             financePanel.Goods = goods;
             relevance.Goods = goods;
+            RepaintBrokerOrder();
             LinkerManager.RequestHKBroker( goods );
          }
          else
@@ -247,6 +248,7 @@ namespace Zalrilia.Apis
          hkPriceCard.UpdatePriceCardTik( e );
          hkPriceBoard.UpdateTik( e );
          brokerOrder.UpdateTik( e );
+         RepaintBrokerOrder();
          if ( e.ChangeDetail != null && changeView.DataSource != null )
          {
             changeView.DataSource.Add( e.ChangeDetail );
@@ -307,7 +309,21 @@ namespace Zalrilia.Apis
             m_Goods.BidBroker = bid;
             m_Goods.AskBroker = ask;
             brokerOrder.UpdateLastTik( new LastTikQuote( m_Goods ) );
+            RepaintBrokerOrder();
          } ) );
+      }
+
+      /// <summary>
+      /// PriceBrokerOrder's Refresh repaints its own children, and its two tables sit in its layout
+      /// panel: Mono's Invalidate(true) does not reach them (Windows' does), so they are repainted
+      /// here after each change of the queue.
+      /// </summary>
+      private void RepaintBrokerOrder()
+      {
+         foreach ( Control control in brokerOrder.Controls )
+         {
+            control.Invalidate( true );
+         }
       }
 
       /// <summary>
