@@ -131,7 +131,7 @@ namespace Zalrilia.Tests
                && ( main.TradingStatusText.Contains( "开市" ) || main.TradingStatusText.Contains( "收市" ) ); } ), main.TradingStatusText );
             main.Close();
          }
-         GoodsGroupConfig hk = GroupConfigManager.Configs["81 1"];
+         GoodsGroupConfig hk = GroupConfigManager.Configs["81 11"];
          Assert.Equal( date, hk.TradeDate );
          Assert.Contains( hk.Time, t => t.TradeTimeType == TradeTimeType.OpenPrice && t.DateTime == date.AddHours( 9.5 ) );
          Assert.Contains( hk.Time, t => t.TradeTimeType == TradeTimeType.ClosePrice && t.DateTime == date.AddHours( 16 ) );
@@ -194,7 +194,7 @@ namespace Zalrilia.Tests
          // HK stocks trade 09:30-16:00 on the trading date
          TimeSpan now = DateTime.Now.TimeOfDay;
          bool open = TradeDate() == DateTime.Today && now >= new TimeSpan( 9, 30, 0 ) && now < new TimeSpan( 16, 0, 0 );
-         Assert.Equal( open ? QuoteControlMessage.QuoteOpen : QuoteControlMessage.QuoteClose, reckon.Find( e => e.Goods.ExchangeCode == "81" && e.Goods.Sort == (GoodsType)1 ).Message );
+         Assert.Equal( open ? QuoteControlMessage.QuoteOpen : QuoteControlMessage.QuoteClose, reckon.Find( e => e.Goods.ExchangeCode == "81" && e.Goods.Sort == GoodsType.HKStock ).Message );
       }
 
       /// <summary>The stand-in's trading date: today, on a weekend the Friday before.</summary>

@@ -25,7 +25,8 @@ namespace Zalrilia.Apis
    /// <item>a Hong Kong goods (exchange 81): HKPriceCard, HKPriceBoard (bid/ask and the five
    /// levels), PriceBrokerOrder (the broker queue, LinkerManager.RequestHKBroker), PriceChangeView
    /// (time and sales), HKFinancePanel and HKRelevance (related goods: a click shows that goods in
-   /// this window).</item>
+   /// this window; the goods' news through a NewsFeed of its own, a title opening the information
+   /// window as the main window's news do).</item>
    /// </list>
    /// The goods (and a warrant's underlying, QuoteGoods.Tar) are kept up to date by QuoteFeed; each
    /// tick goes to the controls' UpdateTik, each trade is added to the time and sales (and asks for
@@ -59,6 +60,7 @@ namespace Zalrilia.Apis
       internal PriceChangeView changeView;
       internal HKFinancePanel financePanel;
       internal HKRelevance relevance;
+      private NewsFeed newsFeed;
 
       private GoodsDetailForm( MainForm main, QuoteGoods goods )
       {
@@ -169,6 +171,8 @@ namespace Zalrilia.Apis
          relevance = new HKRelevance();
          relevance.Dock = DockStyle.Right;
          relevance.FocusGoodsChanged += new EventHandler( Relevance_FocusGoodsChanged );
+         relevance.UrlClick += new EventHandler<UriEventArgs>( m_Main.News_UrlClick );
+         newsFeed = new NewsFeed( null, relevance );
          Panel bottom = new Panel();
          bottom.Dock = DockStyle.Bottom;
          bottom.Height = 175;
@@ -183,8 +187,8 @@ namespace Zalrilia.Apis
       /// <summary>
       /// Shows the goods: its goods (and underlying) become shown goods of the feed, each control
       /// gets it (the HK controls cleared first, as PricePanel clears its own), with the trades so
-      /// far; its warrant and goods value data and, for a Hong Kong goods, its broker queue are asked
-      /// for.
+      /// far; its warrant and goods value data and, for a Hong Kong goods, its broker queue and news
+      /// are asked for.
       /// </summary>
       internal void ShowGoods( QuoteGoods goods )
       {
@@ -214,7 +218,7 @@ namespace Zalrilia.Apis
             changeView.Goods = goods;
             changeView.DataSource = QuoteFeed.GetChanges( goods );
             financePanel.Goods = goods;
-            relevance.Goods = goods;
+            newsFeed.SetGoods( goods );
             RepaintBrokerOrder();
             LinkerManager.RequestHKBroker( goods );
          }
@@ -445,6 +449,10 @@ namespace Zalrilia.Apis
          LinkerManager.HisResponse -= new EventHandler<ResponseEventArgs>( LinkerManager_HisResponse );
          m_Main.GoodsDataReceived -= new EventHandler<QuoteGoodsEventArgs>( Main_GoodsDataReceived );
          QuoteFeed.SetVisibleGoods( this, null );
+         if ( newsFeed != null )
+         {
+            newsFeed.Dispose();
+         }
          base.OnFormClosed( e );
       }
    }

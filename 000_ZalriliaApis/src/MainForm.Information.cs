@@ -185,7 +185,7 @@ namespace Zalrilia.Apis
       /// <summary>
       /// 新闻标题或分类的链接: a new information window at the news page.
       /// </summary>
-      private void News_UrlClick( object sender, UriEventArgs e )
+      internal void News_UrlClick( object sender, UriEventArgs e )
       {
          ShowInformation( InfoManager.OpenWebSite( e.Url ) );
       }
