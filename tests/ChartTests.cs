@@ -25,26 +25,12 @@ namespace Zalrilia.Tests
 
       public ChartTests()
       {
-         UserCustomConfig menu = Program.LoadConfig();
-         Assert.Equal( LogOnState.Success, SessionTests.Login( SessionTests.StartServer(), "demo", "demo123" ) );
-         QuoteCategoryManager.CustomPlate = null;
-         m_Main = new MainForm( "demo", menu );
-         m_Main.Show();
-         Assert.True( WaitFor( delegate { return QuoteCategoryManager.CustomPlate != null && m_Main.LinkStatusText.Contains( "港股行情:已连接" ); } ), m_Main.LinkStatusText );
+         m_Main = QuoteListTests.ShowMainWindow();
       }
 
       public void Dispose()
       {
-         List<Form> forms = new List<Form>();
-         foreach ( Form form in Application.OpenForms )
-         {
-            forms.Add( form );
-         }
-         foreach ( Form form in forms )
-         {
-            form.Close();
-         }
-         QuoteServer.QuoteServerHost.Stop();
+         QuoteListTests.CloseWindows( m_Main );
       }
 
       [Fact]
@@ -66,13 +52,13 @@ namespace Zalrilia.Tests
             last = last.AddDays( -1 );
          }
          while ( last.DayOfWeek == DayOfWeek.Saturday || last.DayOfWeek == DayOfWeek.Sunday );
-         Assert.True( WaitFor( delegate { return Summary( view ).Contains( "Mines: 2, adjustments: 1" ); } ), Summary( view ) );
+         Assert.True( QuoteListTests.WaitFor( delegate { return Summary( view ).Contains( "Mines: 2, adjustments: 1" ); } ), Summary( view ) );
          Assert.Contains( "Goods: 81 00700 腾讯控股", Summary( view ) );
          Assert.Contains( "Bars: 300 (10810 bytes)", Summary( view ) );
          Assert.Contains( "Last bar: " + last.ToString( "yyyy-MM-dd" ) + " 00:00:00 close " + 385.6f, Summary( view ) );
 
          // a trade of the goods reaches the engine
-         Assert.True( WaitFor( delegate { return !Summary( view ).Contains( "Last tick: -" ); } ), Summary( view ) );
+         Assert.True( QuoteListTests.WaitFor( delegate { return !Summary( view ).Contains( "Last tick: -" ); } ), Summary( view ) );
          Assert.Contains( "Last tick: " + (double)goods.Last + " " + goods.Time.ToString( "yyyyMMddHHmmss" ), Summary( view ) );
 
          string file = Path.Combine( ChartForm.ExportFolder, "81_00700_3.txt" );
@@ -95,17 +81,6 @@ namespace Zalrilia.Tests
       private static string Summary( int view )
       {
          return QuoteChartManager.GetViewSummary( view );
-      }
-
-      private static bool WaitFor( Func<bool> condition )
-      {
-         DateTime end = DateTime.Now.AddSeconds( 20 );
-         while ( !condition() && DateTime.Now < end )
-         {
-            Application.DoEvents();
-            Thread.Sleep( 20 );
-         }
-         return condition();
       }
    }
 }

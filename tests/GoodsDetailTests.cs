@@ -24,24 +24,13 @@ namespace Zalrilia.Tests
 
       public GoodsDetailTests()
       {
-         QuoteCategoryManager.Default.Clear();
-         QuoteCategoryManager.CurrentSource.Clear();
-         UserCustomConfig menu = Program.LoadConfig();
-         Assert.Equal( LogOnState.Success, SessionTests.Login( SessionTests.StartServer(), "demo", "demo123" ) );
-         QuoteCategoryManager.CustomPlate = null;
-         m_Main = new MainForm( "demo", menu );
-         m_Main.Show();
-         Assert.True( WaitFor( delegate { return QuoteCategoryManager.CustomPlate != null && BrokerManager.Brokers.Contains( "1011" ) && m_Main.LinkStatusText.Contains( "港股行情:已连接" ); } ) );
+         m_Main = QuoteListTests.ShowMainWindow();
+         Assert.True( QuoteListTests.WaitFor( delegate { return BrokerManager.Brokers.Contains( "1011" ); } ) );
       }
 
       public void Dispose()
       {
-         foreach ( Form form in Application.OpenForms.Cast<Form>().Where( f => f != m_Main ).ToList() )
-         {
-            form.Close();
-         }
-         m_Main.Close();
-         QuoteServer.QuoteServerHost.Stop();
+         QuoteListTests.CloseWindows( m_Main );
       }
 
       [Fact]
@@ -51,7 +40,7 @@ namespace Zalrilia.Tests
          QuoteGoods goods = form.Goods;
          TextTableView card = Table( form.hkPriceCard, "textTableView1" );
          Assert.Equal( "腾讯控股(00700)", card.Text );
-         Assert.True( WaitFor( delegate { return goods.Last != 0 && card.Rows[0].Cells[1].Text == PriceSources.PriceFormat( goods.Last, goods ); } ) );
+         Assert.True( QuoteListTests.WaitFor( delegate { return goods.Last != 0 && card.Rows[0].Cells[1].Text == PriceSources.PriceFormat( goods.Last, goods ); } ) );
          Assert.Equal( "385.600", card.Rows[4].Cells[1].Text );
          // EPS of the financial list
          Assert.Equal( "11.39", Table( form.financePanel, "textTableView1" ).Rows[2].Cells[1].Text );
@@ -62,9 +51,9 @@ namespace Zalrilia.Tests
       {
          GoodsDetailForm form = OpenFromList( "00700" );
          QuoteGoods goods = form.Goods;
-         Assert.True( WaitFor( delegate { return goods.Time != DateTime.MinValue; } ) );
+         Assert.True( QuoteListTests.WaitFor( delegate { return goods.Time != DateTime.MinValue; } ) );
          long volume = goods.TotalVolume;
-         Assert.True( WaitFor( delegate { return goods.TotalVolume > volume; } ) );
+         Assert.True( QuoteListTests.WaitFor( delegate { return goods.TotalVolume > volume; } ) );
          TextTableView board = Table( form.hkPriceBoard, "textTableView1" );
          for ( int level = 0; level < 5; level++ )
          {
@@ -81,7 +70,7 @@ namespace Zalrilia.Tests
       {
          GoodsDetailForm form = OpenFromList( "00700" );
          QuoteGoods goods = form.Goods;
-         Assert.True( WaitFor( delegate { return goods.BidBroker != null; } ) );
+         Assert.True( QuoteListTests.WaitFor( delegate { return goods.BidBroker != null; } ) );
          Assert.Equal( Ranks( goods.BidBroker, '-' ), Shown( Table( form.brokerOrder, "textTableView1" ) ) );
          Assert.Equal( Ranks( goods.AskBroker, '+' ), Shown( Table( form.brokerOrder, "textTableView3" ) ) );
       }
@@ -104,12 +93,12 @@ namespace Zalrilia.Tests
       public void ARelatedGoodsClickedIsShownWithItsWarrantData()
       {
          GoodsDetailForm form = OpenFromList( "00700" );
-         Assert.True( WaitFor( delegate { return form.Goods.BidBroker != null; } ) );
+         Assert.True( QuoteListTests.WaitFor( delegate { return form.Goods.BidBroker != null; } ) );
          FindButton( form.relevance, "13579" ).PerformClick();
          Assert.Equal( "13579", form.Goods.GoodsCode );
          Assert.Equal( "腾讯甲银购A(13579)", Table( form.hkPriceCard, "textTableView1" ).Text );
          // its exercise price from the warrant data; a warrant has no broker queue (nor the stock's)
-         Assert.True( WaitFor( delegate { return Table( form.financePanel, "textTableView1" ).Rows[0].Cells[5].Text == "420.00"; } ) );
+         Assert.True( QuoteListTests.WaitFor( delegate { return Table( form.financePanel, "textTableView1" ).Rows[0].Cells[5].Text == "420.00"; } ) );
          Assert.Empty( Shown( Table( form.brokerOrder, "textTableView1" ) ) );
       }
 
@@ -177,17 +166,6 @@ namespace Zalrilia.Tests
             found = found ?? ( control is Button && control.Text == text ? (Button)control : FindButton( control, text ) );
          }
          return found;
-      }
-
-      private static bool WaitFor( Func<bool> condition )
-      {
-         DateTime end = DateTime.Now.AddSeconds( 15 );
-         while ( !condition() && DateTime.Now < end )
-         {
-            Application.DoEvents();
-            Thread.Sleep( 20 );
-         }
-         return condition();
       }
    }
 }

@@ -31,6 +31,20 @@ namespace Zalrilia.Tests
 
       public QuoteListTests()
       {
+         m_Main = ShowMainWindow();
+      }
+
+      public void Dispose()
+      {
+         CloseWindows( m_Main );
+      }
+
+      /// <summary>
+      /// Logs in as demo against the stand-in server and shows the main window once its goods
+      /// lists are in; the other window tests start the same way.
+      /// </summary>
+      internal static MainForm ShowMainWindow()
+      {
          // the category heads of the shipped PriceSources.config, not those another test made
          QuoteCategoryManager.Default.Clear();
          QuoteCategoryManager.CurrentSource.Clear();
@@ -38,21 +52,23 @@ namespace Zalrilia.Tests
          Assert.Equal( LogOnState.Success, SessionTests.Login( SessionTests.StartServer(), "demo", "demo123" ) );
          // the plates are the last list asked for
          QuoteCategoryManager.CustomPlate = null;
-         m_Main = new MainForm( "demo", menu );
-         m_Main.Show();
-         Assert.True( WaitFor( delegate { return QuoteCategoryManager.CustomPlate != null && m_Main.LinkStatusText.Contains( "港股行情:已连接" ); } ), m_Main.LinkStatusText );
+         MainForm main = new MainForm( "demo", menu );
+         main.Show();
+         Assert.True( WaitFor( delegate { return QuoteCategoryManager.CustomPlate != null && main.LinkStatusText.Contains( "港股行情:已连接" ); } ), main.LinkStatusText );
+         return main;
       }
 
-      public void Dispose()
+      /// <summary>Closes the windows the test opened, then the main window, and stops the server.</summary>
+      internal static void CloseWindows( MainForm main )
       {
          foreach ( Form form in new List<Form>( OpenForms() ) )
          {
-            if ( form != m_Main )
+            if ( form != main )
             {
                form.Close();
             }
          }
-         m_Main.Close();
+         main.Close();
          QuoteServer.QuoteServerHost.Stop();
       }
 
@@ -191,9 +207,9 @@ namespace Zalrilia.Tests
          return Array.ConvertAll( rows, delegate( DataRow row ) { return (string)row["SecCode"]; } );
       }
 
-      private static bool WaitFor( Func<bool> condition )
+      internal static bool WaitFor( Func<bool> condition )
       {
-         DateTime end = DateTime.Now.AddSeconds( 15 );
+         DateTime end = DateTime.Now.AddSeconds( 20 );
          while ( !condition() && DateTime.Now < end )
          {
             Application.DoEvents();
