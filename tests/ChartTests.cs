@@ -1,6 +1,4 @@
 using System;
-using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -9,14 +7,13 @@ using Zalrilia.Apis;
 using Zalrilia.Apis.CommonControl;
 using Zalrilia.Apis.CommonControl.Quote;
 using Zalrilia.Apis.Data;
-using Zalrilia.Apis.Data.CommResponse;
 
 namespace Zalrilia.Tests
 {
    /// <summary>
    /// A chart window (ChartForm) of a goods against the stand-in server, logged in as demo with the
-   /// main window shown: its history, mines and ticks reach the chart engine stand-in, and its
-   /// bars are exported.
+   /// main window shown: its history reaches the chart engine, and the engine's own menu changes
+   /// its cycle and exports its bars.
    /// </summary>
    [Collection( "LinkerManager" )]
    public class ChartTests : IDisposable
@@ -34,53 +31,71 @@ namespace Zalrilia.Tests
       }
 
       [Fact]
-      public void AChartGetsItsDayBarsMinesAndTicksAndExportsItsBars()
+      public void AChartGetsItsBarsAndItsMenuChangesTheCycleAndExportsThem()
       {
-         QuoteGoods goods = QuoteCategoryManager.FindGoods( "81", "00700" );
-         ChartForm chart = ChartForm.Open( goods );
-         int view = chart.quoteChart1.ViewHanlde;
-         // day bars up to the weekday before the trading date (today, on a weekend the Friday
-         // before), the last closing at the previous close of goods.xml; its mines and
-         // adjustments of mines.xml within them
-         DateTime last = DateTime.Today;
-         while ( last.DayOfWeek == DayOfWeek.Saturday || last.DayOfWeek == DayOfWeek.Sunday )
+         // the engine asks for a view's mines once its history has arrived
+         int histories = 0;
+         EventHandler<ReqViewHisArgs> mines = delegate( object sender, ReqViewHisArgs e ) { Interlocked.Increment( ref histories ); };
+         QuoteChartManager.RequestMine += mines;
+         try
          {
-            last = last.AddDays( -1 );
+            ChartForm chart = ChartForm.Open( QuoteCategoryManager.FindGoods( "81", "00700" ) );
+            Assert.True( QuoteListTests.WaitFor( delegate { return histories == 1; } ) );
+            // day bars up to the weekday before the trading date (today, on a weekend the Friday
+            // before), the last closing at the previous close of goods.xml
+            DateTime last = DateTime.Today;
+            while ( last.DayOfWeek == DayOfWeek.Saturday || last.DayOfWeek == DayOfWeek.Sunday )
+            {
+               last = last.AddDays( -1 );
+            }
+            do
+            {
+               last = last.AddDays( -1 );
+            }
+            while ( last.DayOfWeek == DayOfWeek.Saturday || last.DayOfWeek == DayOfWeek.Sunday );
+            string[] lines = Export( chart, "81_00700_3.txt" );
+            Assert.Equal( 302, lines.Length );
+            Assert.Equal( "腾讯控股\t81 00700\t日线", lines[0] );
+            string[] bar = lines[301].Split( '\t' );
+            Assert.Equal( new string[] { last.ToString( "yyyy-MM-dd" ), "385.600" }, new string[] { bar[0], bar[4] } );
+
+            // the engine's K线 item: the minute bars are asked for, arrive and are exported
+            Click( chart, "K线" );
+            Assert.True( QuoteListTests.WaitFor( delegate { return histories == 2; } ) );
+            lines = Export( chart, "81_00700_2.txt" );
+            Assert.Equal( 302, lines.Length );
+            Assert.Equal( "腾讯控股\t81 00700\t分钟K线", lines[0] );
          }
-         do
+         finally
          {
-            last = last.AddDays( -1 );
+            QuoteChartManager.RequestMine -= mines;
          }
-         while ( last.DayOfWeek == DayOfWeek.Saturday || last.DayOfWeek == DayOfWeek.Sunday );
-         Assert.True( QuoteListTests.WaitFor( delegate { return Summary( view ).Contains( "Mines: 2, adjustments: 1" ); } ), Summary( view ) );
-         Assert.Contains( "Goods: 81 00700 腾讯控股", Summary( view ) );
-         Assert.Contains( "Bars: 300 (10810 bytes)", Summary( view ) );
-         Assert.Contains( "Last bar: " + last.ToString( "yyyy-MM-dd" ) + " 00:00:00 close " + 385.6f, Summary( view ) );
+      }
 
-         // a trade of the goods reaches the engine
-         Assert.True( QuoteListTests.WaitFor( delegate { return !Summary( view ).Contains( "Last tick: -" ); } ), Summary( view ) );
-         Assert.Contains( "Last tick: " + (double)goods.Last + " " + goods.Time.ToString( "yyyyMMddHHmmss" ), Summary( view ) );
-
-         string file = Path.Combine( ChartForm.ExportFolder, "81_00700_3.txt" );
+      /// <summary>
+      /// Clicks 导出数据 on the chart's menu and reads the file written.
+      /// </summary>
+      private static string[] Export( ChartForm chart, string name )
+      {
+         string file = Path.Combine( ChartForm.ExportFolder, name );
          File.Delete( file );
-         foreach ( ToolStripItem item in chart.chartMenu.Items )
+         Click( chart, "导出数据" );
+         Assert.Equal( "已导出 " + file, chart.statusLabel.Text );
+         return File.ReadAllLines( file );
+      }
+
+      /// <summary>
+      /// Clicks an item of the chart window's right-click menu (the engine's).
+      /// </summary>
+      private static void Click( ChartForm chart, string text )
+      {
+         foreach ( ToolStripItem item in chart.quoteChart1.ContextMenuStrip.Items )
          {
-            if ( item.Text == "导出数据" )
+            if ( item.Text == text )
             {
                item.PerformClick();
             }
          }
-         string[] lines = File.ReadAllLines( file );
-         Assert.Equal( 302, lines.Length );
-         Assert.Equal( "腾讯控股\t81 00700\t日线", lines[0] );
-         string[] bar = lines[301].Split( '\t' );
-         Assert.Equal( new string[] { last.ToString( "yyyy-MM-dd" ), "385.600" }, new string[] { bar[0], bar[4] } );
-         Assert.Equal( "已导出 " + file, chart.statusLabel.Text );
-      }
-
-      private static string Summary( int view )
-      {
-         return QuoteChartManager.GetViewSummary( view );
       }
    }
 }

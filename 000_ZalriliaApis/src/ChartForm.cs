@@ -22,12 +22,12 @@ namespace Zalrilia.Apis
    /// (HisResponse, type '0'..'3') go to QuoteChartManager.ResponseHistoryData; the ticks of the
    /// shown goods (QuoteFeed.GoodsUpdated) to QuoteChartManager.UpdateTick.</item>
    /// <item>The window's goods is a shown goods (QuoteFeed), so its ticks arrive.</item>
-   /// <item>Its right-click menu changes the cycle (分时, K线, 日线) and hands the other clicks to the
-   /// engine (QuoteChartManager.MenuClick), whose menu messages come back as QuoteChartManager's
-   /// events; the window acts on those it raised: 历史分时 (a K-line node: the day's minute ticks
-   /// in HistoryMinuteTikForm), 放大/缩小 (the window filling the screen, or back), 加入自选股/从自选股删除
-   /// (the ZXG plate), 导出数据 (the view's history as a text file, Export\ beside the
-   /// program).</item>
+   /// <item>The engine draws the view and shows its own right-click menu (the cycle, 历史分时, 放大/缩小,
+   /// 自选股, 导出数据); its menu messages come as QuoteChartManager's events, and the window acts on
+   /// those of its own goods (放大/缩小: of its own view): 历史分时 (a K-line node: the day's minute
+   /// ticks in HistoryMinuteTikForm), 放大/缩小 (the window filling the screen, or back),
+   /// 加入自选股/从自选股删除 (the ZXG plate, shown at once by an open quote list showing it), 导出数据
+   /// (the view's history as a text file, Export\ beside the program).</item>
    /// </list>
    /// </summary>
    public class ChartForm : Form
@@ -41,26 +41,11 @@ namespace Zalrilia.Apis
 
       private readonly QuoteGoods m_Goods;
       /// <summary>
-      /// Set while this window hands the engine a menu click: the events the click raises are
-      /// this window's to act on.
-      /// </summary>
-      private bool m_Clicking;
-      /// <summary>
       /// The window's bounds before 放大 (empty when not zoomed in).
       /// </summary>
       private Rectangle m_NormalBounds;
 
       internal QuoteChart quoteChart1;
-      internal ContextMenuStrip chartMenu;
-      private ToolStripMenuItem minuteTkItem;
-      private ToolStripMenuItem kLineItem;
-      private ToolStripMenuItem dayItem;
-      private ToolStripMenuItem historyItem;
-      private ToolStripMenuItem zoomInItem;
-      private ToolStripMenuItem zoomOutItem;
-      private ToolStripMenuItem addItem;
-      private ToolStripMenuItem deleteItem;
-      private ToolStripMenuItem exportItem;
       private StatusStrip statusStrip1;
       internal ToolStripStatusLabel statusLabel;
 
@@ -190,39 +175,12 @@ namespace Zalrilia.Apis
 
       #region 菜单
 
-      private void chartMenu_Opening( object sender, System.ComponentModel.CancelEventArgs e )
-      {
-         minuteTkItem.Checked = quoteChart1.CycleType == CycleType.MinuteTk;
-         kLineItem.Checked = quoteChart1.CycleType == CycleType.KLine;
-         dayItem.Checked = quoteChart1.CycleType == CycleType.Day;
-         // the chart opens a node's day from a K-line view only
-         historyItem.Enabled = quoteChart1.CycleType == CycleType.KLine;
-         Plate plate = CustomPlate();
-         bool onPlate = plate != null && plate.GoodsList.Contains( m_Goods );
-         addItem.Enabled = plate != null && !onPlate;
-         deleteItem.Enabled = onPlate;
-      }
-
-      private void SetCycle( CycleType cycle )
-      {
-         quoteChart1.CycleType = cycle;
-         quoteChart1.Goods = m_Goods;
-      }
-
       /// <summary>
-      /// Hands the engine a click of the view's menu; the events it raises are this window's.
+      /// Whether a chart message is of this window's goods (the engine raises them for every view).
       /// </summary>
-      private void MenuClick( UserDefineWindowsMessage message )
+      private bool IsOwn( WareInfoArgs e )
       {
-         m_Clicking = true;
-         try
-         {
-            QuoteChartManager.MenuClick( quoteChart1.ViewHanlde, message );
-         }
-         finally
-         {
-            m_Clicking = false;
-         }
+         return m_Goods.Equals( new Goods( e.ExchangeCode, e.WareCode ) );
       }
 
       /// <summary>
@@ -236,7 +194,7 @@ namespace Zalrilia.Apis
 
       private void QuoteChartManager_OpenHistoryMinuteTik( object sender, WareInfoArgs e )
       {
-         if ( !m_Clicking )
+         if ( !IsOwn( e ) )
          {
             return;
          }
@@ -252,7 +210,7 @@ namespace Zalrilia.Apis
       /// </summary>
       private void QuoteChartManager_ViewZoomIn( object sender, WareInfoArgs e )
       {
-         if ( m_Clicking && m_NormalBounds.IsEmpty )
+         if ( OwnView( sender ) && m_NormalBounds.IsEmpty )
          {
             m_NormalBounds = Bounds;
             Bounds = Screen.FromControl( this ).WorkingArea;
@@ -264,30 +222,54 @@ namespace Zalrilia.Apis
       /// </summary>
       private void QuoteChartManager_ViewZoomOut( object sender, WareInfoArgs e )
       {
-         if ( m_Clicking && !m_NormalBounds.IsEmpty )
+         if ( OwnView( sender ) && !m_NormalBounds.IsEmpty )
          {
             Bounds = m_NormalBounds;
             m_NormalBounds = Rectangle.Empty;
          }
       }
 
+      /// <summary>
+      /// Whether the view handle a zoom message carries (its sender) is this window's view.
+      /// </summary>
+      private bool OwnView( object sender )
+      {
+         return quoteChart1.ViewHanlde.ToString() == sender as string;
+      }
+
       private void QuoteChartManager_AddToBoardClicked( object sender, WareInfoArgs e )
       {
          Plate plate = CustomPlate();
-         if ( m_Clicking && plate != null )
+         if ( IsOwn( e ) && plate != null && !plate.GoodsList.Contains( m_Goods ) )
          {
             plate.GoodsList.Add( new Goods( e.ExchangeCode, e.WareCode ) );
             statusLabel.Text = "已加入" + plate.Name;
+            ShowPlate( plate );
          }
       }
 
       private void QuoteChartManager_DelFromBoardClicked( object sender, WareInfoArgs e )
       {
          Plate plate = CustomPlate();
-         if ( m_Clicking && plate != null )
+         if ( IsOwn( e ) && plate != null && plate.GoodsList.Remove( m_Goods ) )
          {
-            plate.GoodsList.Remove( new Goods( e.ExchangeCode, e.WareCode ) );
             statusLabel.Text = "已从" + plate.Name + "删除";
+            ShowPlate( plate );
+         }
+      }
+
+      /// <summary>
+      /// An open quote list showing 自选股 (under the plate's name, or its first tab 自选) shows it again.
+      /// </summary>
+      private static void ShowPlate( Plate plate )
+      {
+         foreach ( Form form in Application.OpenForms )
+         {
+            Zalrilia.Apis.CommonControl.Quote.QuoteList list = form is QuoteListForm ? ( (QuoteListForm)form ).quoteGrid1 : null;
+            if ( list != null && ( list.Text == plate.Name || list.tabMenu.SelectedTabPage == list.tabMenu.TabPages[0] ) )
+            {
+               list.ShowGoods( QuoteCategoryManager.SelectDefaultCustomPlateGoods(), list.Text );
+            }
          }
       }
 
@@ -297,7 +279,7 @@ namespace Zalrilia.Apis
       /// </summary>
       private void QuoteChartManager_OpenExportData( object sender, ExportDataArgs e )
       {
-         if ( !m_Clicking )
+         if ( !m_Goods.Equals( e.QuoteGood ) )
          {
             return;
          }
@@ -338,41 +320,15 @@ namespace Zalrilia.Apis
       private void InitializeComponent()
       {
          this.quoteChart1 = new QuoteChart();
-         this.chartMenu = new ContextMenuStrip();
-         this.minuteTkItem = new ToolStripMenuItem( "分时" );
-         this.kLineItem = new ToolStripMenuItem( "K线" );
-         this.dayItem = new ToolStripMenuItem( "日线" );
-         this.historyItem = new ToolStripMenuItem( "历史分时" );
-         this.zoomInItem = new ToolStripMenuItem( "放大" );
-         this.zoomOutItem = new ToolStripMenuItem( "缩小" );
-         this.addItem = new ToolStripMenuItem( "加入自选股" );
-         this.deleteItem = new ToolStripMenuItem( "从自选股删除" );
-         this.exportItem = new ToolStripMenuItem( "导出数据" );
          this.statusStrip1 = new StatusStrip();
          this.statusLabel = new ToolStripStatusLabel();
          this.SuspendLayout();
-         // 
-         // chartMenu
-         // 
-         this.minuteTkItem.Click += delegate { SetCycle( CycleType.MinuteTk ); };
-         this.kLineItem.Click += delegate { SetCycle( CycleType.KLine ); };
-         this.dayItem.Click += delegate { SetCycle( CycleType.Day ); };
-         this.historyItem.Click += delegate { MenuClick( UserDefineWindowsMessage.OpenKLineNode ); };
-         this.zoomInItem.Click += delegate { MenuClick( UserDefineWindowsMessage.View_ZOOM_IN ); };
-         this.zoomOutItem.Click += delegate { MenuClick( UserDefineWindowsMessage.View_ZOOM_OUT ); };
-         this.addItem.Click += delegate { MenuClick( UserDefineWindowsMessage.AddToCustomBoard ); };
-         this.deleteItem.Click += delegate { MenuClick( UserDefineWindowsMessage.DeleteFromCustomBoard ); };
-         this.exportItem.Click += delegate { MenuClick( UserDefineWindowsMessage.OpenClickExportData ); };
-         this.chartMenu.Items.AddRange( new ToolStripItem[] { this.minuteTkItem, this.kLineItem, this.dayItem, new ToolStripSeparator(),
-            this.historyItem, this.zoomInItem, this.zoomOutItem, new ToolStripSeparator(), this.addItem, this.deleteItem, new ToolStripSeparator(), this.exportItem } );
-         this.chartMenu.Opening += new System.ComponentModel.CancelEventHandler( this.chartMenu_Opening );
          // 
          // quoteChart1
          // 
          this.quoteChart1.Dock = DockStyle.Fill;
          this.quoteChart1.BackColor = Color.Black;
          this.quoteChart1.ForeColor = Color.White;
-         this.quoteChart1.ContextMenuStrip = this.chartMenu;
          this.quoteChart1.Name = "quoteChart1";
          // 
          // statusStrip1

@@ -1,15 +1,17 @@
 // Stand-in for FINANCEPRICELib.PriceChartClass, the chart object of the FINANCEPRICELib COM
 // chart engine (interop assembly Interop.FINANCEPRICELib). The engine is a renderer and is not
-// rebuilt: this plain class draws nothing. It keeps what it is sent (wares, views, frame
+// rebuilt: this plain class draws no chart. It keeps what it is sent (wares, views, frame
 // messages, history bytes, ticks, adjustment and mine info), answers the Get*/Export*/Is*
 // calls from that, and raises RequestHistoryPrice when a view is created or its ware or cycle
-// changes (a time-share view also when its trade date is set). GetViewSummary returns what it
-// holds for one view as plain text; the view's window (the view handle is its window handle) is
-// repainted when the view's history or ticks arrive and on Refresh, as the engine redraws it.
-// Like the engine it asks its container through OnMenuMessage for an unknown ware's attributes
-// (UNKNOWN_WARE_INFO) and, once a view's history has arrived, for the mines (information
-// markers) of its time range (OpenRequestMine). It has no mouse: TakeMenuClick is how a
-// container's menu hands it a click.
+// changes (a time-share view also when its trade date is set). Like the engine it owns the
+// view's window (the view handle is its window handle, found with Control.FromHandle): it
+// writes on it what it holds for the view as plain text (goods, cycle, bars and the last one,
+// last tick, mines and adjustments), repaints it when the view's history or ticks arrive and on
+// Refresh, and gives it the engine's right-click menu (分时 / K线 / 日线, 历史分时, 放大 / 缩小,
+// 加入自选股 / 从自选股删除, 导出数据), whose clicks reach the container through OnMenuMessage.
+// Like the engine it also asks its container through OnMenuMessage for an unknown ware's
+// attributes (UNKNOWN_WARE_INFO) and, once a view's history has arrived, for the mines
+// (information markers) of its time range (OpenRequestMine).
 // History bars as it reads them: after the 10-byte header, 36 bytes each: int32 time (seconds
 // since 1970-01-01 08:00), float32 open, high, low, close, double volume, double amount.
 using System;
@@ -32,11 +34,19 @@ namespace FINANCEPRICELib
       private const int FUN_CHANGE_VIEW_CYCLE = 1126;
       // the trade date of a view, "yyyyMMdd" (SetTradeDate)
       private const int FUN_SET_TRADE_DATE = 1137;
+      private const int MSG_ADD_TO_CUSTOM_BOARD = 1227;
+      private const int MSG_OPEN_CYCLE = 1231;
       private const int MSG_OPEN_REQUEST_MINE = 1233;
       private const int MSG_OPEN_KLINE_NODE = 1234;
+      private const int MSG_DELETE_FROM_CUSTOM_BOARD = 1235;
+      private const int MSG_OPEN_CLICK_EXPORT_DATA = 1238;
       private const int MSG_UNKNOWN_WARE_INFO = 1239;
-      // the time-share cycle (CycleType.MinuteTk): its history is kept per trade date
+      private const int MSG_VIEW_ZOOM_IN = 1240;
+      private const int MSG_VIEW_ZOOM_OUT = 1241;
+      // the cycles of the menu (CycleType): 分时 (its history is kept per trade date), K线, 日线
       private const int CycleMinuteTk = 1;
+      private const int CycleKLine = 2;
+      private const int CycleDay = 3;
       // A history reply: a 10-byte header, then 36-byte bars (QuoteChartManager.cs:833-846).
       private const int HistoryHeaderLength = 10;
       private const int HistoryBarLength = 36;
@@ -88,16 +98,16 @@ namespace FINANCEPRICELib
 
       /// <summary>
       /// Raised when a view needs history: CreateChartView2, UpdateWareOfView2/3, a
-      /// FUN_CHANGE_VIEW_CYCLE frame message and a new trade date of a time-share view. Start and
-      /// end are empty (the latest RequestBarCount bars), for a time-share view with a trade date
-      /// that day ("yyyyMMdd235959", "yyyyMMdd000000").
+      /// FUN_CHANGE_VIEW_CYCLE frame message, a cycle item of the view's menu and a new trade date
+      /// of a time-share view. Start and end are empty (the latest RequestBarCount bars), for a
+      /// time-share view with a trade date that day ("yyyyMMdd235959", "yyyyMMdd000000").
       /// </summary>
       public event _IPriceChartEvents_RequestHistoryPriceEventHandler RequestHistoryPrice;
 
       /// <summary>
       /// Menu and mouse messages of the views: UNKNOWN_WARE_INFO for a view's ware the engine
       /// has not been given (param: the ware), OpenRequestMine once a view's history has arrived
-      /// (param: "last,first" bar time, yyyyMMddHHmmss), and the clicks TakeMenuClick hands it.
+      /// (param: "last,first" bar time, yyyyMMddHHmmss), and the clicks of a view's menu.
       /// </summary>
       public event _IPriceChartEvents_OnMenuMessageEventHandler OnMenuMessage;
 
@@ -176,6 +186,7 @@ namespace FINANCEPRICELib
          {
             m_Views[lViewHandle] = view;
          }
+         ShowView( lViewHandle );
          RequestHistory( view );
       }
 
@@ -243,18 +254,87 @@ namespace FINANCEPRICELib
       }
 
       /// <summary>
-      /// The stand-in's way of taking a click on a view's menu (it has no mouse): raises
-      /// OnMenuMessage as the engine does for that click, with the view's exchange and ware. A
-      /// node click (OpenKLineNode) lands on the view's last bar: sub-type the view's cycle,
-      /// parameter the bar's time (yyyyMMddHHmmss; no message without bars); any other message
-      /// carries the view handle as its parameter (OpenClickExportData reads it so).
+      /// Takes the window of a created view (the view handle is its window handle): the engine
+      /// writes on it what it holds for the view and gives it its right-click menu.
       /// </summary>
-      public void TakeMenuClick( int lViewHandle, int lMessageType )
+      private void ShowView( int lViewHandle )
+      {
+         Control control = Control.FromHandle( new IntPtr( lViewHandle ) );
+         if ( control == null )
+         {
+            return;
+         }
+         control.Paint -= new PaintEventHandler( View_Paint );
+         control.Paint += new PaintEventHandler( View_Paint );
+         if ( control.ContextMenuStrip == null )
+         {
+            ContextMenuStrip menu = new ContextMenuStrip();
+            menu.Items.AddRange( new ToolStripItem[] { MenuItem( control, "分时", MSG_OPEN_CYCLE, CycleMinuteTk ),
+               MenuItem( control, "K线", MSG_OPEN_CYCLE, CycleKLine ), MenuItem( control, "日线", MSG_OPEN_CYCLE, CycleDay ), new ToolStripSeparator(),
+               MenuItem( control, "历史分时", MSG_OPEN_KLINE_NODE, 0 ), MenuItem( control, "放大", MSG_VIEW_ZOOM_IN, 0 ),
+               MenuItem( control, "缩小", MSG_VIEW_ZOOM_OUT, 0 ), new ToolStripSeparator(), MenuItem( control, "加入自选股", MSG_ADD_TO_CUSTOM_BOARD, 0 ),
+               MenuItem( control, "从自选股删除", MSG_DELETE_FROM_CUSTOM_BOARD, 0 ), new ToolStripSeparator(), MenuItem( control, "导出数据", MSG_OPEN_CLICK_EXPORT_DATA, 0 ) } );
+            // the engine knows the view's cycle; whether a click applies is the container's to decide
+            menu.Opening += delegate
+            {
+               int cycle = GetView( control.Handle.ToInt32() ).Cycle;
+               foreach ( ToolStripItem item in menu.Items )
+               {
+                  if ( item.Tag != null )
+                  {
+                     ( (ToolStripMenuItem)item ).Checked = (int)item.Tag == cycle;
+                  }
+               }
+            };
+            control.ContextMenuStrip = menu;
+            control.Disposed += delegate { menu.Dispose(); };
+         }
+      }
+
+      private void View_Paint( object sender, PaintEventArgs e )
+      {
+         Control control = (Control)sender;
+         TextRenderer.DrawText( e.Graphics, ViewText( control.Handle.ToInt32() ), control.Font, control.ClientRectangle, control.ForeColor, TextFormatFlags.Left | TextFormatFlags.Top | TextFormatFlags.WordBreak );
+      }
+
+      /// <summary>
+      /// An item of a view's menu: its click goes to MenuClick with the view's handle at that time
+      /// (a cycle item keeps its cycle in Tag).
+      /// </summary>
+      private ToolStripMenuItem MenuItem( Control control, string text, int lMessageType, int lCycle )
+      {
+         ToolStripMenuItem item = new ToolStripMenuItem( text );
+         if ( lMessageType == MSG_OPEN_CYCLE )
+         {
+            item.Tag = lCycle;
+         }
+         item.Click += delegate { MenuClick( control.Handle.ToInt32(), lMessageType, lCycle ); };
+         return item;
+      }
+
+      /// <summary>
+      /// A click on a view's menu, told to the container through OnMenuMessage with the view's
+      /// exchange and ware. A cycle item changes the view's cycle, tells it (OpenCycle: sub-type
+      /// the cycle, parameter the view handle), asks for that cycle's history and repaints the
+      /// view. A node click (OpenKLineNode; the stand-in has no mouse, the node is the view's last
+      /// bar): sub-type the view's cycle, parameter the bar's time (yyyyMMddHHmmss; no message
+      /// without bars). Any other message carries the view handle as its parameter
+      /// (OpenClickExportData reads it so).
+      /// </summary>
+      private void MenuClick( int lViewHandle, int lMessageType, int lCycle )
       {
          ChartView view = GetView( lViewHandle );
          int subMessage = 0;
          string param = lViewHandle.ToString();
-         if ( lMessageType == MSG_OPEN_KLINE_NODE )
+         if ( lMessageType == MSG_OPEN_CYCLE )
+         {
+            lock ( m_Sync )
+            {
+               view.Cycle = lCycle;
+            }
+            subMessage = lCycle;
+         }
+         else if ( lMessageType == MSG_OPEN_KLINE_NODE )
          {
             byte[] data;
             lock ( m_Sync )
@@ -271,6 +351,11 @@ namespace FINANCEPRICELib
          if ( OnMenuMessage != null )
          {
             OnMenuMessage( lMessageType, subMessage, view.Exchange, view.Ware, param );
+         }
+         if ( lMessageType == MSG_OPEN_CYCLE )
+         {
+            RequestHistory( view );
+            Repaint( lViewHandle );
          }
       }
 
@@ -509,14 +594,14 @@ namespace FINANCEPRICELib
       #endregion
 
       /// <summary>
-      /// What the chart holds for one view, as plain text lines:
+      /// What the chart holds for one view, as plain text lines (written on the view's window):
       /// Goods (exchange, code, name), Cycle (a time-share: and its trade date), Bars (bars and
       /// bytes of the history reply held), Last bar (time of the last bar: its first 4 bytes as
       /// seconds since 1970-01-01 08:00, read as ResponseHistoryData reads the first; and its
       /// close), Last tick (last price and time), Mines and adjustments (how many of the ware).
       /// Empty for an unknown view.
       /// </summary>
-      public string GetViewSummary( int lViewHandle )
+      private string ViewText( int lViewHandle )
       {
          lock ( m_Sync )
          {

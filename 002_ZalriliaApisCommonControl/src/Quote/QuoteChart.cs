@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 using Zalrilia.Apis.Data;
 
@@ -8,7 +7,7 @@ namespace Zalrilia.Apis.CommonControl.Quote
    /// <summary>
    /// 图表视图: the window a chart view lives in. Its window handle is the view handle the chart
    /// engine knows the view by. Setting Goods creates the view (first time) or moves it to the
-   /// goods and cycle set; the window shows what the chart holds for the view as plain text.
+   /// goods and cycle set; the engine draws the view in the window and shows its menu there.
    /// </summary>
    public class QuoteChart : Control
    {
@@ -146,15 +145,6 @@ namespace Zalrilia.Apis.CommonControl.Quote
             m_ViewCreated = false;
          }
          base.OnHandleDestroyed( e );
-      }
-
-      /// <summary>
-      /// Shows what the chart holds for this view as plain text.
-      /// </summary>
-      protected override void OnPaint( PaintEventArgs e )
-      {
-         base.OnPaint( e );
-         TextRenderer.DrawText( e.Graphics, QuoteChartManager.GetViewSummary( ViewHanlde ), Font, ClientRectangle, ForeColor, TextFormatFlags.Left | TextFormatFlags.Top | TextFormatFlags.WordBreak );
       }
    }
 }

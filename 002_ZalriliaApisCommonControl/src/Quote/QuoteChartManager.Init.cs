@@ -22,29 +22,5 @@ namespace Zalrilia.Apis.CommonControl.Quote
          FinanceChart.OnMenuMessage += new _IPriceChartEvents_OnMenuMessageEventHandler( FinanceChart_OnMenuMessage );
          m_IsInit = true;
       }
-
-      /// <summary>
-      /// What the chart holds for one view as plain text (the chart stand-in's summary); empty
-      /// while no chart exists. QuoteChart shows it in its window.
-      /// </summary>
-      internal static string GetViewSummary( int viewHandle )
-      {
-         if ( FinanceChart == null )
-         {
-            return string.Empty;
-         }
-         return FinanceChart.GetViewSummary( viewHandle );
-      }
-
-      /// <summary>
-      /// A click on a view's menu, handed to the chart (the chart stand-in has no mouse: a host's
-      /// menu gives it the click this way). The chart answers as for its own click, through
-      /// the menu-message handler above (View_ZOOM_IN/OUT, Add/DeleteFromCustomBoard,
-      /// OpenKLineNode, OpenClickExportData).
-      /// </summary>
-      public static void MenuClick( int viewHandle, UserDefineWindowsMessage message )
-      {
-         FinanceChart.TakeMenuClick( viewHandle, (int)message );
-      }
    }
 }
