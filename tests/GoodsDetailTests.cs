@@ -102,6 +102,35 @@ namespace Zalrilia.Tests
          Assert.Empty( Shown( Table( form.brokerOrder, "textTableView1" ) ) );
       }
 
+      [Fact]
+      public void TradesAtTwoPricesGiveTheirRowsOfThePriceVolumeTable()
+      {
+         // a mainland goods the stand-in server does not trade: only these trades reach it
+         QuoteGoods goods = new QuoteGoods( "17", "999999", QuoteCategory.Stock );
+         GoodsDetailForm form = GoodsDetailForm.Open( m_Main, goods );
+         foreach ( decimal[] trade in new decimal[][] { new[] { 10.01m, 300 }, new[] { 10.02m, 100 }, new[] { 10.01m, 100 } } )
+         {
+            TikQuote tik = new TikQuote( new Goods( "17", "999999" ) );
+            tik.Add( Zalrilia.Quote.QuoteTikPart.Last, trade[0] );
+            tik.Add( Zalrilia.Quote.QuoteTikPart.Volume, (int)trade[1] );
+            QuoteFeed.Apply( tik );
+         }
+         object tabs = typeof( PricePanel ).GetField( "priceDetailTableControl1", BindingFlags.NonPublic | BindingFlags.Instance ).GetValue( form.pricePanel );
+         FlowListView view = (FlowListView)tabs.GetType().GetField( "m_PriceVolumeView", BindingFlags.NonPublic | BindingFlags.Instance ).GetValue( tabs );
+         Assert.Equal( new string[] { "10.02 100 20.00", "10.01 400 80.00" },
+            view.DataSource.Cast<Zalrilia.Apis.Data.Analyze.PriceVolumeRate>().Select( r => r.Price + " " + r.Volume + " " + r.Rate.ToString( "f2" ) ) );
+      }
+
+      [Fact]
+      public void ThePEIsThePriceOverTheYearEps()
+      {
+         GoodsDetailForm form = OpenFromList( "00700" );
+         QuoteGoods goods = form.Goods;
+         TextTableView card = Table( form.hkPriceCard, "textTableView1" );
+         // 市盈率: the last price over the YearEps (20.49) of the financial list
+         Assert.True( QuoteListTests.WaitFor( delegate { return goods.Last != 0 && card.Rows[18].Cells[1].Text == PriceSources.PriceRateFormat( goods.Last / 20.49m, goods, false ); } ) );
+      }
+
       private GoodsDetailForm OpenFromList( string code )
       {
          QuoteGrid grid = QuoteListManager.OpenQuoteListByPlateName( "港股" ).quoteGrid1.Grid;

@@ -9,6 +9,7 @@ using Zalrilia.Apis.CommBiz;
 using Zalrilia.Apis.CommonControl;
 using Zalrilia.Apis.CommonControl.Quote;
 using Zalrilia.Apis.Data;
+using Zalrilia.Apis.Data.Analyze;
 using Zalrilia.Apis.Data.CommResponse;
 using Zalrilia.Apis.Data.DataManager;
 using Zalrilia.Apis.QuoteList;
@@ -30,7 +31,8 @@ namespace Zalrilia.Apis
    /// </list>
    /// The goods (and a warrant's underlying, QuoteGoods.Tar) are kept up to date by QuoteFeed; each
    /// tick goes to the controls' UpdateTik, each trade is added to the time and sales (and asks for
-   /// the broker queue again); the warrant and goods value data come from MainForm.RequestGoodsData.
+   /// the broker queue again) and makes the price volume table (分价) again; the warrant and goods
+   /// value data come from MainForm.RequestGoodsData.
    /// A double click on the time and sales opens the trade detail window, a related goods group the
    /// quote list of its goods.
    /// </summary>
@@ -227,6 +229,7 @@ namespace Zalrilia.Apis
             pricePanel.Goods = goods;
             pricePanel.SetGoodsChange( new GoodsChangeDetailEventArgs( goods, QuoteFeed.GetChanges( goods ) ) );
          }
+         SetPriceVolume();
          m_Main.RequestGoodsData( goods );
       }
 
@@ -243,6 +246,10 @@ namespace Zalrilia.Apis
                hkPriceCard.UpdatePriceCardLastTik( new LastTikQuote( m_Goods ) );
             }
             return;
+         }
+         if ( e.ChangeDetail != null )
+         {
+            SetPriceVolume();
          }
          if ( !m_HK )
          {
@@ -262,6 +269,48 @@ namespace Zalrilia.Apis
          {
             LinkerManager.RequestHKBroker( m_Goods );
          }
+      }
+
+      /// <summary>
+      /// 分价: the goods' price volume table, from its trades so far, to the 分价 tab of the price
+      /// panel (a mainland goods) and of the history minute window showing the goods
+      /// (QuoteChartManager).
+      /// </summary>
+      private void SetPriceVolume()
+      {
+         PriceVolumeRateEventArgs priceVolumes = PriceVolumes( m_Goods, QuoteFeed.GetChanges( m_Goods ) );
+         if ( !m_HK )
+         {
+            pricePanel.SetPriceVolume( priceVolumes );
+         }
+         QuoteChartManager.SetPriceVolume( priceVolumes );
+      }
+
+      /// <summary>
+      /// 分价表: per price of the trades, the volume traded at it and its share (percent) of all
+      /// their volume, the highest price first.
+      /// </summary>
+      private static PriceVolumeRateEventArgs PriceVolumes( QuoteGoods goods, List<GoodsChangeDetail> trades )
+      {
+         SortedDictionary<decimal, long> volumes = new SortedDictionary<decimal, long>();
+         long total = 0;
+         foreach ( GoodsChangeDetail trade in trades )
+         {
+            long volume;
+            volumes.TryGetValue( trade.Price, out volume );
+            volumes[trade.Price] = volume + trade.Volume;
+            total += trade.Volume;
+         }
+         List<PriceVolumeRate> rows = new List<PriceVolumeRate>();
+         foreach ( KeyValuePair<decimal, long> price in volumes )
+         {
+            PriceVolumeRate row = new PriceVolumeRate();
+            row.Price = price.Key;
+            row.Volume = price.Value;
+            row.Rate = total == 0 ? 0 : price.Value * 100m / total;
+            rows.Insert( 0, row );
+         }
+         return new PriceVolumeRateEventArgs( goods, rows );
       }
 
       /// <summary>

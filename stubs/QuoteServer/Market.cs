@@ -248,10 +248,10 @@ namespace QuoteServer
          return Math.Max( 1, Math.Floor( goods.Preclose / 2000 / goods.Step ) ) * goods.Step;
       }
 
-      /// <summary>价格保持在昨收上下 10% 之内且为正，按小数位数取整</summary>
+      /// <summary>价格保持在昨收上下 10% 之内（整数个价位）且为正，按小数位数取整</summary>
       private static decimal Limit( MarketGoods goods, decimal price )
       {
-         decimal limit = goods.Preclose / 10;
+         decimal limit = Math.Floor( goods.Preclose / 10 / goods.Step ) * goods.Step;
          price = Math.Max( goods.Preclose - limit, Math.Min( goods.Preclose + limit, price ) );
          return Math.Round( Math.Max( goods.Step, price ), goods.Decimals );
       }

@@ -288,6 +288,7 @@ namespace Zalrilia.Apis.CommonControl.Quote
                 case QuoteCategory.GoldCategory:
                 case QuoteCategory.OtherCategory:
                 case QuoteCategory.WarrantCategory:
+                case QuoteCategory.Cbbc:
                 case QuoteCategory.IndexFutures:
                 case QuoteCategory.StockFutures:
                 case QuoteCategory.ETFFunds:

@@ -165,8 +165,15 @@ namespace Zalrilia.Apis.Data
       public decimal YearHigh { get; set; }
       /// <summary>52周最低</summary>
       public decimal YearLow { get; set; }
-      /// <summary>市盈率</summary>
-      public decimal PE { get; set; }
+      /// <summary>市盈率：价格（最新价，未成交时为昨收）除以年度每股收益，年度每股收益为 0 时为 0</summary>
+      public decimal PE
+      {
+         get
+         {
+            decimal price = Last != 0 ? Last : Preclose;
+            return YearEps == 0 ? 0 : price / YearEps;
+         }
+      }
       /// <summary>市净率</summary>
       public decimal PB { get; set; }
       /// <summary>总市值</summary>
