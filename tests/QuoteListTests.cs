@@ -134,18 +134,47 @@ namespace Zalrilia.Tests
       {
          QuoteGrid grid = OpenList( "HKStockList" );
          Assert.True( grid.RowCount > grid.VisibleGoods.Count );
+         ClickHeader( grid, "Preclose" );
+         List<string> expected = HKByPreclose();
+         Assert.True( WaitFor( delegate { return Codes( grid.GoodsRows )[0] == expected[0]; } ) );
+         Assert.Equal( expected.ToArray(), Codes( grid.GoodsRows ) );
+      }
+
+      [Fact]
+      public void ASecondHeaderClickWithinFiveSecondsReversesAOnePageList()
+      {
+         QuoteGrid grid = OpenList( "CustomPlateList" );
+         Assert.True( grid.RowCount <= grid.VisibleGoods.Count );
+         ClickHeader( grid, "Preclose" );
+         List<object> shown = Shown( grid );
+         Assert.Equal( "HSI", ( (QuoteGoods)shown[0] ).GoodsCode );
+         ClickHeader( grid, "Preclose" );
+         shown.Reverse();
+         Assert.Equal( shown, Shown( grid ) );
+      }
+
+      private static void ClickHeader( QuoteGrid grid, string fieldName )
+      {
          GridControl control = (GridControl)grid.Controls[0];
          foreach ( GridColumnInfoArgs header in ( (GridView)control.MainView ).GetViewInfo().ColumnsInfo )
          {
-            if ( header.Column != null && header.Column.FieldName == "Preclose" )
+            if ( header.Column != null && header.Column.FieldName == fieldName )
             {
                MouseEventArgs click = new MouseEventArgs( MouseButtons.Left, 1, header.Bounds.X + 5, header.Bounds.Y + 5, 0 );
                typeof( Control ).GetMethod( "OnMouseClick", BindingFlags.NonPublic | BindingFlags.Instance ).Invoke( control, new object[] { click } );
             }
          }
-         List<string> expected = HKByPreclose();
-         Assert.True( WaitFor( delegate { return Codes( grid.GoodsRows )[0] == expected[0]; } ) );
-         Assert.Equal( expected.ToArray(), Codes( grid.GoodsRows ) );
+      }
+
+      /// <summary>The goods in the order the grid shows them.</summary>
+      private static List<object> Shown( QuoteGrid grid )
+      {
+         List<object> rows = new List<object>();
+         for ( int i = 0; i < grid.VisibleGoods.Count; i++ )
+         {
+            rows.Add( grid.GetRow( i ) );
+         }
+         return rows;
       }
 
       /// <summary>The HK goods of the server's goods.xml, the largest previous close first.</summary>

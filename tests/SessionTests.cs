@@ -157,5 +157,33 @@ namespace Zalrilia.Tests
          QuoteServer.QuoteServerHost.Stop();
          Assert.Equal( "> 6000", LinkerManager.TestServerSpeed( "127.0.0.1", (short)m_Port, null ) );
       }
+
+      [Fact]
+      public void AppTestLinkerReportsTheServersPingAndAClosedPortUnuseable()
+      {
+         object[] reported = TestSpeed( m_Port );
+         Assert.Equal( "127.0.0.1:" + m_Port, reported[0] );
+         Assert.Equal( LinkerUseStatus.Useable, reported[1] );
+         Assert.InRange( (int)reported[2], 0, 3999 );
+         QuoteServer.QuoteServerHost.Stop();
+         Assert.Equal( LinkerUseStatus.Unuseable, TestSpeed( m_Port )[1] );
+      }
+
+      /// <summary>Tests the server through an AppTestLinker; returns what it reports: address, status, speed.</summary>
+      private static object[] TestSpeed( int port )
+      {
+         object[] reported = null;
+         ManualResetEvent got = new ManualResetEvent( false );
+         AppTestLinker tester = new AppTestLinker( new ServerInfo( ServerType.AppServer, "127.0.0.1", (short)port, ServerLevel.Basal ) );
+         tester.ResponseTest = delegate( string address, LinkerUseStatus status, int speed )
+         {
+            reported = new object[] { address, status, speed };
+            got.Set();
+         };
+         tester.TestSpeed();
+         Assert.True( got.WaitOne( 10000 ), "no test result" );
+         tester.Dispose();
+         return reported;
+      }
    }
 }

@@ -11,8 +11,9 @@ namespace Zalrilia.Apis
 {
    /// <summary>
    /// 登录窗口: user name, password and the application servers (Config\ServerList.xml) with their
-   /// speed. Logs in through LinkerManager and closes with DialogResult.OK when the logon reply says
-   /// Success; otherwise it stays and shows the reason in its message line.
+   /// speed and state from AppTestLinker's ping. Logs in through LinkerManager and closes with
+   /// DialogResult.OK when the logon reply says Success; otherwise it stays and shows the reason in
+   /// its message line.
    /// </summary>
    public class LoginForm : Form
    {
@@ -21,7 +22,15 @@ namespace Zalrilia.Apis
       /// </summary>
       private const int LogOnTimeout = 15000;
 
-      private const string Unreachable = "> 6000";
+      /// <summary>
+      /// 等待测速结果的时间 (毫秒): the tester's connect alone may wait 4 s
+      /// </summary>
+      private const int SpeedTestTimeout = 8000;
+
+      /// <summary>
+      /// LinkerUseStatus 的文字
+      /// </summary>
+      private static readonly string[] UseStatusTexts = { "可用", "繁忙", "不可用" };
 
       private TextBox txtUserName;
       private TextBox txtPassword;
@@ -72,12 +81,13 @@ namespace Zalrilia.Apis
          lvServers.HeaderStyle = ColumnHeaderStyle.Nonclickable;
          lvServers.Location = new Point( 70, 60 );
          lvServers.Size = new Size( 310, 70 );
-         lvServers.Columns.Add( "名称", 100 );
-         lvServers.Columns.Add( "地址", 130 );
-         lvServers.Columns.Add( "速度(毫秒)", 76 );
+         lvServers.Columns.Add( "名称", 80 );
+         lvServers.Columns.Add( "地址", 110 );
+         lvServers.Columns.Add( "速度(毫秒)", 70 );
+         lvServers.Columns.Add( "状态", 46 );
          foreach ( ServerInfo server in ApplicationParamater.ServerList )
          {
-            ListViewItem item = new ListViewItem( new string[] { server.Name, server.Address + ":" + server.Port, "" } );
+            ListViewItem item = new ListViewItem( new string[] { server.Name, server.Address + ":" + server.Port, "", "" } );
             item.Tag = server;
             lvServers.Items.Add( item );
          }
@@ -204,31 +214,43 @@ namespace Zalrilia.Apis
       }
 
       /// <summary>
-      /// 测试各服务器的速度并显示; true when at least one answered.
+      /// 测试各服务器的速度 (AppTestLinker: connect and ping) and shows the speed and state it
+      /// reports; true when at least one is usable. A server that does not report in time is unusable.
       /// </summary>
       private bool TestServerSpeed()
       {
-         bool reachable = false;
+         bool usable = false;
          foreach ( ServerInfo server in ApplicationParamater.ServerList )
          {
-            string speed = LinkerManager.TestServerSpeed( server.Address, server.Port, null );
-            if ( speed != Unreachable )
+            LinkerUseStatus status = LinkerUseStatus.Unuseable;
+            int speed = SpeedTestTimeout;
+            ManualResetEvent reported = new ManualResetEvent( false );
+            AppTestLinker tester = new AppTestLinker( server );
+            tester.ResponseTest = delegate( string address, LinkerUseStatus useStatus, int milliseconds )
             {
-               reachable = true;
-            }
+               status = useStatus;
+               speed = milliseconds;
+               reported.Set();
+            };
+            tester.TestSpeed();
+            reported.WaitOne( SpeedTestTimeout );
+            tester.Dispose();
+            usable |= status != LinkerUseStatus.Unuseable;
             ServerInfo tested = server;
-            BeginInvoke( new MethodInvoker( delegate { ShowSpeed( tested, speed ); } ) );
+            string[] texts = { speed.ToString(), UseStatusTexts[(int)status] };
+            BeginInvoke( new MethodInvoker( delegate { ShowSpeed( tested, texts ); } ) );
          }
-         return reachable;
+         return usable;
       }
 
-      private void ShowSpeed( ServerInfo server, string speed )
+      private void ShowSpeed( ServerInfo server, string[] texts )
       {
          foreach ( ListViewItem item in lvServers.Items )
          {
             if ( item.Tag == server )
             {
-               item.SubItems[2].Text = speed;
+               item.SubItems[2].Text = texts[0];
+               item.SubItems[3].Text = texts[1];
             }
          }
       }

@@ -65,9 +65,10 @@ namespace Zalrilia.Apis
          }
          this.MainMenuStrip = menuStrip;
 
+         // the parts go on as many rows as the window's width needs, so each can be read
          StatusStrip statusStrip = new StatusStrip();
+         statusStrip.LayoutStyle = ToolStripLayoutStyle.Flow;
          lblLink = new ToolStripStatusLabel();
-         lblLink.Spring = true;
          lblLink.TextAlign = ContentAlignment.MiddleLeft;
          ToolStripStatusLabel lblUser = new ToolStripStatusLabel( "用户: " + userName );
          lblServerTime = new ToolStripStatusLabel();

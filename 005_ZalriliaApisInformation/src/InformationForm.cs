@@ -140,7 +140,7 @@ namespace Zalrilia.Apis.Information
 				switch (CurrentSiteType)
 				{
 					case WebSiteType.ASharesF10:
-						KeysWizardResult srcF10 = KeysWizard.ShowDialog(this, e, KeysWizardFilters.SecurityType, "Value=18 Or Value=17 And Value3=1");
+						KeysWizardResult srcF10 = KeysWizard.ShowDialog(this, e, KeysWizardFilters.SecurityType, "(Value=18 Or Value=17) And Value3=1");
 						if (srcF10.HasResult && srcF10.Type == KeysWizardFilters.Quote)
 						{
 							// The first condition keeps only stocks. The event fires only when a

@@ -637,8 +637,8 @@ namespace Zalrilia.Apis.CommonControl.Quote
                             }
                             sortInfo.Rows = sortRows;
                             sortInfo.Column = ghi.Column;
-                            RebuildSortRow(sortInfo);
                             m_SortInfo = sortInfo;
+                            RebuildSortRow(sortInfo);
                             return;
                         }
                     }

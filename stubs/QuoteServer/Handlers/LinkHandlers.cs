@@ -34,6 +34,7 @@ namespace QuoteServer.Handlers
          writer.Write( (byte)1 );
          writer.Flush();
          session.SendRaw( PrimaryFunction.ExecResult, (int)ControlFunction.RequestDefault, stream.ToArray() );
+         QuoteServerHost.Write( session + " ping " + count + ", " + stream.Length + " bytes" );
       }
    }
 }
