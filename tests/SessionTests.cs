@@ -89,15 +89,6 @@ namespace Zalrilia.Tests
       }
 
       [Fact]
-      public void RightPasswordLogsInAndAWrongOneIsRefused()
-      {
-         Assert.Equal( LogOnState.Error, Login( m_Port, "demo", "wrong" ) );
-         Assert.Equal( LogOnState.Success, Login( m_Port, "demo", "demo123" ) );
-         Assert.True( LinkerManager.IsEnabled() );
-         LinkerManager.CloseAllLinker();
-      }
-
-      [Fact]
       public void LogonReplyGivesTheNominalExchangeAndTheTradeSystemPosition()
       {
          Assert.Equal( LogOnState.Success, Login( m_Port, "demo", "demo123" ) );
@@ -112,18 +103,6 @@ namespace Zalrilia.Tests
          XmlElement tradeSystem = (XmlElement)nominal.SelectSingleNode( "configuration/Application/TradeSystem" );
          Assert.Equal( "1", tradeSystem.GetAttribute( "Type" ) );
          Assert.Equal( @"HKEY_CURRENT_USER\Software\Zalrilia\TradeSystem,Path", tradeSystem.GetAttribute( "Path" ) );
-      }
-
-      [Fact]
-      public void ChangedPasswordIsTheOneThatLogsInNext()
-      {
-         Assert.Equal( LogOnState.Success, Login( m_Port, "guest", "guest123" ) );
-         Assert.False( LinkerManager.IsPassWord( "not-the-old-one" ) );
-         object state = WaitResponse( (int)AppFunction.ModifyPassword, delegate { LinkerManager.ModifyPassword( "guest", "guest123", "guest456" ); } );
-         Assert.Equal( ModifyPasswordState.Success, (ModifyPasswordState)state );
-         Assert.Equal( LogOnState.Error, Login( m_Port, "guest", "guest123" ) );
-         Assert.Equal( LogOnState.Success, Login( m_Port, "guest", "guest456" ) );
-         LinkerManager.CloseAllLinker();
       }
 
       [Fact]

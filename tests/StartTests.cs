@@ -49,6 +49,7 @@ namespace Zalrilia.Tests
          Assert.False( login.IsDisposed );
          LogOn( login, "demo", "demo123" );
          Assert.Equal( DialogResult.OK, login.DialogResult );
+         Assert.True( LinkerManager.IsEnabled() );
 
          MainForm main = new MainForm( login.UserName, menu );
          main.Show();

@@ -532,14 +532,6 @@ namespace Zalrilia.Apis
          QuoteFeed.GoodsUpdated += new EventHandler<GoodsUpdatedEventArgs>( QuoteFeed_GoodsUpdated );
       }
 
-      /// <summary>
-      /// 成交明细的列表
-      /// </summary>
-      internal PriceChangeView ChangeView
-      {
-         get { return changeView; }
-      }
-
       private void QuoteFeed_GoodsUpdated( object sender, GoodsUpdatedEventArgs e )
       {
          if ( e.Goods.Equals( m_Goods ) && e.ChangeDetail != null )

@@ -15,7 +15,7 @@ namespace Zalrilia.Apis
    /// DialogResult.OK when the logon reply says Success; otherwise it stays and shows the reason in
    /// its message line.
    /// </summary>
-   public class LoginForm : Form
+   public class LoginForm : UserPasswordForm
    {
       /// <summary>
       /// 等待登录应答的时间 (毫秒)
@@ -32,16 +32,12 @@ namespace Zalrilia.Apis
       /// </summary>
       private static readonly string[] UseStatusTexts = { "可用", "繁忙", "不可用" };
 
-      private TextBox txtUserName;
       private TextBox txtPassword;
       private ListView lvServers;
       private Button btnLogOn;
       private Button btnModifyPassword;
       private Button btnCancel;
-      private Label lblMessage;
       private ProgressBar progress;
-      private System.Windows.Forms.Timer timeoutTimer;
-      private bool loggingOn;
 
       public LoginForm()
       {
@@ -52,9 +48,6 @@ namespace Zalrilia.Apis
             this.Icon = nominal.ApplicationIcon;
          }
          this.BackgroundImage = nominal.LogOnImage;
-         this.FormBorderStyle = FormBorderStyle.FixedDialog;
-         this.MaximizeBox = false;
-         this.MinimizeBox = false;
          this.StartPosition = FormStartPosition.CenterScreen;
          this.ClientSize = new Size( nominal.LoginPanelLocation.X * 2 + 380, nominal.ProgressLocation.Y + 40 );
 
@@ -64,11 +57,9 @@ namespace Zalrilia.Apis
          panel.Location = nominal.LoginPanelLocation;
          panel.Size = new Size( 380, nominal.ProgressLocation.Y - nominal.LoginPanelLocation.Y );
 
-         txtUserName = new TextBox();
-         txtPassword = new TextBox();
+         txtUserName = AddField( panel, "用户名:", 0, 70, 0, 310 );
+         txtPassword = AddField( panel, "密  码:", 0, 70, 30, 310 );
          txtPassword.PasswordChar = '*';
-         AddField( panel, "用户名:", txtUserName, 0 );
-         AddField( panel, "密  码:", txtPassword, 30 );
 
          Label lblServer = new Label();
          lblServer.Text = "服务器:";
@@ -111,11 +102,7 @@ namespace Zalrilia.Apis
          this.AcceptButton = btnLogOn;
          this.CancelButton = btnCancel;
 
-         lblMessage = new Label();
-         lblMessage.ForeColor = Color.Red;
-         lblMessage.Location = new Point( 0, panel.Height - 18 );
-         lblMessage.Size = new Size( 380, 18 );
-         panel.Controls.Add( lblMessage );
+         AddMessageLine( panel, 0, panel.Height - 18, 380 );
          this.Controls.Add( panel );
 
          progress = new ProgressBar();
@@ -125,20 +112,8 @@ namespace Zalrilia.Apis
          progress.Visible = false;
          this.Controls.Add( progress );
 
-         timeoutTimer = new System.Windows.Forms.Timer();
          timeoutTimer.Interval = LogOnTimeout;
          timeoutTimer.Tick += delegate { LogOnFailed( "服务器无响应，请稍后再试。" ); };
-
-         LinkerManager.Response += new EventHandler<Zalrilia.Apis.CommBiz.ResponseEventArgs>( LinkerManager_Response );
-      }
-
-      /// <summary>
-      /// 用户名
-      /// </summary>
-      public string UserName
-      {
-         get { return txtUserName.Text.Trim(); }
-         set { txtUserName.Text = value; }
       }
 
       /// <summary>
@@ -150,26 +125,11 @@ namespace Zalrilia.Apis
          set { txtPassword.Text = value; }
       }
 
-      /// <summary>
-      /// 提示信息 (登录失败的原因)
-      /// </summary>
-      public string Message
-      {
-         get { return lblMessage.Text; }
-      }
-
       protected override void OnShown( EventArgs e )
       {
          base.OnShown( e );
          txtUserName.Focus();
          ThreadPool.QueueUserWorkItem( delegate { TestServerSpeed(); } );
-      }
-
-      protected override void OnFormClosed( FormClosedEventArgs e )
-      {
-         LinkerManager.Response -= new EventHandler<Zalrilia.Apis.CommBiz.ResponseEventArgs>( LinkerManager_Response );
-         timeoutTimer.Dispose();
-         base.OnFormClosed( e );
       }
 
       /// <summary>
@@ -179,7 +139,7 @@ namespace Zalrilia.Apis
       /// </summary>
       public void LogOn()
       {
-         if ( loggingOn )
+         if ( waiting )
          {
             return;
          }
@@ -191,9 +151,8 @@ namespace Zalrilia.Apis
             txtUserName.Focus();
             return;
          }
-         SetBusy( true );
+         SetWaiting( true );
          ShowMessage( string.Empty );
-         timeoutTimer.Start();
          ThreadPool.QueueUserWorkItem( delegate
          {
             try
@@ -259,14 +218,14 @@ namespace Zalrilia.Apis
       /// 登录应答 (network thread). An offered update is accepted here, before LinkerManager goes
       /// on, when the user agrees; the final reply is handled on the window's thread.
       /// </summary>
-      private void LinkerManager_Response( object sender, Zalrilia.Apis.CommBiz.ResponseEventArgs e )
+      protected override void LinkerManager_Response( object sender, Zalrilia.Apis.CommBiz.ResponseEventArgs e )
       {
          if ( e.ServerType != ServerType.App || e.FunCode != (int)AppFunction.LogOn )
          {
             return;
          }
          LogOnResponseData data = e.Data as LogOnResponseData;
-         if ( data == null || !loggingOn )
+         if ( data == null || !waiting )
          {
             return;
          }
@@ -286,10 +245,7 @@ namespace Zalrilia.Apis
          switch ( data.State )
          {
             case LogOnState.Success:
-               timeoutTimer.Stop();
-               loggingOn = false;
-               this.DialogResult = DialogResult.OK;
-               Close();
+               Succeeded();
                break;
             case LogOnState.Error:
                LogOnFailed( "用户名或密码错误。" );
@@ -307,15 +263,11 @@ namespace Zalrilia.Apis
 
       private void LogOnFailed( string message )
       {
-         if ( !loggingOn )
+         if ( Failed( message ) )
          {
-            return;
+            txtPassword.Focus();
+            txtPassword.SelectAll();
          }
-         timeoutTimer.Stop();
-         SetBusy( false );
-         ShowMessage( message );
-         txtPassword.Focus();
-         txtPassword.SelectAll();
       }
 
       private void btnModifyPassword_Click( object sender, EventArgs e )
@@ -330,9 +282,9 @@ namespace Zalrilia.Apis
          }
       }
 
-      private void SetBusy( bool busy )
+      protected override void SetWaiting( bool busy )
       {
-         loggingOn = busy;
+         base.SetWaiting( busy );
          progress.Visible = busy;
          btnLogOn.Enabled = !busy;
          btnModifyPassword.Enabled = !busy;
@@ -343,18 +295,6 @@ namespace Zalrilia.Apis
       private void ShowMessage( string message )
       {
          lblMessage.Text = message;
-      }
-
-      private static void AddField( Panel panel, string text, TextBox box, int top )
-      {
-         Label label = new Label();
-         label.Text = text;
-         label.Location = new Point( 0, top + 3 );
-         label.AutoSize = true;
-         box.Location = new Point( 70, top );
-         box.Width = 310;
-         panel.Controls.Add( label );
-         panel.Controls.Add( box );
       }
 
       private static Button AddButton( Panel panel, string text, int left )

@@ -15,7 +15,7 @@ namespace Zalrilia.Apis
    /// server. Closes with DialogResult.OK when the reply (function 38) says Success, otherwise
    /// stays and shows the reason in its message line.
    /// </summary>
-   public class ModifyPasswordForm : Form
+   public class ModifyPasswordForm : UserPasswordForm
    {
       /// <summary>
       /// 等待应答的时间 (毫秒)
@@ -23,14 +23,10 @@ namespace Zalrilia.Apis
       private const int ReplyTimeout = 10000;
 
       private readonly bool loggedOn;
-      private TextBox txtUserName;
       private TextBox txtOldPassword;
       private TextBox txtNewPassword;
       private TextBox txtConfirm;
       private Button btnOK;
-      private Label lblMessage;
-      private System.Windows.Forms.Timer timeoutTimer;
-      private bool waiting;
       private string oldPassword;
       private string newPassword;
 
@@ -40,9 +36,6 @@ namespace Zalrilia.Apis
       {
          this.loggedOn = loggedOn;
          this.Text = "修改密码";
-         this.FormBorderStyle = FormBorderStyle.FixedDialog;
-         this.MaximizeBox = false;
-         this.MinimizeBox = false;
          this.ShowInTaskbar = false;
          this.StartPosition = FormStartPosition.CenterParent;
          this.ClientSize = new Size( 320, 200 );
@@ -54,11 +47,7 @@ namespace Zalrilia.Apis
          txtNewPassword = AddField( "新密码:", 72 );
          txtConfirm = AddField( "确认新密码:", 102 );
 
-         lblMessage = new Label();
-         lblMessage.ForeColor = Color.Red;
-         lblMessage.Location = new Point( 12, 134 );
-         lblMessage.Size = new Size( 296, 18 );
-         this.Controls.Add( lblMessage );
+         AddMessageLine( this, 12, 134, 296 );
 
          btnOK = new Button();
          btnOK.Text = "确定";
@@ -73,11 +62,8 @@ namespace Zalrilia.Apis
          this.AcceptButton = btnOK;
          this.CancelButton = btnCancel;
 
-         timeoutTimer = new System.Windows.Forms.Timer();
          timeoutTimer.Interval = ReplyTimeout;
          timeoutTimer.Tick += delegate { Failed( loggedOn ? "密码服务无响应，请稍后再试。" : "原密码错误或无法连接密码服务器。" ); };
-
-         LinkerManager.Response += new EventHandler<ResponseEventArgs>( LinkerManager_Response );
          LinkerManager.TempResponse += new EventHandler( LinkerManager_TempResponse );
       }
 
@@ -99,19 +85,9 @@ namespace Zalrilia.Apis
          set { txtConfirm.Text = value; }
       }
 
-      /// <summary>
-      /// 提示信息 (修改失败的原因)
-      /// </summary>
-      public string Message
-      {
-         get { return lblMessage.Text; }
-      }
-
       protected override void OnFormClosed( FormClosedEventArgs e )
       {
-         LinkerManager.Response -= new EventHandler<ResponseEventArgs>( LinkerManager_Response );
          LinkerManager.TempResponse -= new EventHandler( LinkerManager_TempResponse );
-         timeoutTimer.Dispose();
          if ( waiting && !loggedOn )
          {
             LinkerManager.CloseTempLinke();
@@ -129,7 +105,7 @@ namespace Zalrilia.Apis
          {
             return;
          }
-         string userName = txtUserName.Text.Trim();
+         string userName = UserName;
          oldPassword = txtOldPassword.Text;
          newPassword = txtNewPassword.Text;
          if ( userName.Length == 0 )
@@ -154,7 +130,6 @@ namespace Zalrilia.Apis
          }
          SetWaiting( true );
          lblMessage.Text = string.Empty;
-         timeoutTimer.Start();
          if ( loggedOn )
          {
             LinkerManager.ModifyPassword( userName, oldPassword, newPassword );
@@ -199,11 +174,11 @@ namespace Zalrilia.Apis
       {
          if ( waiting && !loggedOn )
          {
-            LinkerManager.ModifyTempServerPassWord( txtUserName.Text.Trim(), oldPassword, newPassword );
+            LinkerManager.ModifyTempServerPassWord( UserName, oldPassword, newPassword );
          }
       }
 
-      private void LinkerManager_Response( object sender, ResponseEventArgs e )
+      protected override void LinkerManager_Response( object sender, ResponseEventArgs e )
       {
          if ( e.FunCode != (int)AppFunction.ModifyPassword || !( e.Data is ModifyPasswordState ) )
          {
@@ -226,14 +201,7 @@ namespace Zalrilia.Apis
          switch ( state )
          {
             case ModifyPasswordState.Success:
-               timeoutTimer.Stop();
-               if ( !loggedOn )
-               {
-                  LinkerManager.CloseTempLinke();
-               }
-               waiting = false;
-               this.DialogResult = DialogResult.OK;
-               Close();
+               Succeeded();
                break;
             case ModifyPasswordState.NotAllowed:
                Failed( "服务器不允许修改密码，请检查原密码。" );
@@ -244,42 +212,26 @@ namespace Zalrilia.Apis
          }
       }
 
-      private void Failed( string message )
+      /// <summary>
+      /// The end of a wait also closes the temporary link (before login).
+      /// </summary>
+      protected override void SetWaiting( bool value )
       {
-         if ( !waiting )
-         {
-            return;
-         }
-         timeoutTimer.Stop();
-         if ( !loggedOn )
+         base.SetWaiting( value );
+         btnOK.Enabled = !value;
+         if ( !value && !loggedOn )
          {
             LinkerManager.CloseTempLinke();
          }
-         SetWaiting( false );
-         lblMessage.Text = message;
-      }
-
-      private void SetWaiting( bool value )
-      {
-         waiting = value;
-         btnOK.Enabled = !value;
       }
 
       private TextBox AddField( string text, int top )
       {
-         Label label = new Label();
-         label.Text = text;
-         label.Location = new Point( 12, top + 3 );
-         label.AutoSize = true;
-         TextBox box = new TextBox();
-         box.Location = new Point( 100, top );
-         box.Width = 208;
+         TextBox box = AddField( this, text, 12, 100, top, 208 );
          if ( top > 12 )
          {
             box.PasswordChar = '*';
          }
-         this.Controls.Add( label );
-         this.Controls.Add( box );
          return box;
       }
    }

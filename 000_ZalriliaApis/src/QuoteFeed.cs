@@ -22,7 +22,7 @@ namespace Zalrilia.Apis
    /// a newly shown goods first gets its static quote (the previous close, SetStaticQuotes).</item>
    /// <item>Each tick (LinkerManager.TikQuote) is written into the shown goods of its exchange and
    /// code, on the thread of the invoker given to Start; then GoodsUpdated is raised with what the
-   /// controls' UpdateTik / UpdateLastTik take.</item>
+   /// controls' UpdateTik takes.</item>
    /// </list>
    /// </summary>
    public static class QuoteFeed
@@ -339,36 +339,13 @@ namespace Zalrilia.Apis
    }
 
    /// <summary>
-   /// 商品行情已更新: the goods, the tick and its trade (null without one), as UpdateTik takes them,
-   /// and the same goods as UpdateLastTik takes it (LastTik for a goods control, LastTiks for a
-   /// list).
+   /// 商品行情已更新: the goods, the tick and its trade (null without one), as UpdateTik takes them.
    /// </summary>
    public class GoodsUpdatedEventArgs : UpdateTikQuoteEventArgs
    {
-      private readonly LastTikQuote m_LastTik;
-      private readonly UpdateLastTikEventArgs m_LastTiks;
-
       public GoodsUpdatedEventArgs( QuoteGoods goods, TikQuote tikQuote, GoodsChangeDetail changeDetail )
          : base( goods, tikQuote, changeDetail )
       {
-         m_LastTik = new LastTikQuote( goods );
-         m_LastTiks = new UpdateLastTikEventArgs( new LastTikQuote[] { m_LastTik } );
-      }
-
-      /// <summary>
-      /// 最新成交行情 (IQuoteGoodsUpdateTik.UpdateLastTik)
-      /// </summary>
-      public LastTikQuote LastTik
-      {
-         get { return m_LastTik; }
-      }
-
-      /// <summary>
-      /// 最新成交行情 of a list (IQuoteCategoryUpdateTik.UpdateLastTik)
-      /// </summary>
-      public UpdateLastTikEventArgs LastTiks
-      {
-         get { return m_LastTiks; }
       }
    }
 }

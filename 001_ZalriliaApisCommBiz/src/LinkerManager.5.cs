@@ -133,8 +133,8 @@ namespace Zalrilia.Apis.CommBiz
         
         #region 交易日=============================================================
             char firstByte = '\0';
-            // A packet of one byte or less holds no payload and returns without reaching the g
-            // call at the end.
+            // A packet of one byte or less holds no payload and returns without reaching the
+            // HisResponse call at the end.
             if (e.Data.Length > 1)
             {
                 firstByte = (char)e.Data[0];
@@ -142,7 +142,7 @@ namespace Zalrilia.Apis.CommBiz
             else //无效的包，直接返回
                 return;
             // The first byte selects the message type. A value matching no case skips the switch
-            // and goes straight to the g call.
+            // and goes straight to the HisResponse call.
             Data.CommResponse.QuoteHistoryRequestType respType = (Data.CommResponse.QuoteHistoryRequestType)firstByte;
             switch (respType)
             {
@@ -229,8 +229,8 @@ namespace Zalrilia.Apis.CommBiz
                                 }
                             }
                         }
-                        // Returning here means trading-date packets never reach the g call at the
-                        // end.
+                        // Returning here means trading-date packets never reach the HisResponse call
+                        // at the end.
                         return;
                         #endregion
                      //---------------------------------------------------------
@@ -402,7 +402,7 @@ namespace Zalrilia.Apis.CommBiz
                                 }
                     }
                         #endregion
-                        // Opening and closing packets also return before the g call at the end.
+                        // Opening and closing packets also return before the HisResponse call at the end.
                         return;
                     case Data.CommResponse.QuoteHistoryRequestType.RealTimeExchangeChange :
                         #region
@@ -554,8 +554,8 @@ namespace Zalrilia.Apis.CommBiz
                             }
                         }
                         #endregion
-                        // Only this branch breaks out of the switch and reaches the g call with
-                        // the raw packet.
+                        // Only this branch breaks out of the switch and reaches the HisResponse call
+                        // with the raw packet.
                         break;
                     
             }

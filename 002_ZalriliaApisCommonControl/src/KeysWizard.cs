@@ -235,34 +235,20 @@ namespace Zalrilia.Apis.CommonControl
          FillList();
       }
 
+      /// <summary>
+      /// Up / Down move the selection a row, Page Up / Page Down ten; Enter and Escape as in the list.
+      /// </summary>
       private void textBox_KeyDown( object sender, KeyEventArgs e )
       {
-         switch ( e.KeyCode )
+         int step = e.KeyCode == Keys.Up ? -1 : e.KeyCode == Keys.Down ? 1 : e.KeyCode == Keys.PageUp ? -10 : e.KeyCode == Keys.PageDown ? 10 : 0;
+         if ( step != 0 )
          {
-            case Keys.Up:
-               MoveSelection( -1 );
-               e.Handled = true;
-               break;
-            case Keys.Down:
-               MoveSelection( 1 );
-               e.Handled = true;
-               break;
-            case Keys.PageUp:
-               MoveSelection( -10 );
-               e.Handled = true;
-               break;
-            case Keys.PageDown:
-               MoveSelection( 10 );
-               e.Handled = true;
-               break;
-            case Keys.Enter:
-               Choose();
-               e.Handled = true;
-               break;
-            case Keys.Escape:
-               DialogResult = DialogResult.Cancel;
-               e.Handled = true;
-               break;
+            MoveSelection( step );
+            e.Handled = true;
+         }
+         else
+         {
+            listView_KeyDown( sender, e );
          }
       }
 

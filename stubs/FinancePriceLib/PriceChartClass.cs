@@ -59,8 +59,6 @@ namespace FINANCEPRICELib
          public int Exchange;
          // "yyyyMMdd" as last set (FUN_SET_TRADE_DATE), null before
          public string TradeDate;
-         // The stand-in draws no cross line.
-         public int CrossLine;
       }
 
       private class TickPrice
@@ -207,9 +205,12 @@ namespace FINANCEPRICELib
          RequestHistory( view );
       }
 
+      /// <summary>
+      /// The stand-in draws no cross line: 0 for every view.
+      /// </summary>
       public void IsShowCrossLine( int lViewHandle, ref int pStatus )
       {
-         pStatus = GetView( lViewHandle ).CrossLine;
+         pStatus = 0;
       }
 
       private ChartView GetView( int lViewHandle )

@@ -119,9 +119,8 @@ namespace Zalrilia.Apis.CommonControl.Quote
         CloseStatFrom,
         CreateTime,
         /// <summary>
-        /// Added to the implicit run after CreateTime (Start + 141), so they run from Start + 142
-        /// (GetViewAllIndexInfo) to Start + 150 (SetTransction), below the Start + 200 block.
-        /// 获取图表所有视图上显示的指标
+        /// 获取图表所有视图上显示的指标 (Start + 142; the members below follow on to SetTransction,
+        /// Start + 150)
         /// </summary>
         GetViewAllIndexInfo,
         /// <summary>

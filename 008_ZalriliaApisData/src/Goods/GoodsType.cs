@@ -5,7 +5,8 @@ namespace Zalrilia.Apis.Data
    /// <summary>
    /// 商品类型：代码表的 Sort 列，值即类型代码（1-39，见 QuoteRelevanceExpress 的代码表分组：
    /// 1,2,9,10,11,39 股票；6,14-17 债券；7,18,19,20,37 权证；8,13 指数；21-26,32,33 期货）。
-   /// The names form the resource keys GoodsType_&lt;name&gt;.
+   /// Named are the codes the code and the stand-in's data use; the names form the resource keys
+   /// GoodsType_&lt;name&gt;.
    /// </summary>
    public enum GoodsType
    {
@@ -13,56 +14,24 @@ namespace Zalrilia.Apis.Data
       None = 0,
       /// <summary>A股</summary>
       Stock = 1,
-      /// <summary>B股</summary>
-      StockB = 2,
       /// <summary>基金</summary>
       Fund = 3,
-      /// <summary>ETF</summary>
-      ETF = 4,
-      /// <summary>LOF</summary>
-      LOF = 5,
-      /// <summary>债券</summary>
-      Bond = 6,
       /// <summary>衍生权证（衍生证）</summary>
       Warrants = 7,
       /// <summary>指数</summary>
       Index = 8,
-      /// <summary>中小板股票</summary>
-      SmallMediumStock = 9,
       /// <summary>创业板股票</summary>
       GrowthStock = 10,
       /// <summary>港股</summary>
       HKStock = 11,
-      /// <summary>外汇</summary>
-      Forex = 12,
       /// <summary>重要指数</summary>
       ImportantIndex = 13,
-      /// <summary>可转债</summary>
-      ConvertibleBond = 14,
-      /// <summary>国债</summary>
-      GovernmentBond = 15,
-      /// <summary>企业债</summary>
-      CorporateBond = 16,
-      /// <summary>回购</summary>
-      RepoBond = 17,
       /// <summary>牛证</summary>
       BullContract = 18,
       /// <summary>熊证</summary>
       BearContract = 19,
-      /// <summary>股本权证（港）</summary>
-      EquityWarrants = 20,
-      /// <summary>商品期货</summary>
-      CommodityFutures = 21,
-      /// <summary>金属期货</summary>
-      MetalFutures = 22,
-      /// <summary>黄金现货</summary>
-      GoldSpot = 23,
-      /// <summary>能源期货</summary>
-      EnergyFutures = 24,
       /// <summary>指数期货</summary>
       IndexFutures = 25,
-      /// <summary>国债期货</summary>
-      BondFutures = 26,
       /// <summary>强麦</summary>
       Strong_gluten = 27,
       /// <summary>普麦</summary>
@@ -73,21 +42,11 @@ namespace Zalrilia.Apis.Data
       Oilseed_rape = 30,
       /// <summary>稻米期权</summary>
       RiceOption = 31,
-      /// <summary>黄金期货</summary>
-      GoldFutures = 32,
-      /// <summary>股票期货</summary>
-      StockFutures = 33,
       /// <summary>股票期权（非期货期权）</summary>
       NonFuturesOption = 34,
-      /// <summary>指数期权</summary>
-      IndexOption = 35,
       /// <summary>期货期权</summary>
       FuturesOption = 36,
-      /// <summary>股本权证（内地）</summary>
-      DomesticWarrants = 37,
       /// <summary>差价合约</summary>
       Cfd = 38,
-      /// <summary>其他股票</summary>
-      OtherStock = 39,
    }
 }

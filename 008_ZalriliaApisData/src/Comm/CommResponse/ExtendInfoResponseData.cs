@@ -5,31 +5,11 @@ namespace Zalrilia.Apis.Data.CommResponse
    /// <summary>
    /// 商品附加信息回应：52 周高低、5 日每分钟平均成交量和市值。回应缺的字段为 0。
    /// </summary>
-   public class ExtendInfoResponseData
+   public class ExtendInfoResponseData : GoodsBase
    {
-      private readonly string m_ExchangeCode;
-      private readonly string m_GoodsCode;
-
       public ExtendInfoResponseData( string exchangeCode, string goodsCode )
+         : base( exchangeCode, goodsCode )
       {
-         m_ExchangeCode = exchangeCode;
-         m_GoodsCode = goodsCode;
-      }
-
-      /// <summary>
-      /// 交易所代码
-      /// </summary>
-      public string ExchangeCode
-      {
-         get { return m_ExchangeCode; }
-      }
-
-      /// <summary>
-      /// 商品代码
-      /// </summary>
-      public string GoodsCode
-      {
-         get { return m_GoodsCode; }
       }
 
       /// <summary>

@@ -5,31 +5,11 @@ namespace Zalrilia.Apis.Data.CommResponse
    /// <summary>
    /// 一只权证的数据（权证数据回应的一行）。
    /// </summary>
-   public class WarrantResponseData
+   public class WarrantResponseData : GoodsBase
    {
-      private readonly string m_ExchangeCode;
-      private readonly string m_GoodsCode;
-
       public WarrantResponseData( string exchangeCode, string goodsCode )
+         : base( exchangeCode, goodsCode )
       {
-         m_ExchangeCode = exchangeCode;
-         m_GoodsCode = goodsCode;
-      }
-
-      /// <summary>
-      /// 交易所代码
-      /// </summary>
-      public string ExchangeCode
-      {
-         get { return m_ExchangeCode; }
-      }
-
-      /// <summary>
-      /// 权证代码
-      /// </summary>
-      public string GoodsCode
-      {
-         get { return m_GoodsCode; }
       }
 
       /// <summary>
