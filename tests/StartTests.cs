@@ -129,7 +129,7 @@ namespace Zalrilia.Tests
          Program.LoadConfig();
          LoginForm login = new LoginForm();
          login.Show();
-         // 是否升级: yes
+         // 是否升级: yes; the forced update's message: OK
          System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer();
          answer.Interval = 100;
          answer.Tick += delegate
@@ -139,7 +139,7 @@ namespace Zalrilia.Tests
             {
                foreach ( Control control in form.Controls )
                {
-                  if ( form != login && control is Button && control.Text == "Yes" )
+                  if ( form != login && control is Button && ( control.Text == "Yes" || control.Text == "OK" ) )
                   {
                      yes = (Button)control;
                   }

@@ -53,6 +53,8 @@ namespace Zalrilia.Apis
       private readonly MainForm m_Main;
       private readonly bool m_HK;
       private QuoteGoods m_Goods;
+      // whether a tick of the goods has come since it was shown
+      private bool m_Quoted;
 
       internal PricePanel pricePanel;
 
@@ -195,6 +197,7 @@ namespace Zalrilia.Apis
       internal void ShowGoods( QuoteGoods goods )
       {
          m_Goods = goods;
+         m_Quoted = false;
          this.Text = goods.Name + "(" + goods.GoodsCode + ")";
          List<QuoteGoods> shown = new List<QuoteGoods>();
          shown.Add( goods );
@@ -254,6 +257,12 @@ namespace Zalrilia.Apis
          if ( !m_HK )
          {
             pricePanel.UpdateTik( e );
+            if ( !m_Quoted )
+            {
+               // 财务: its rates show once the goods has a quote
+               m_Quoted = true;
+               pricePanel.RefreshGoods();
+            }
             return;
          }
          hkPriceCard.UpdatePriceCardTik( e );
@@ -273,17 +282,14 @@ namespace Zalrilia.Apis
 
       /// <summary>
       /// 分价: the goods' price volume table, from its trades so far, to the 分价 tab of the price
-      /// panel (a mainland goods) and of the history minute window showing the goods
-      /// (QuoteChartManager).
+      /// panel (a mainland goods).
       /// </summary>
       private void SetPriceVolume()
       {
-         PriceVolumeRateEventArgs priceVolumes = PriceVolumes( m_Goods, QuoteFeed.GetChanges( m_Goods ) );
          if ( !m_HK )
          {
-            pricePanel.SetPriceVolume( priceVolumes );
+            pricePanel.SetPriceVolume( PriceVolumes( m_Goods, QuoteFeed.GetChanges( m_Goods ) ) );
          }
-         QuoteChartManager.SetPriceVolume( priceVolumes );
       }
 
       /// <summary>

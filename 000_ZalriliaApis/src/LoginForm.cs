@@ -251,8 +251,11 @@ namespace Zalrilia.Apis
                LogOnFailed( "用户名或密码错误。" );
                break;
             case LogOnState.Removed:
-               // 强制升级: the updater downloads and installs, and this program ends.
-               LogOnFailed( "当前版本已停止使用，请升级到 " + data.MaxVersion + " 版本。" );
+               // 强制升级: the message is shown, then the updater downloads and installs, and this
+               // program ends.
+               string message = "当前版本已停止使用，请升级到 " + data.MaxVersion + " 版本。";
+               LogOnFailed( message );
+               MessageDialog.Show( this, message, this.Text, MessageBoxButtons.OK, MessageBoxIcon.Warning );
                UpdateManager.Update( data.UpdateMode );
                break;
             default:

@@ -40,11 +40,6 @@ namespace Zalrilia.Apis
       private NewsFeed newsFeed;
       private System.Windows.Forms.Timer newsTimer;
 
-      /// <summary>
-      /// The last goods FindGoods made up (not in the goods list)
-      /// </summary>
-      private QuoteGoods madeUpGoods;
-
       partial void InitInformation()
       {
          actions[ActionTodayRead] = delegate { ShowInformation( InfoManager.OpenTodayRead() ); };
@@ -98,22 +93,22 @@ namespace Zalrilia.Apis
       }
 
       /// <summary>
-      /// The goods list has arrived (network thread): once it is in Caches (MainForm.Quote applies
-      /// it on this window's thread, queued before), a news goods made up while it was missing is
-      /// replaced by the listed goods.
+      /// The goods list or the HK warrant list has arrived (network thread): once both are in Caches
+      /// (MainForm.Quote applies them on this window's thread, queued before), the first page's
+      /// goods, if it was missing when the window was shown, becomes the news goods (and the HK
+      /// panel's related goods are found in them).
       /// </summary>
       private void Information_Response( object sender, ResponseEventArgs e )
       {
-         if ( e.FunCode != (int)AppFunction.GoodsList || !IsHandleCreated || IsDisposed )
+         if ( ( e.FunCode != (int)AppFunction.GoodsList && e.FunCode != (int)AppFunction.HKWarrantList ) || !IsHandleCreated || IsDisposed )
          {
             return;
          }
          BeginInvoke( new MethodInvoker( delegate
          {
-            QuoteGoods goods = newsFeed.Goods;
-            if ( goods != null && goods == madeUpGoods )
+            if ( newsFeed.Goods == null && cacheLists.ContainsKey( AppFunction.GoodsList ) && cacheLists.ContainsKey( AppFunction.HKWarrantList ) )
             {
-               SetNewsGoods( FindGoods( goods.ExchangeCode, goods.GoodsCode ) );
+               SetNewsGoods( FirstPageGoods() );
             }
          } ) );
       }
@@ -132,7 +127,8 @@ namespace Zalrilia.Apis
       }
 
       /// <summary>
-      /// 首页的商品: the first window of the first page (Config\FirstPage.config) that names one.
+      /// 首页的商品: the first window of the first page (Config\FirstPage.config) that names one;
+      /// null while the goods list has not arrived.
       /// </summary>
       private QuoteGoods FirstPageGoods()
       {
@@ -140,7 +136,7 @@ namespace Zalrilia.Apis
          {
             if ( !string.IsNullOrEmpty( page.Exchange ) && !string.IsNullOrEmpty( page.GoodsCode ) )
             {
-               return FindGoods( page.Exchange, page.GoodsCode );
+               return QuoteCategoryManager.FindGoods( page.Exchange, page.GoodsCode );
             }
          }
          return null;
@@ -157,7 +153,6 @@ namespace Zalrilia.Apis
          {
             goods = new QuoteGoods( exchange, code, QuoteCategory.Basic );
             goods.Name = goods.SectorCode = goods.RelevanceCode = string.Empty;
-            madeUpGoods = goods;
          }
          return goods;
       }

@@ -22,6 +22,7 @@ namespace Zalrilia.Apis.CommonControl
       // 栏数、每栏行数
       private int m_Blocks = 1;
       private int m_RowsPerBlock = 1;
+      private bool m_ShowLastPage = true;
 
       private static readonly Color lineColor = Color.DimGray;
       private static readonly Color selectedColor = Color.FromArgb( 64, 64, 64 );
@@ -46,9 +47,20 @@ namespace Zalrilia.Apis.CommonControl
          {
             m_DataSource = value;
             m_SelectedIndex = -1;
-            m_TopIndex = MaxTopIndex();
+            m_TopIndex = DefaultTopIndex();
             Invalidate();
          }
+      }
+
+      /// <summary>
+      /// 为 true 时新数据源与尺寸改变后显示最后一页（最新的数据在最后）；为 false 时从第一行显示，
+      /// 换数据源时保持滚动到的位置。
+      /// </summary>
+      [DefaultValue( true )]
+      public bool ShowLastPage
+      {
+         get { return m_ShowLastPage; }
+         set { m_ShowLastPage = value; }
       }
 
       [Description( "获取列集合" )]
@@ -114,6 +126,11 @@ namespace Zalrilia.Apis.CommonControl
          return Math.Max( 0, Count - PageSize );
       }
 
+      private int DefaultTopIndex()
+      {
+         return m_ShowLastPage ? MaxTopIndex() : Math.Min( m_TopIndex, MaxTopIndex() );
+      }
+
       private int ColumnsWidth()
       {
          int width = 0;
@@ -147,7 +164,7 @@ namespace Zalrilia.Apis.CommonControl
          if ( m_SelectedIndex >= 0 )
             SelectedIndex = m_SelectedIndex;
          else
-            m_TopIndex = MaxTopIndex();
+            m_TopIndex = DefaultTopIndex();
          Invalidate();
       }
 

@@ -45,6 +45,7 @@ namespace Zalrilia.Apis.CommonControl
          m_VolumeRate.TextAlign = StringAlignment.Far;
          m_PriceVolumeView = new FlowListView();
          m_PriceVolumeView.Dock = DockStyle.Fill;
+         m_PriceVolumeView.ShowLastPage = false;
          m_PriceVolumeView.Columns.Add( m_VolumePrice );
          m_PriceVolumeView.Columns.Add( m_VolumeVolume );
          m_PriceVolumeView.Columns.Add( m_VolumeRate );

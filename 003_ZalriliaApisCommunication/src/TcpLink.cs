@@ -690,8 +690,10 @@ namespace Zalrilia.Apis.Communication
         /// </summary>
         public static void CheckAndRepairLink()
         {
-            // The timer is paused during the sweep so a slow pass is not overlapped by the next
-            // tick, then restarted at the end.
+            // One sweep at a time: the timer is paused during the sweep so a slow pass is not
+            // overlapped by the next tick, then restarted at the end.
+            lock (checkAndRepairLinkLock)
+            {
             CheckLinkTimer.Stop();//先禁止
             try
             {
@@ -756,7 +758,6 @@ namespace Zalrilia.Apis.Communication
 								{
 									// Each reconnect runs on its own thread so one slow server
 									// does not hold up the sweep over the other links.
-									item.IsConnecting = true;
 									{
 										if (item.ReConnect())
 										{
@@ -780,6 +781,7 @@ namespace Zalrilia.Apis.Communication
 									item.IsConnecting = false;
 								});
 							}
+                            item.IsConnecting = true;
                             Thread_ReConnect = new Thread(threadStart);
                             Thread_ReConnect.Start();
                         #endregion
@@ -791,6 +793,7 @@ namespace Zalrilia.Apis.Communication
             {
             }
             CheckLinkTimer.Start();
+            }
         }
         #endregion
 
