@@ -12,6 +12,7 @@ using DevExpress.XtraGrid.Views.Grid;
 using Xunit;
 using Zalrilia.Apis;
 using Zalrilia.Apis.CommonControl;
+using Zalrilia.Apis.Communication;
 using Zalrilia.Apis.CommonControl.Quote;
 using Zalrilia.Apis.Data;
 using Zalrilia.Apis.Data.CommResponse;
@@ -127,6 +128,27 @@ namespace Zalrilia.Tests
          } ) );
          Assert.Same( traded, grid.GetRow( grid.GetRowHandle( grid.VisibleGoods.IndexOf( traded ) ) ) );
          Assert.Equal( traded.Last - traded.Preclose, traded.Change );
+      }
+
+      [Fact]
+      public void TheShownGoodsAreSubscribedAgainAfterEachReconnect()
+      {
+         OpenList( "HKStockList" );
+         int port = QuoteServer.QuoteServerHost.Port;
+         // a reconnect resends the link's last datagram: the subscription the first time, the
+         // permission request the second
+         for ( int i = 0; i < 2; i++ )
+         {
+            QuoteServer.QuoteServerHost.Stop();
+            Assert.True( WaitFor( delegate { return m_Main.LinkStatusText.Contains( "港股行情:已断开" ); } ), m_Main.LinkStatusText );
+            QuoteServer.QuoteServerHost.Start( port );
+            Assert.True( WaitFor( delegate { TcpLink.CheckAndRepairLink(); return m_Main.LinkStatusText.Contains( "港股行情:已连接" ); } ), m_Main.LinkStatusText );
+         }
+         int ticks = 0;
+         EventHandler<GoodsUpdatedEventArgs> counter = delegate { ticks++; };
+         QuoteFeed.GoodsUpdated += counter;
+         Assert.True( WaitFor( delegate { return ticks > 0; } ) );
+         QuoteFeed.GoodsUpdated -= counter;
       }
 
       [Fact]

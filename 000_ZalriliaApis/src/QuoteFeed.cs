@@ -19,7 +19,8 @@ namespace Zalrilia.Apis
    /// <item>Each window hands its shown goods to SetVisibleGoods (the quote list its page, a goods
    /// window its goods). Together they are QuoteCategoryManager.VisibleGoods, so FindGoods gives
    /// these same objects, and they are subscribed on the quote links (LinkerManager.SubscribeQuote);
-   /// a newly shown goods first gets its static quote (the previous close, SetStaticQuotes).</item>
+   /// a newly shown goods first gets its static quote (the previous close, SetStaticQuotes), and
+   /// they are subscribed again when a quote link is connected again (LinkerManager.NetEvents).</item>
    /// <item>Each tick (LinkerManager.TikQuote) is written into the shown goods of its exchange and
    /// code, on the thread of the invoker given to Start; then GoodsUpdated is raised with what the
    /// controls' UpdateTik takes.</item>
@@ -57,6 +58,8 @@ namespace Zalrilia.Apis
          invoker = synchronizingObject;
          LinkerManager.TikQuote -= new EventHandler<ResponseTikQuoteEventArgs>( LinkerManager_TikQuote );
          LinkerManager.TikQuote += new EventHandler<ResponseTikQuoteEventArgs>( LinkerManager_TikQuote );
+         LinkerManager.NetEvents -= new EventHandler<ClientNetEventArgs>( LinkerManager_NetEvents );
+         LinkerManager.NetEvents += new EventHandler<ClientNetEventArgs>( LinkerManager_NetEvents );
       }
 
       /// <summary>
@@ -65,6 +68,7 @@ namespace Zalrilia.Apis
       public static void Stop()
       {
          LinkerManager.TikQuote -= new EventHandler<ResponseTikQuoteEventArgs>( LinkerManager_TikQuote );
+         LinkerManager.NetEvents -= new EventHandler<ClientNetEventArgs>( LinkerManager_NetEvents );
          lock ( syncRoot )
          {
             visible.Clear();
@@ -114,6 +118,24 @@ namespace Zalrilia.Apis
             subscribed = ids;
          }
          LinkerManager.SubscribeQuote( all.ConvertAll<Goods>( delegate( QuoteGoods item ) { return item; } ) );
+      }
+
+      /// <summary>
+      /// A quote link connected again (network thread): the server has forgotten its subscription,
+      /// so the shown goods are subscribed again.
+      /// </summary>
+      private static void LinkerManager_NetEvents( object sender, ClientNetEventArgs e )
+      {
+         if ( e.ClientNetState != ClientNetState.Enabled || e.ServerInfo == null
+            || e.ServerInfo.ServerType <= ServerType.AppServer || e.ServerInfo.ServerType >= ServerType.Information )
+         {
+            return;
+         }
+         ReadOnlyCollection<QuoteGoods> goods = QuoteCategoryManager.VisibleGoods;
+         if ( goods != null && goods.Count > 0 )
+         {
+            LinkerManager.SubscribeQuote( goods );
+         }
       }
 
       private static bool SameIds( List<string> a, List<string> b )
