@@ -1,6 +1,11 @@
 using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Data;
 using System.Drawing;
+using System.IO;
+using System.IO.Compression;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 using Zalrilia.Apis.CommonControl;
@@ -138,6 +143,202 @@ namespace Zalrilia.Tests
             grid.MoveFirst();
             AssertPage( grid, rows, 0, n );
             Assert.Equal( 0, grid.FocusedRowHandle );
+         }
+      }
+
+      [Fact]
+      public void StylesWithAndWithoutAFontDifferAndServerPremissionListsEachMarketOnce()
+      {
+         AppearanceStyle plain = new AppearanceStyle();
+         AppearanceStyle withFont = (AppearanceStyle)plain.Clone();
+         withFont.Font = SystemFonts.DefaultFont;
+         Assert.False( plain.Equals( withFont ) );
+         Assert.False( withFont.Equals( plain ) );
+         Assert.True( withFont.Equals( withFont.Clone() ) );
+
+         // Two quote rights on the same market (the first entry's market repeated).
+         PremissionHelper.QuotePremission = "81_11_1_1_0,81_11_2_0_0,17_5_2_0_0";
+         Assert.Equal( "81_11,17_5", PremissionHelper.ServerPremission );
+      }
+
+      [Fact]
+      public void ColumnsOfFieldsHiddenInTheCategoryAreHidden()
+      {
+         QuoteCategory hidden = (QuoteCategory)97, shown = (QuoteCategory)98;
+         QuoteCategoryHead hiddenHead = new QuoteCategoryHead( hidden, string.Empty, "1" );
+         QuoteCategoryHead shownHead = new QuoteCategoryHead( shown, string.Empty, "1" );
+         QuoteCategoryManager.CurrentSource.Add( hiddenHead, new Collection<QuoteCategoryDetail>( new QuoteCategoryDetail[] {
+            new QuoteCategoryDetail( "Name", 75, true ), new QuoteCategoryDetail( "Last", 75, false ) } ) );
+         QuoteCategoryManager.CurrentSource.Add( shownHead, new Collection<QuoteCategoryDetail>( new QuoteCategoryDetail[] {
+            new QuoteCategoryDetail( "Name", 75, true ), new QuoteCategoryDetail( "Last", 75, true ) } ) );
+         try
+         {
+            using ( QuoteGrid grid = new QuoteGrid() )
+            {
+               // A new column, then a column kept from a category that shows it.
+               PriceSources.CreateField( grid.Columns, hidden );
+               Assert.True( grid.Columns.ColumnByFieldName( "Name" ).Visible );
+               Assert.False( grid.Columns.ColumnByFieldName( "Last" ).Visible );
+               PriceSources.CreateField( grid.Columns, shown );
+               Assert.True( grid.Columns.ColumnByFieldName( "Last" ).Visible );
+               PriceSources.CreateField( grid.Columns, hidden );
+               Assert.False( grid.Columns.ColumnByFieldName( "Last" ).Visible );
+            }
+         }
+         finally
+         {
+            QuoteCategoryManager.CurrentSource.Remove( hiddenHead );
+            QuoteCategoryManager.CurrentSource.Remove( shownHead );
+         }
+      }
+
+      [Fact]
+      public void GoodsOfFuturesAndWarrantsTogetherAreOfTheBasicCategory()
+      {
+         LoadCaches();
+         // As PriceSources.config: goods type 21 is a futures (7), 7 a warrant (10).
+         List<QuoteCategoryHead> added = new List<QuoteCategoryHead>();
+         if ( QuoteCategoryManager.Default.Find( QuoteCategory.Futures ) == null )
+         {
+            added.Add( new QuoteCategoryHead( QuoteCategory.Futures, "21", "1" ) );
+         }
+         if ( QuoteCategoryManager.Default.Find( QuoteCategory.Warrants ) == null )
+         {
+            added.Add( new QuoteCategoryHead( QuoteCategory.Warrants, "7", "1" ) );
+         }
+         foreach ( QuoteCategoryHead head in added )
+         {
+            QuoteCategoryManager.Default.Add( head, new Collection<QuoteCategoryDetail>() );
+         }
+         try
+         {
+            Assert.Equal( QuoteCategory.Futures, QuoteCategoryManager.SelectGoods( "Sort='21'" ).QuoteCategory );
+            Assert.Equal( QuoteCategory.Basic, QuoteCategoryManager.SelectGoods( "Sort='21' Or Sort='7'" ).QuoteCategory );
+         }
+         finally
+         {
+            foreach ( QuoteCategoryHead head in added )
+            {
+               QuoteCategoryManager.Default.Remove( head );
+            }
+         }
+      }
+
+      [Fact]
+      public void GoodsGroupFileSetsTheCyclesOfItsExchangeOnlyUnderTheLockAndIsNotHeldOpen()
+      {
+         string file = Path.GetTempFileName();
+         string fileName = GroupConfigManager.NominalGroupFileName;
+         Dictionary<string, CycleType> cycles = new Dictionary<string, CycleType>();
+         List<string> added = new List<string>();
+         lock ( GroupConfigManager.SyncRoot )
+         {
+            foreach ( GoodsGroupConfig config in GroupConfigManager.Configs )
+            {
+               cycles.Add( config.Id, config.DefaultCycle );
+            }
+            foreach ( GoodsGroupConfig config in new GoodsGroupConfig[] { new GoodsGroupConfig( "18", (GoodsType)5 ), new GoodsGroupConfig( "81", (GoodsType)18 ) } )
+            {
+               if ( !GroupConfigManager.Configs.Contains( config.Id ) )
+               {
+                  GroupConfigManager.Configs.Add( config );
+                  added.Add( config.Id );
+               }
+               GroupConfigManager.Configs[config.Id].DefaultCycle = CycleType.Day;
+            }
+         }
+         GoodsGroupConfig shenzhen = GroupConfigManager.Configs["18 5"];
+         try
+         {
+            // Exchange 18 (Shenzhen), not the HK goods type 18 of exchange 81.
+            File.WriteAllText( file, "<configuration><Exchange Exchange=\"18\"><Quote Cycle=\"1\" /></Exchange></configuration>" );
+            GroupConfigManager.InitNominalGroupConfig( file );
+            Assert.Equal( CycleType.MinuteTk, shenzhen.DefaultCycle );
+            Assert.Equal( CycleType.Day, GroupConfigManager.Configs["81 18"].DefaultCycle );
+
+            // The file read is closed: it can be written again at once.
+            File.WriteAllText( file, "<configuration><All><Quote Cycle=\"2\" /></All></configuration>" );
+            // All sets the cycles under SyncRoot, as the other users of the configs lock it.
+            Thread reader = new Thread( delegate() { GroupConfigManager.InitNominalGroupConfig( file ); } );
+            lock ( GroupConfigManager.SyncRoot )
+            {
+               reader.Start();
+               Assert.False( reader.Join( 500 ) );
+               Assert.Equal( CycleType.MinuteTk, shenzhen.DefaultCycle );
+            }
+            Assert.True( reader.Join( 10000 ) );
+            Assert.Equal( CycleType.KLine, shenzhen.DefaultCycle );
+         }
+         finally
+         {
+            GroupConfigManager.NominalGroupFileName = fileName;
+            lock ( GroupConfigManager.SyncRoot )
+            {
+               foreach ( string id in added )
+               {
+                  GroupConfigManager.Configs.Remove( id );
+               }
+               foreach ( KeyValuePair<string, CycleType> cycle in cycles )
+               {
+                  GroupConfigManager.Configs[cycle.Key].DefaultCycle = cycle.Value;
+               }
+            }
+            File.Delete( file );
+         }
+      }
+
+      [Fact]
+      public void UserMenuSkipsCommentsBetweenItsItems()
+      {
+         string file = Path.GetTempFileName();
+         try
+         {
+            File.WriteAllText( file, "<configuration><MenuItem Action=\"\" Name=\"系统\" IsVisible=\"true\" Icon=\"\">"
+               + "<!-- 行情 --><MenuItem Action=\"\" Name=\"行情\" IsVisible=\"true\" Icon=\"\">"
+               + "<!-- 列表 --><MenuItem Action=\"QuoteList\" Name=\"行情报价\" IsVisible=\"true\" Icon=\"\" />"
+               + "</MenuItem></MenuItem></configuration>" );
+            UserCustomConfig config = new UserCustomConfig();
+            config.ReadMenuExtentFile( file );
+            Assert.Single( config.UserCustomMenu );
+            UserCustomMenuDate quote = Assert.Single( config.UserCustomMenu[0].lstSubCateMenuData );
+            Assert.Equal( "行情", quote.Name );
+            Assert.Equal( "QuoteList", Assert.Single( quote.lstSubCateMenuData ).Action );
+         }
+         finally
+         {
+            File.Delete( file );
+         }
+      }
+
+      [Fact]
+      public void DataFileIsReadWhileAnotherProgramReadsIt()
+      {
+         // A read-only file opens for writing anyway for root, as the tests run here; a file that
+         // another program has open for reading only refuses a writer too.
+         bool folder = Directory.Exists( "Data" );
+         string path = Path.Combine( "Data", "HKWarrant.dat" );
+         Directory.CreateDirectory( "Data" );
+         try
+         {
+            DataTable written = new DataTable( "HKWarrant" );
+            written.Columns.Add( "GoodsCode" );
+            written.Rows.Add( "13579" );
+            using ( GZipStream zip = new GZipStream( File.Create( path ), CompressionMode.Compress ) )
+            {
+               written.WriteXml( zip, XmlWriteMode.WriteSchema );
+            }
+            using ( new FileStream( path, FileMode.Open, FileAccess.Read, FileShare.Read ) )
+            {
+               Assert.Equal( "13579", Caches.GetHKWarrant().Rows[0]["GoodsCode"] );
+            }
+         }
+         finally
+         {
+            File.Delete( path );
+            if ( !folder )
+            {
+               Directory.Delete( "Data" );
+            }
          }
       }
 

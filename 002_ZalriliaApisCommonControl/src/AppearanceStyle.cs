@@ -209,9 +209,8 @@ namespace Zalrilia.Apis.CommonControl
                 {
                     result = false;
                 }
-                // Font is compared only when both sides have one. A null font on either side
-                // matches any font.
-                if (this.m_Font != null && other.Font != null && !this.m_Font.Equals(other.Font))
+                // A null font matches only a null font.
+                if (!object.Equals(this.m_Font, other.Font))
                 {
                     result = false;
                 }
@@ -248,8 +247,7 @@ namespace Zalrilia.Apis.CommonControl
 
         /// <summary>
         /// The sum may overflow and wrap, which is harmless in the default unchecked context. Font
-        /// adds its hash, or 0 when null. Because Equals treats a null font as matching any font,
-        /// two equal styles can still hash differently.
+        /// adds its hash, or 0 when null.
         /// </summary>
         public override int GetHashCode()
         {

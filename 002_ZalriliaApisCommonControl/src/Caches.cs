@@ -54,7 +54,7 @@ namespace Zalrilia.Apis.CommonControl
                 DataTable table = new DataTable();
                 // The file is a gzip-compressed DataSet XML; ReadXml needs the schema inside the
                 // stream to build columns, or the table comes back empty.
-                using (FileStream stream = new FileStream(path, FileMode.Open))
+                using (FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read))
                 {
                     using (GZipStream zip = new GZipStream(stream, CompressionMode.Decompress))
                     {
@@ -83,7 +83,7 @@ namespace Zalrilia.Apis.CommonControl
             if (File.Exists(path))
             {
                 DataTable table = new DataTable();
-                using (FileStream stream = new FileStream(path, FileMode.Open))
+                using (FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read))
                 {
                     using (GZipStream zip = new GZipStream(stream, CompressionMode.Decompress))
                     {
@@ -112,7 +112,7 @@ namespace Zalrilia.Apis.CommonControl
             if (File.Exists(path))
             {
                 DataTable table = new DataTable();
-                using (FileStream stream = new FileStream(path, FileMode.Open))
+                using (FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read))
                 {
                     using (GZipStream zip = new GZipStream(stream, CompressionMode.Decompress))
                     {
@@ -139,7 +139,7 @@ namespace Zalrilia.Apis.CommonControl
             if (File.Exists(path))
             {
                 DataTable table = new DataTable();
-                using (FileStream stream = new FileStream(path, FileMode.Open))
+                using (FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read))
                 {
                     using (GZipStream zip = new GZipStream(stream, CompressionMode.Decompress))
                     {
@@ -166,7 +166,7 @@ namespace Zalrilia.Apis.CommonControl
             if (System.IO.File.Exists(path))
             {
                 DataTable table = new DataTable();
-                using (FileStream stream = new FileStream(path, FileMode.Open))
+                using (FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read))
                 {
                     using (GZipStream zip = new GZipStream(stream, CompressionMode.Decompress))
                     {
@@ -215,7 +215,7 @@ namespace Zalrilia.Apis.CommonControl
             if (System.IO.File.Exists(path))
             {
                 DataTable table = new DataTable();
-                using (FileStream stream = new FileStream(path, FileMode.Open))
+                using (FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read))
                 {
                     using (GZipStream zip = new GZipStream(stream, CompressionMode.Decompress))
                     {
@@ -348,8 +348,8 @@ namespace Zalrilia.Apis.CommonControl
                     // The old table is disposed before being replaced, so any caller still holding
                     // it or its rows is left with a disposed table.
                     memoryData[memoryCacheType].Dispose();
-                    // A replacement table keeps its own TableName; only a first-time add renames
-                    // it after the enum value.
+                    // A replacement table is renamed after the enum value, as a first-time add.
+                    datatable.TableName = memoryCacheType.ToString();
                     memoryData[memoryCacheType] = datatable;
                 }
                 else

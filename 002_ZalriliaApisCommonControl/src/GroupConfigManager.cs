@@ -12,8 +12,7 @@ namespace Zalrilia.Apis.CommonControl
     public static class GroupConfigManager
     {
         /// <summary>
-        /// Guards reading the XML into configs; note the "All" branch locks configs itself rather
-        /// than this object.
+        /// Guards configs: the XML read into them here, and the callers' use of them (SyncRoot).
         /// </summary>
         private static object syncObject = new object();
         private static GroupConfigCollection configs = new GroupConfigCollection();
@@ -52,7 +51,7 @@ namespace Zalrilia.Apis.CommonControl
             XmlDocument xmldoc = new XmlDocument();
             XmlReaderSettings set = new XmlReaderSettings();
             set.IgnoreComments = true;
-            // The reader is never disposed, so the file handle stays open until collected.
+            // The reader is closed once the file is read, so the file is not held open.
             XmlReader xmlreader = XmlReader.Create(fileName, set);
             try
             {
@@ -61,6 +60,10 @@ namespace Zalrilia.Apis.CommonControl
             catch (Exception)
             {
                 return;
+            }
+            finally
+            {
+                xmlreader.Close();
             }
             // Child elements are processed in document order, so a later GoodsGroup entry resets
             // DefaultCycle set by an earlier All or Exchange entry.
@@ -83,7 +86,7 @@ namespace Zalrilia.Apis.CommonControl
                         {
                             num = 0;
                         }
-                        lock (configs)
+                        lock (syncObject)
                         {
                             foreach (GoodsGroupConfig ggConfig in configs)
                             {
@@ -112,9 +115,9 @@ namespace Zalrilia.Apis.CommonControl
                         }
                         foreach (GoodsGroupConfig ggConfig in configs)
                         {
-                            // Substring match on the id "exchange sort", so exchange "1" also
-                            // matches ids such as "91 3".
-                            if (ggConfig.Id.Contains(exchange))
+                            // Only the groups of that exchange, not those whose id "exchange sort"
+                            // merely contains the code (exchange "18" and the group "81 18").
+                            if (ggConfig.ExchangeCode == exchange)
                             {
                                 lock (syncObject)
                                 {
@@ -232,9 +235,12 @@ namespace Zalrilia.Apis.CommonControl
                 return;
             }
             string id = goods.ExchangeCode + " " + (int)goods.Sort;
-            if (configs.Contains(id))
+            lock (syncObject)
             {
-                goods.SetGoodsGroupInfo(configs[id]);
+                if (configs.Contains(id))
+                {
+                    goods.SetGoodsGroupInfo(configs[id]);
+                }
             }
         }
 

@@ -217,6 +217,13 @@ namespace Zalrilia.Apis.CommonControl
 
         public void ResponseNews(QuoteNews news)
         {
+            // The map is read and replaced on the UI thread, so a worker thread's news is written
+            // there too.
+            if (IsHandleCreated && InvokeRequired)
+            {
+                Invoke(new MethodInvoker(delegate { ResponseNews(news); }));
+                return;
+            }
             if (m_News != null)
             {
                 // A later response of the same kind replaces the earlier one, so the latest wins.
@@ -229,7 +236,7 @@ namespace Zalrilia.Apis.CommonControl
                     m_News.Add(news.Kind, news);
                 }
                 // Responses may come from a worker thread, and the lists must be filled on the UI
-                // thread. The map update above is done on the caller's thread.
+                // thread, as the map update above is.
                 if (IsHandleCreated && InvokeRequired)
                 {
                     Invoke(new MethodInvoker(OnNewsChanged));

@@ -66,7 +66,7 @@ namespace Zalrilia.Apis.CommonControl
                         if (index > 1)
                         {
                             string temp = item.Substring(0, index);
-                            if (!result.Contains(("," + temp + ",")))
+                            if (!("," + result).Contains(("," + temp + ",")))
                                 result += temp + ",";
                         }
                     }

@@ -250,6 +250,8 @@ namespace Zalrilia.Apis.CommonControl
                 XmlNode priceQuote = xmlDocument["configuration"]["PriceQuote"];
                 foreach (XmlNode xmlNode in priceQuote.ChildNodes)
                 {
+                    // A comment between the categories is no category.
+                    if (xmlNode.NodeType != XmlNodeType.Element) continue;
                     //**品种类型Code,int型，之所以用int,是为了可以做类似叠加出另一类型
                     int code = 0;
                     // A missing Code attribute throws. An unparsable value maps to category 0.
@@ -278,6 +280,7 @@ namespace Zalrilia.Apis.CommonControl
                         // passes each position as the visible index.
                         foreach (XmlNode xmlField in xmlNode["Fields"].ChildNodes)
                         {
+                            if (xmlField.NodeType != XmlNodeType.Element) continue;
                             string name = xmlField.Attributes["Name"].Value;
                             int width = 75;
                             if (xmlField.Attributes["Width"] != null)
@@ -306,6 +309,8 @@ namespace Zalrilia.Apis.CommonControl
                 priceQuote = xmlDocument["configuration"]["PriceQuote"];
                 foreach (XmlNode xmlNode in priceQuote.ChildNodes)
                 {
+                    // A comment between the categories is no category.
+                    if (xmlNode.NodeType != XmlNodeType.Element) continue;
                     //**品种类型Code,int型，之所以用int,是为了可以做类似叠加出另一类型
                     int code = 0;
                     if (!int.TryParse(xmlNode.Attributes["Code"].Value, out code))
@@ -329,6 +334,7 @@ namespace Zalrilia.Apis.CommonControl
                         Collection<QuoteCategoryDetail> collection = new Collection<QuoteCategoryDetail>();
                         foreach (XmlNode xmlField in xmlNode["Fields"].ChildNodes)
                         {
+                            if (xmlField.NodeType != XmlNodeType.Element) continue;
                             string name = xmlField.Attributes["Name"].Value;
                             int width = 75;
                             if (xmlField.Attributes["Width"] != null)
@@ -444,7 +450,7 @@ namespace Zalrilia.Apis.CommonControl
         private static Collection<string> fieldsDecimalPlace = new Collection<string>(new string[] { 
                 "Ask", "Bid", "Last","ALast","HLast", "High","YearHigh",
                 "YearLow","Low","Preclose","Open","Average",
-            "Change","Presettle","Settle","RecoverPrice","RecoveryFromLast",
+            "Change","Presettle","Settle","RecoveryPrice","RecoveryFromLast",
             "ExercisePrice","OutBidAverage","OutAskAverage"});
         private static Collection<string> fieldsRate = new Collection<string>(new string[] { 
                 "ChangeRate", "Amplitude", "CommissionedRatio","TurnoverRate","PE","PB","VolumeRatio",
@@ -569,9 +575,13 @@ namespace Zalrilia.Apis.CommonControl
             }
             if (detail.Visible)
             {
-                // Hidden fields get no VisibleIndex here. A newly created column is still set
-                // visible above, so hiding depends on the grid's handling of the existing index.
                 gridColumn.VisibleIndex = display;
+            }
+            else
+            {
+                // A field hidden in this category is hidden, whether its column is new or kept
+                // from the category shown before.
+                gridColumn.Visible = false;
             }
             if (detail.Width > 0)
             {
@@ -725,7 +735,7 @@ namespace Zalrilia.Apis.CommonControl
                     if (serverTime == DateTime.MinValue)
                         e.DrawArgs.DisplayText = ClosePriceString;
                 }
-                if (e.DrawArgs.Column.FieldName == "MaturityDate")
+                if (fieldDate.Contains(e.DrawArgs.Column.FieldName))
                 {
                     DateTime value = (DateTime)e.DrawArgs.CellValue;
                     if (value == DateTime.MinValue)

@@ -442,8 +442,8 @@ namespace Zalrilia.Apis.CommonControl
                             DateTime MaturityDate = DateTime.MinValue;
                             if (DateTimeHelper.TryParse(row["MaturityDate"], out MaturityDate))
                                 goodsIn.MaturityDate = MaturityDate;
-                            goodsIn.Issuer = row["IssuerName"].ToString();
-                            goodsIn.IssuerName = row["Issuer"].ToString();
+                            goodsIn.Issuer = row["Issuer"].ToString();
+                            goodsIn.IssuerName = row["IssuerName"].ToString();
                         }
                         break;
                     }
@@ -928,6 +928,8 @@ namespace Zalrilia.Apis.CommonControl
             {
                 return false;
             }
+            // Matched entries are blanked in a copy, so the caller's array stays whole for its next check.
+            arys = (string[])arys.Clone();
 
             for (int i = 0; i < arys.Length; i++)
             {

@@ -569,6 +569,13 @@ namespace Zalrilia.Apis.CommonControl
         /// <param name="news">新闻</param>
         public void ResponseNews(QuoteNews news)
         {
+            // News comes on a worker thread: the map is read and replaced on the UI thread, so it
+            // is written there too.
+            if (this.IsHandleCreated && this.InvokeRequired)
+            {
+                this.Invoke(new MethodInvoker(delegate { ResponseNews(news); }));
+                return;
+            }
             if (m_News != null)
             {
                 // Only the latest news of each kind is kept, and a newer message replaces the
@@ -579,8 +586,7 @@ namespace Zalrilia.Apis.CommonControl
                 }
                 else
                     this.m_News.Add(news.Kind, news);
-                // The dictionary is updated on the caller's thread, and the UI refresh runs on the
-                // UI thread.
+                // The dictionary update and the UI refresh both run on the UI thread.
                 if (this.IsHandleCreated && this.InvokeRequired)
                     this.Invoke(new MethodInvoker(OnNewsChanged));
                 else

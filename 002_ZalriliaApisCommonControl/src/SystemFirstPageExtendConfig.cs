@@ -76,6 +76,8 @@ namespace Zalrilia.Apis.CommonControl
                     }
                     foreach (System.Xml.XmlNode windowNode in windowsNodes.ChildNodes)
                     {
+                        // A comment between the window elements is no window.
+                        if (windowNode.NodeType != System.Xml.XmlNodeType.Element) continue;
                         pageForm = new FirstPageFrom();
                         System.Drawing.Point loction = new System.Drawing.Point(0, 0);
                         if (int.TryParse(windowNode.Attributes["Name"].Value.ToString(), out tem))

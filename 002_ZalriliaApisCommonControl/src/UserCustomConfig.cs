@@ -59,6 +59,8 @@ namespace Zalrilia.Apis.CommonControl
 
                     foreach (XmlNode ie in myNode.ChildNodes)
                     {
+                        // A comment or text between the menu elements is no menu entry.
+                        if (ie.NodeType != XmlNodeType.Element) continue;
                         UserCustomMenuDate sonmenu = new UserCustomMenuDate();
                         sonmenu.Action = ie.Attributes["Action"].Value.ToString();
                         sonmenu.Name = ie.Attributes["Name"].Value.ToString();
@@ -93,14 +95,14 @@ namespace Zalrilia.Apis.CommonControl
         /// <param name="xml"></param>
         private void ReadMenuExtent(UserCustomMenuDate menu, XmlNode xml)
         {
-            if (xml == null) return;
+            if (xml == null || xml.NodeType != XmlNodeType.Element) return;
             if (menu == null) return;
             UserCustomMenuDate eMenu = new UserCustomMenuDate();
-            if (xml.Attributes["Action"].Value != null)
+            if (xml.Attributes["Action"] != null)
                 eMenu.Action = xml.Attributes["Action"].Value.ToString();
             else
                 eMenu.Action = "";
-            if (xml.Attributes["Name"].Value != null)
+            if (xml.Attributes["Name"] != null)
                 eMenu.Name = xml.Attributes["Name"].Value.ToString();
             else eMenu.Name = "";
             string imageName = xml.Attributes["Icon"].Value.ToString();

@@ -240,8 +240,9 @@ namespace Zalrilia.Apis.CommonControl
                 //对于脚本打开
                 urlString = GetUrlFromScript(this.webBrowser.DocumentText);
             }
-            // A link without "http" is resolved against InformationRoot. Otherwise the status text
-            // is used when it holds an absolute address. If neither applies, nothing is opened.
+            // A link without "http" is resolved against InformationRoot. Otherwise the address in
+            // the status text is used: from "http" to the next space, less a loading message's
+            // trailing "...". If neither applies, nothing is opened.
             if ((!String.IsNullOrEmpty(urlString)) && (!urlString.ToLower().Contains("http")))
             {
                 Uri url = new Uri(ApplicationParamater.InformationRoot, urlString);
@@ -249,8 +250,10 @@ namespace Zalrilia.Apis.CommonControl
             }
             else if (this.webBrowser.StatusText.Contains("http"))
             {
-                Uri url = new Uri(this.webBrowser.StatusText);
-                Url = url;
+                string status = this.webBrowser.StatusText;
+                Uri url;
+                if (Uri.TryCreate(status.Substring(status.IndexOf("http")).Split(' ')[0].TrimEnd('.'), UriKind.Absolute, out url))
+                    Url = url;
             }
         }
 
