@@ -928,7 +928,8 @@ namespace Zalrilia.Apis.CommonControl
             {
                 return false;
             }
-            // Matched entries are blanked in a copy, so the caller's array stays whole for its next check.
+            // Matched entries are blanked in a copy, so the caller's array stays whole for its next
+            // check.
             arys = (string[])arys.Clone();
 
             for (int i = 0; i < arys.Length; i++)
