@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
@@ -11,6 +13,8 @@ using Zalrilia.Apis.CommonControl;
 using Zalrilia.Apis.CommonControl.Quote;
 using Zalrilia.Apis.Data;
 using Zalrilia.Apis.Data.CommResponse;
+using Zalrilia.Messages;
+using Zalrilia.Quote;
 
 namespace Zalrilia.Tests
 {
@@ -195,6 +199,86 @@ namespace Zalrilia.Tests
          TimeSpan now = DateTime.Now.TimeOfDay;
          bool open = TradeDate() == DateTime.Today && now >= new TimeSpan( 9, 30, 0 ) && now < new TimeSpan( 16, 0, 0 );
          Assert.Equal( open ? QuoteControlMessage.QuoteOpen : QuoteControlMessage.QuoteClose, reckon.Find( e => e.Goods.ExchangeCode == "81" && e.Goods.Sort == GoodsType.HKStock ).Message );
+      }
+
+      [Fact]
+      public void IndexContentIsAnsweredAsContentNotAsTheOptionList()
+      {
+         DataTable conditions = new DataTable();
+         conditions.Columns.Add( "ID" );
+         conditions.Columns.Add( "Compare" );
+         conditions.Columns.Add( "Value" );
+         conditions.Rows.Add( "1", "81", "" );
+         conditions.Rows.Add( "1", "2", "20" );
+         ResponseEventArgs reply = Replies( delegate { LinkerManager.RequestIndexContent( conditions ); }, 1, AppFunction.FactorOption, AppFunction.FactorContent )[0];
+         Assert.Equal( (int)AppFunction.FactorContent, reply.FunCode );
+      }
+
+      [Fact]
+      public void EveryExchangeChangeOfThePushIsReadInItsPlace()
+      {
+         lock ( GroupConfigManager.SyncRoot )
+         {
+            ExchangeManager.ChangeList.Clear();
+         }
+         LinkerManager.CreateQuoteLinker();
+         // the 2nd, 10th and 14th records of a push of 14 goods groups
+         string[] keys = { "81 7", "17 13", "18 13" };
+         Assert.True( WaitFor( delegate { lock ( GroupConfigManager.SyncRoot ) return Array.TrueForAll( keys, k => ExchangeManager.ChangeList.Contains( k ) ); } ) );
+         foreach ( string key in keys )
+         {
+            Assert.StartsWith( key.Split( ' ' )[0] + "," + TradeDate().ToString( "MMdd" ) + ",,", ExchangeManager.ChangeList[key].Mark );
+            Assert.Equal( TradeDate().AddHours( 9.5 ), ExchangeManager.ChangeList[key].Time );
+         }
+      }
+
+      [Fact]
+      public void ServerIndexOfAnExchangeWithoutQuotePermissionIsNone()
+      {
+         MethodInfo serverIndex = typeof( LinkerManager ).GetMethod( "GetServerIndex", BindingFlags.NonPublic | BindingFlags.Static );
+         Assert.Equal( 2, serverIndex.Invoke( null, new object[] { "17", "1" } ) );
+         Assert.Equal( 0, serverIndex.Invoke( null, new object[] { "77", "1" } ) );
+         Assert.Equal( 0, serverIndex.Invoke( null, new object[] { "77", "0" } ) );
+      }
+
+      [Fact]
+      public void MineAndExtendedInfoHandlersTakeEmptyReplies()
+      {
+         // an empty reply to a mine request, an extended info reply whose table has no rows
+         XmlDataSet noRows = new XmlDataSet( new XmlDataRow() );
+         noRows.Add( new XmlDataTable( "Extend" ) );
+         DatagramPack pack = new DatagramPack();
+         pack.SetDataSet( noRows );
+         Handle( "ResponseMine", (int)AppFunction.InformationMine, new Zalrilia.Communication.Datagram() );
+         Handle( "ResponseAdditionalQuoteData", (int)AppFunction.AdditionalQuoteData, pack.MakeDatagramByDataSet() );
+      }
+
+      [Fact]
+      public void TickPricesAreReadAlikeUnderACommaDecimalCulture()
+      {
+         QuoteTik quote = new QuoteTik();
+         quote.ExchangeCode = 81;
+         quote.GoodsCode = "00700";
+         quote.AtTime = DateTime.Now;
+         quote.Fields[QuoteTikPart.Last] = "385.6";
+         CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+         Thread.CurrentThread.CurrentCulture = new CultureInfo( "de-DE" );
+         try
+         {
+            TikQuote tik = (TikQuote)typeof( LinkerManager ).GetMethod( "ComboTikQuote", BindingFlags.NonPublic | BindingFlags.Static ).Invoke( null, new object[] { quote } );
+            Assert.Equal( 385.6m, tik.TikValue[QuoteTikPart.Last] );
+         }
+         finally
+         {
+            Thread.CurrentThread.CurrentCulture = culture;
+         }
+      }
+
+      /// <summary>Calls LinkerManager's reply handler of that name with the datagram, as the app link would.</summary>
+      private static void Handle( string handler, int funCode, Zalrilia.Communication.Datagram datagram )
+      {
+         typeof( LinkerManager ).GetMethod( handler, BindingFlags.NonPublic | BindingFlags.Static )
+            .Invoke( null, new object[] { new Zalrilia.Apis.Communication.ResponseEventArgs( funCode, datagram ) } );
       }
 
       /// <summary>The stand-in's trading date: today, on a weekend the Friday before.</summary>

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using System.Xml;
@@ -9,6 +10,8 @@ using Zalrilia.Apis.CommBiz;
 using Zalrilia.Apis.CommonControl;
 using Zalrilia.Apis.Data;
 using Zalrilia.Apis.Data.CommResponse;
+using Zalrilia.Apis.Users;
+using Zalrilia.Messages;
 
 namespace Zalrilia.Tests
 {
@@ -146,6 +149,71 @@ namespace Zalrilia.Tests
          Assert.InRange( (int)reported[2], 0, 3999 );
          QuoteServer.QuoteServerHost.Stop();
          Assert.Equal( LinkerUseStatus.Unuseable, TestSpeed( m_Port )[1] );
+      }
+
+      [Fact]
+      public void AppTestLinkerClassesNineOfTenPingsUseable()
+      {
+         LinkerUseStatus status = LinkerUseStatus.Unuseable;
+         AppTestLinker tester = new AppTestLinker( new ServerInfo( ServerType.AppServer, "127.0.0.1", (short)m_Port, ServerLevel.Basal ) );
+         tester.ResponseTest = delegate( string address, LinkerUseStatus reported, int speed ) { status = reported; };
+         // the ping reply: 10 pings, 9 ok, [1], 1 failed, 4000 clients, [1]
+         MemoryStream reply = new MemoryStream();
+         BinaryWriter writer = new BinaryWriter( reply );
+         writer.Write( 10 );
+         writer.Write( 9 );
+         writer.Write( (byte)1 );
+         writer.Write( 1 );
+         writer.Write( 4000 );
+         writer.Write( (byte)1 );
+         Zalrilia.Communication.Datagram datagram = new Zalrilia.Communication.Datagram();
+         datagram.SetData( reply.ToArray() );
+         typeof( AppTestLinker ).GetMethod( "DatagramResponse", BindingFlags.NonPublic | BindingFlags.Instance ).Invoke( tester, new object[] { (int)AppTestLinker.Tag2, datagram } );
+         tester.Dispose();
+         Assert.Equal( LinkerUseStatus.Useable, status );
+      }
+
+      [Fact]
+      public void LogonReplyTakesAServerWithoutAPortOnPort80()
+      {
+         Assert.Equal( LogOnState.Success, Login( m_Port, "demo", "demo123" ) );
+         Zalrilia.Apis.Communication.NetLinker.ApplicotionLogOn = false;
+         XmlDataRow row = new XmlDataRow();
+         row.Add( new XmlFieldValue( "RetCode", FieldValueType.Int, (int)LogOnState.Success ) );
+         row.Add( new XmlFieldValue( "Server", FieldValueType.String, "0_127.0.0.1:" + m_Port + "_1_App,"
+            + (int)ServerType.PasswordService + "_127.0.0.1_1_PasswordService" ) );
+         DatagramPack pack = new DatagramPack();
+         pack.SetDataSet( new XmlDataSet( row ) );
+         Zalrilia.Apis.Communication.ResponseEventArgs reply = new Zalrilia.Apis.Communication.ResponseEventArgs( (int)AppFunction.LogOn, pack.MakeDatagramByDataSet() );
+         ServerInfo passwordServer = UserManager.PasswordServer;
+         try
+         {
+            LogOnResponseData data = (LogOnResponseData)WaitResponse( (int)AppFunction.LogOn, delegate { LinkerManager.AppLinkers_Response( null, reply ); } );
+            Assert.Equal( LogOnState.Success, data.State );
+            Assert.Equal( "127.0.0.1", UserManager.PasswordServer.Address );
+            Assert.Equal( 80, UserManager.PasswordServer.Port );
+         }
+         finally
+         {
+            UserManager.PasswordServer = passwordServer;
+            LinkerManager.CloseAllLinker();
+         }
+      }
+
+      [Fact]
+      public void ResettingTheAppServerListReconnectsToTheNewServers()
+      {
+         Zalrilia.Apis.Communication.NetLinker.ApplicotionLogOn = false;
+         // first a server where nothing listens (port 1)
+         Collection<ServerInfo> servers = new Collection<ServerInfo>();
+         servers.Add( new ServerInfo( ServerType.AppServer, "127.0.0.1", 1, ServerLevel.Basal ) );
+         LinkerManager.InitAppLinker( servers );
+         Collection<ServerInfo> reset = new Collection<ServerInfo>();
+         reset.Add( new ServerInfo( ServerType.AppServer, "127.0.0.1", (short)m_Port, ServerLevel.Basal ) );
+         LinkerManager.ReSetAppLinkerServerlist( reset );
+         LogOnState state = ( (LogOnResponseData)WaitResponse( (int)AppFunction.LogOn, delegate { LinkerManager.Login( "demo", "demo123" ); } ) ).State;
+         LinkerManager.CloseAllLinker();
+         Assert.Equal( LogOnState.Success, state );
       }
 
       /// <summary>Tests the server through an AppTestLinker; returns what it reports: address, status, speed.</summary>

@@ -91,7 +91,7 @@ namespace Zalrilia.Apis.CommBiz
                 // Health is the share of pings that succeeded, with 0 pings treated as 0. For
                 // example, 9 of 10 gives 0.9 (Useable), 7 of 10 gives 0.7 (Busy) and 5 of 10 gives
                 // 0.5 (Unuseable).
-                float p = PingNum > 0 ? (float)PingOkNum / PingNum : 0f;
+                double p = PingNum > 0 ? (double)PingOkNum / PingNum : 0d;
                 if (p >= 0.9)
                     status = LinkerUseStatus.Useable;
                 else if (p >= 0.6)

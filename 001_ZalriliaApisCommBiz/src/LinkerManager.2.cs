@@ -213,9 +213,9 @@ namespace Zalrilia.Apis.CommBiz
             string stockCode = xmlDataSet.Primary.Contains("StockCode") ? xmlDataSet.Primary["StockCode"].Value.ToString() : "";
 
             ExtendInfoResponseData data = new ExtendInfoResponseData(exchange, stockCode);
-            // With no tables, no event is raised at all, even though the data object has already
-            // been built.
-            if (xmlDataSet.Count > 0)
+            // With no tables, or no row in the first, no event is raised at all, even though the
+            // data object has already been built.
+            if (xmlDataSet.Count > 0 && xmlDataSet[0].Count > 0)
             {
                 // Only the first row of the first table is read, and any further rows are ignored.
                 Zalrilia.Messages.XmlDataRow dr = (Zalrilia.Messages.XmlDataRow)(xmlDataSet[0][0]);
@@ -367,11 +367,11 @@ namespace Zalrilia.Apis.CommBiz
         /// <returns></returns>   
         private static string GetUnicodeString(string strGB2312)
         {
-            // The string is encoded to bytes with the system default ANSI code page. Those bytes
-            // are treated as code page 936, converted to UTF-16 and decoded. The result therefore
-            // depends on the machine's default code page.
+            // The string is encoded to bytes with code page 936, and those bytes are converted
+            // from 936 to UTF-16 and decoded, so its GBK text comes back as it was whatever the
+            // machine's default code page.
             return System.Text.Encoding.Unicode.GetString(System.Text.Encoding.Convert(System.Text.Encoding.GetEncoding(936), System.Text.Encoding.GetEncoding("Unicode"),
-              System.Text.Encoding.Default.GetBytes(strGB2312)));
+              System.Text.Encoding.GetEncoding(936).GetBytes(strGB2312)));
         }
 
         /// <summary>
@@ -472,9 +472,10 @@ namespace Zalrilia.Apis.CommBiz
                 {
                     try
                     {
-                        // The TryParse result is ignored, so outTime holds whatever DateTimeHelper
-                        // wrote to it. The date is passed on as a 14-digit yyyyMMddHHmmss string.
-                        DateTimeHelper.TryParse((row["InfoDate"].Value), out outTime);
+                        // A row whose date is empty (read as MinValue) or does not parse is
+                        // skipped. The date is passed on as a 14-digit yyyyMMddHHmmss string.
+                        if (!DateTimeHelper.TryParse((row["InfoDate"].Value), out outTime) || outTime == DateTime.MinValue)
+                            continue;
                         infoDate = (outTime).ToString("yyyyMMddHHmmss");
                         // double.TryParse sets its out value to 0 on failure. A field that fails
                         // to parse therefore goes to the chart as 0 and does not keep the previous
@@ -508,6 +509,7 @@ namespace Zalrilia.Apis.CommBiz
         {
             string msgXML = MessageDataResolver.FromDatagram(e.Datagram);
             Zalrilia.Messages.XmlDataSet xmlDataSet = MessageDataResolver.ToXmlDataSet(msgXML);
+            if (xmlDataSet == null) return;
             // The header must have non-empty Exchange and SecCode, otherwise the reply is logged
             // and ignored.
             if (!xmlDataSet.Primary.Contains("Exchange") || !xmlDataSet.Primary.Contains("SecCode"))
@@ -641,6 +643,7 @@ namespace Zalrilia.Apis.CommBiz
         {
             string msgXML = MessageDataResolver.FromDatagram(e.Datagram);
             Zalrilia.Messages.XmlDataSet xmlDataSet = MessageDataResolver.ToXmlDataSet(msgXML);
+            if (xmlDataSet == null) return;
             QuoteNews data = UnpackNews(xmlDataSet);
             if (data != null)
             {

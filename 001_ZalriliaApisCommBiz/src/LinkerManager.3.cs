@@ -186,11 +186,13 @@ namespace Zalrilia.Apis.CommBiz
                                 case 1:
                                     {
                                         int index = configs[i].LastIndexOf(':');
+                                        // Without a ':' the segment is the host alone and port stays 80.
+                                        if (index < 0) { ip = configs[i]; break; }
                                         ip = configs[i].Substring(0, index);
                                         string portStr = configs[i].Substring(index + 1);
                                         // Int16.TryParse sets port to 0 when portStr is not a
                                         // valid Int16, so the default 80 holds only when this
-                                        // segment is absent.
+                                        // segment is absent or has no ':'.
                                         Int16.TryParse(portStr, out port);
                                     }
                                     break;

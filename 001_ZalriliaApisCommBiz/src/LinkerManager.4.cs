@@ -157,6 +157,8 @@ namespace Zalrilia.Apis.CommBiz
                                         break;
                                     case 1:
                                         int st = keys[i].LastIndexOf(':');
+                                        // Without a ':' the field is the host alone and port stays 80.
+                                        if (st < 0) { host = keys[i]; break; }
                                         host = keys[i].Substring(0, st);
                                         string s2 = keys[i].Substring(st + 1);
                                         // If the port text doesn't parse as a short, including any
@@ -488,7 +490,7 @@ namespace Zalrilia.Apis.CommBiz
         /// <returns></returns>
         public static bool IsEnabled()
         {
-            return AppLink.IsEnabled();
+            return AppLink != null && AppLink.IsEnabled();
         }
 
 
@@ -502,7 +504,7 @@ namespace Zalrilia.Apis.CommBiz
             XmlDataSet data = MessageDataResolver.ToXmlDataSet(datagram);
             string state = "";
 
-            if (data.Primary.Contains("RetCode"))
+            if (data != null && data.Primary.Contains("RetCode"))
             {
                 state = data.Primary["RetCode"].Value.ToString();
             }

@@ -106,8 +106,8 @@ namespace Zalrilia.Apis.CommBiz
         }
 
         /// <summary>
-        /// Same rules as the int helper. decimal.TryParse without a culture uses the current
-        /// culture, so the accepted decimal separator depends on the machine's settings.
+        /// Same rules as the int helper. The text is parsed with the invariant culture, as the
+        /// quote server writes it, so the decimal separator is '.' whatever the machine's settings.
         /// </summary>
         private static void AddQuoteTikToDataDecType(TikQuote tik, QuoteTikPart enumQP, Dictionary<QuoteTikPart, object> tikPart)
         {
@@ -116,7 +116,7 @@ namespace Zalrilia.Apis.CommBiz
             if (!string.IsNullOrEmpty(tikPart[enumQP].ToString()) && tikPart[enumQP].ToString() != "N/A")
             {
                 decimal value = 0m;
-                decimal.TryParse(tikPart[enumQP].ToString(), out value);
+                decimal.TryParse(tikPart[enumQP].ToString(), System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out value);
                 tik.Add(enumQP, value);
             }
         }
@@ -185,11 +185,12 @@ namespace Zalrilia.Apis.CommBiz
                                 // BasicDateTime. For example, 3600 gives BasicDateTime plus one
                                 // hour.
                                 int time = BitConverter.ToInt32(e.Data, i + 2);  //此处是UTC时间
-                                // mark is declared outside the loop, so a record with a time of
-                                // zero or less keeps the previous record's mark, or
-                                // DateTime.MinValue for the first record.
+                                // A record with a time of zero or less carries no trading date and
+                                // is skipped, so no other record's mark is applied to its group.
                                 if (time > 0)                                    //UTC时间
                                     mark = ApplicationParamater.BasicDateTime.AddSeconds(time);
+                                else
+                                    continue;
                                 int groupType = 0; 
                                 if (!int.TryParse(goodsType, out groupType)) 
                                     groupType = 0;
@@ -410,11 +411,10 @@ namespace Zalrilia.Apis.CommBiz
                         if (e.Data.Length < 10)
                             return;
                         // Each record is 30 bytes: exchange, goods type, six 4-byte text fields
-                        // and a 4-byte time. The body advances i by 30 and the loop's i++ adds one
-                        // more, so records are read at offsets 1, 32, 63 and so on. Packets of 10
-                        // to 30 bytes pass the length check but yield no record; a length of 62
-                        // yields two.
-                        for (int i = 1; i < e.Data.Length && e.Data.Length - i >=30; i++) //开始：i=1
+                        // and a 4-byte time. The body advances i by 30, so records are read at
+                        // offsets 1, 31, 61 and so on. Packets of 10 to 30 bytes pass the length
+                        // check but yield no record; a length of 61 yields two.
+                        for (int i = 1; i < e.Data.Length && e.Data.Length - i >=30; ) //开始：i=1
                         {
                             string ex = e.Data[i].ToString();
                             if (linker.Id == 999 && QuoteCategoryManager.NominalExchangeCode != "250")

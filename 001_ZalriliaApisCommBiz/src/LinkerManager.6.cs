@@ -210,6 +210,8 @@ namespace Zalrilia.Apis.CommBiz
                 isBelongSort = true;
                 foundIndex = premission.IndexOf(signQuote);
             }
+            // Not in the permission string: no server.
+            if (foundIndex < 0) return serverIndex;
 
             // Worked example with a permission string of "81_3_12_". For exchange "81" and sort
             // "3", signQuote is "81_3_" and is found at 0. The next "_" after index 5 is at 7, so
@@ -354,7 +356,7 @@ namespace Zalrilia.Apis.CommBiz
 
             dataSet.Add(contentTable);
             AppLink.RequestData(
-                (int)AppFunction.FactorOption,
+                (int)AppFunction.FactorData,
                 dataSet);
         }
 
@@ -581,7 +583,7 @@ namespace Zalrilia.Apis.CommBiz
             AppLink.RequestData((int)appFunc, conv.BuildXmlDataSet(
                 CreatePack.CreateRequestPack(PackType.RequestNotice),
                 ((int)appFunc).ToString(),
-                PremissionHelper.UserGroupCode,
+                string.IsNullOrEmpty(userGroupId) ? PremissionHelper.UserGroupCode : userGroupId,
                 dt), PrimaryFunction.Notice);
             try
             {

@@ -83,6 +83,7 @@ namespace Zalrilia.Apis.CommBiz {
 		}
 
 		private static void TempAppLinkeResponseMoifyPassword(Communication.ResponseEventArgs e) {
+			if (Response == null) return;
 			var xmlString = MessageDataResolver.FromDatagram(e.Datagram);
 			var xmlDs = MessageDataResolver.ToXmlDataSet(xmlString);
 			var dataSet = XmlDataSet.ToDataSet(xmlDs);
@@ -235,6 +236,11 @@ namespace Zalrilia.Apis.CommBiz {
 		/// </summary>
 		/// <param name="appserverlist"></param>
 		public static void ReSetAppLinkerServerlist(Collection<ServerInfo> appserverlist) {
+			// The new list replaces the link's servers and its hosts before the reconnect.
+			AppLink.Netlinker.ServerList.Clear();
+			foreach (ServerInfo s in appserverlist)
+				AppLink.Netlinker.ServerList.Add(s);
+			AppLink.Netlinker.EpmTrader.HostList = new System.Collections.Generic.List<ServerInfo>(appserverlist);
 			AppLink.Netlinker.EpmTrader.ReConnect();
 		}
 		/// <summary>

@@ -144,7 +144,7 @@ namespace QuoteServer.Handlers
       }
 
       /// <summary>
-      /// 交易所变动 'R'：从第 1 字节起每个品种组一条 30 字节记录，记录后跟 1 个不用的字节：
+      /// 交易所变动 'R'：从第 1 字节起每个品种组一条 30 字节记录，首尾相接：
       /// [交易所][商品类型]，六个 4 字节 ASCII 字段：交易所代码、商品代码（空）、新类型代码（空）、
       /// 新标记（交易日 MMdd）、标记（"O" 开市 / "C" 收市）、上次标记（上一交易日 MMdd），
       /// 再 [int32 变动时间（交易日的开盘）距 BasicDateTime 的秒数]
@@ -163,7 +163,6 @@ namespace QuoteServer.Handlers
                writer.Write( Ascii4( text ) );
             }
             writer.Write( Seconds( date + TimeSpan.ParseExact( group.GetAttribute( "Open" ), "hhmm", CultureInfo.InvariantCulture ) ) );
-            writer.Write( (byte)0 );
          }
          writer.Flush();
          return stream.ToArray();

@@ -4,9 +4,8 @@
 // notices.xml, warrants.xml, goodsvalues.xml, selector.xml and distill.xml with the fields
 // LinkerManager's reply handlers read. Where the client sends one code and handles the reply
 // under another, the reply carries the code of the client's handler: warrant list 4063 → warrant
-// data 4046; goods value 4056 → quote companion data 4039; index content (sent as factor option
-// 4040 with FuncCode factor data 4055) → factor content 4025; data distill data 4067 → distill
-// content 4068.
+// data 4046; goods value 4056 → quote companion data 4039; index content (factor data 4055) →
+// factor content 4025; data distill data 4067 → distill content 4068.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -43,6 +42,7 @@ namespace QuoteServer.Handlers
          dispatcher.Add( (int)PrimaryFunction.Notify, ExchangeClassPrice, GoodsValue );
          dispatcher.Add( (int)PrimaryFunction.Notify, FactorList, Factors );
          dispatcher.Add( (int)PrimaryFunction.Notify, FactorOption, FactorOptionOrContent );
+         dispatcher.Add( (int)PrimaryFunction.Notify, FactorData, FactorOptionOrContent );
          dispatcher.Add( (int)PrimaryFunction.Notify, DataExtractorList, DistillCatalog );
          dispatcher.Add( (int)PrimaryFunction.Notify, DataExtractorData, DistillContent );
       }
@@ -162,14 +162,14 @@ namespace QuoteServer.Handlers
       }
 
       /// <summary>
-      /// 选择因素清单（FuncCode 4040）：每个比较方式一行 Compare、Sign；
-      /// 指标内容（FuncCode 因素数据 4055）→ 因素内容 4025
+      /// 选择因素清单（4040）：每个比较方式一行 Compare、Sign；
+      /// 指标内容（因素数据 4055）→ 因素内容 4025
       /// </summary>
       private static void FactorOptionOrContent( Session session, Datagram datagram )
       {
          XmlDataSet request = ReadRequest( datagram );
          XmlElement selector = Load( session, "selector.xml" );
-         if ( Text( request.Primary, "FuncCode" ) == FactorData.ToString( CultureInfo.InvariantCulture ) )
+         if ( datagram.Tag2 == FactorData )
          {
             IndexContent( session, request, selector );
             return;
