@@ -5,6 +5,8 @@ using System.Net;
 using System.Net.Sockets;
 using System.Threading;
 using Xunit;
+using Zalrilia.Apis.Communication;
+using Zalrilia.Apis.Data;
 using Zalrilia.Communication;
 using Zalrilia.Messages;
 using Zalrilia.Quote;
@@ -57,6 +59,29 @@ namespace Zalrilia.Tests
          Assert.Equal( CommunicationState.QUIT, client.State );
          Assert.True( failed.WaitOne( 5000 ) );
          server.Dispose();
+      }
+
+      [Fact]
+      public void ALinkConnectedAgainOrMadeAnewClosesItsEarlierSocket()
+      {
+         // on a port that ServerInfo.Port (a short) holds
+         TcpListener listener = null;
+         for ( int port = 29100; listener == null; port++ )
+         {
+            try { listener = new TcpListener( IPAddress.Loopback, port ); listener.Start(); }
+            catch ( SocketException ) { listener = null; }
+         }
+         NetLinker linker = new NetLinker();
+         linker.ServerList.Add( new ServerInfo( ServerType.HKQuote, "127.0.0.1", (short)( (IPEndPoint)listener.LocalEndpoint ).Port, ServerLevel.Basal ) );
+         linker.Connect();
+         TcpPoint first = linker.EpmTrader.TcpPoint;
+         linker.Connect();
+         Assert.Equal( CommunicationState.QUIT, first.State );
+         TcpPoint second = linker.EpmTrader.TcpPoint;
+         linker.ReInitLinker();
+         Assert.Equal( CommunicationState.QUIT, second.State );
+         linker.Close();
+         listener.Stop();
       }
 
       [Fact]

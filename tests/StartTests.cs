@@ -66,7 +66,7 @@ namespace Zalrilia.Tests
          {
             return;
          }
-         StartServer( 0 );
+         int port = StartServer( 0 );
          Program.LoadConfig();
          LoginForm login = new LoginForm();
          login.Show();
@@ -83,6 +83,16 @@ namespace Zalrilia.Tests
          form.Submit();
          Assert.True( WaitFor( delegate { return form.IsDisposed; }, 10000 ), form.Message );
          Assert.Equal( DialogResult.OK, form.DialogResult );
+
+         // a dropped link, once back, logs in again with the new password (the server's log)
+         QuoteServer.QuoteServerHost.Stop();
+         Assert.True( WaitFor( delegate { return !LinkerManager.IsEnabled(); }, 10000 ), "no drop" );
+         StringWriter server = new StringWriter();
+         QuoteServer.QuoteServerHost.Log = server;
+         StartServer( port );
+         Assert.True( WaitFor( delegate { TcpLink.CheckAndRepairLink(); lock ( server ) return server.ToString().Contains( "] login" ); }, 15000 ), "no relogin" );
+         QuoteServer.QuoteServerHost.Log = null;
+         Assert.Contains( "] login (relogin)", server.ToString() );
 
          // the next start of the program
          LinkerManager.CloseAllLinker();
@@ -180,7 +190,8 @@ namespace Zalrilia.Tests
          CopyFiles( Path.Combine( bin, "Config" ), Path.Combine( folder, "Config" ) );
          CopyFiles( Path.Combine( bin, "QuoteServer" ), Path.Combine( folder, "QuoteServer" ) );
          File.Copy( Path.Combine( bin, "Update.exe" ), Path.Combine( folder, "Update.exe" ), true );
-         File.WriteAllText( Path.Combine( folder, "QuoteServer.config" ), File.ReadAllText( Path.Combine( bin, "QuoteServer.config" ) ).Replace( "<Port>9100</Port>", "<Port>0</Port>" ) );
+         // the report receiver on a free port too, so a restart on the server's port meets no other one on 9101
+         File.WriteAllText( Path.Combine( folder, "QuoteServer.config" ), File.ReadAllText( Path.Combine( bin, "QuoteServer.config" ) ).Replace( "<Port>9100</Port>", "<Port>0</Port>" ).Replace( "<ReportPort>9101</ReportPort>", "<ReportPort>0</ReportPort>" ) );
 
          ProcessStartInfo start = new ProcessStartInfo( "mono", "\"" + Path.Combine( folder, "xunit.console.exe" ) + "\" \"" + typeof( StartTests ).Assembly.Location
             + "\" -noappdomain -noshadow -method Zalrilia.Tests.StartTests." + method );

@@ -293,6 +293,17 @@ namespace Zalrilia.Apis.Communication
 
         public void ReInitLinker()
         {
+            if (epmTrader != null)
+            {
+                // The old link is detached and released before InitLinker replaces it.
+                epmTrader.ErrorMsg -= new TcpLink.ErrorMsgEventHandler(EpmTrader_ErrorMsg);
+                epmTrader.HistoryQuote2 -= new TcpLink.HistoryQuote2EventHandler(EpmTrader_HistoryQuote2);
+                epmTrader.Quote2 -= new TcpLink.Quote2EventHandler(EpmTrader_Quote2);
+                epmTrader.Response -= new TcpLink.ResponseEventHandler(EpmTrader_Response);
+                epmTrader.HQControlMsg -= new TcpLink.HQControlMsgEventHandler(EpmTrader_HQControlMsg);
+                epmTrader.HQControlReckonMsg -= new TcpLink.HQControlReckonMsgEventHandler(epmTrader_HQControlReckonMsg);
+                epmTrader.Dispose();
+            }
             InitLinker();
         }
 
@@ -313,8 +324,8 @@ namespace Zalrilia.Apis.Communication
         /// </summary>
         private void InitLinker()
         {
-            // Handlers are attached to a fresh TcpLink; calling this again through ReInitLinker
-            // replaces the link without detaching the old one's handlers.
+            // Handlers are attached to a fresh TcpLink; ReInitLinker detaches and releases the old
+            // one before calling this again.
             try
             {
                 epmTrader = new TcpLink();
@@ -350,6 +361,7 @@ namespace Zalrilia.Apis.Communication
             epmTrader.Quote2 -= new TcpLink.Quote2EventHandler(EpmTrader_Quote2);
             epmTrader.Response -= new TcpLink.ResponseEventHandler(EpmTrader_Response);
             epmTrader.HQControlMsg -= new TcpLink.HQControlMsgEventHandler(EpmTrader_HQControlMsg);
+            epmTrader.HQControlReckonMsg -= new TcpLink.HQControlReckonMsgEventHandler(epmTrader_HQControlReckonMsg);
 
             // Only the application link sends the logout credential; the send happens before
             // Dispose so it still goes out on the open link.
@@ -555,15 +567,14 @@ namespace Zalrilia.Apis.Communication
         public bool IsPassWord(string old)
         {
             // Returns true only when old equals the stored password. When the stored password is
-            // empty, the empty string still matches.
+            // empty, nothing matches.
             bool flag = false;
 
             if (usePassWord == "")
             {
                 flag = false;
             }
-
-            if (old == usePassWord)
+            else if (old == usePassWord)
             {
                 flag = true;
             }
@@ -596,8 +607,8 @@ namespace Zalrilia.Apis.Communication
         }
 
         /// <summary>
-        /// Call after the server accepts the change, so the stored relogin credential carries the
-        /// new password.
+        /// Call after the server accepts the change, so the stored relogin and logout credentials,
+        /// the link's as well, carry the new password.
         /// </summary>
         public void SetNewPassWord()
         {
@@ -606,6 +617,14 @@ namespace Zalrilia.Apis.Communication
             // 重连验证凭证
             Datagram rs2 = SetLoginParam(useName, usePassWord, version, true, false);
             m_Credential = rs2;
+            if (epmTrader != null)
+            {
+                // The link revalidates by itself after its own reconnect with this one.
+                epmTrader.LoginValidDatagram = rs2;
+            }
+
+            // 退出登录凭证
+            m_CredentialLogOut = SetLoginParam(useName, usePassWord, version, true, true);
         }
         #endregion
 

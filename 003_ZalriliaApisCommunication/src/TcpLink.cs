@@ -317,6 +317,7 @@ namespace Zalrilia.Apis.Communication
         /// </summary> 
         public bool CreateConnect()
         {
+            lock (TcpLinkCollect)
             if (!TcpLinkCollect.Contains(this))
             {
                 TcpLinkCollect.Add(this);
@@ -378,6 +379,14 @@ namespace Zalrilia.Apis.Communication
                             break;
                         }
                         AddinConsole.FileLog.Write("尝试连接:"+info.ServerType+" "+info.Address+":"+info.Port);
+                        if (TcpPoint != null)
+                        {
+                            // The earlier socket is closed and detached, so it neither stays open
+                            // nor calls into this link.
+                            TcpPoint.DatagramReceived -= new EventHandler<DatagramEventArgs>(TcpPoint_DatagramReceived);
+                            TcpPoint.StateChanged -= new EventHandler<CommunicationStateEventArgs>(TcpPoint_StateChanged);
+                            TcpPoint.Dispose();
+                        }
                         TcpPoint = new TcpPoint(info.Address, info.Port);
                         // Each new socket gets a fixed 6 heartbeat interval with heartbeats on,
                         // regardless of this link's HeartbeatInterval property.
@@ -416,10 +425,10 @@ namespace Zalrilia.Apis.Communication
                 }
             }));
             A_thread.Start();
-            // Wait at most 4 seconds, checking once a second, for the first attempt to finish.
-            for (int i = 0; i < 4; i++)
+            // Wait at most 4 seconds, checking every 10 ms, for the first attempt to finish.
+            for (int i = 0; i < 400; i++)
             {
-                Thread.Sleep(1000);
+                Thread.Sleep(10);
                 if (isFinish||IsExit)
                 {
                     break;
@@ -444,9 +453,9 @@ namespace Zalrilia.Apis.Communication
             {
                 if (ConnectingInfo != null)
                 {
-                    // A socket error is reported with flag true, then the repair check runs at
+                    // A socket error is reported with flag false, then the repair check runs at
                     // once on this thread instead of waiting for the timer.
-                    ConnectingInfo(Host, true);
+                    ConnectingInfo(Host, false);
                 }
                 //如果没有重连程序
                 MethodInvoker mi = new MethodInvoker(CheckAndRepairLink);
@@ -549,8 +558,9 @@ namespace Zalrilia.Apis.Communication
                         }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                AddinConsole.FileLog.Write(ex);
             }
         }
 
@@ -588,6 +598,7 @@ namespace Zalrilia.Apis.Communication
                 // Set first so running connect loops and CreateConnect stop before the socket is
                 // released.
                 IsExit = true;
+                lock (TcpLinkCollect)
                 if (TcpLinkCollect.Contains(this))
                 {
                     TcpLinkCollect.Remove(this);
@@ -691,14 +702,20 @@ namespace Zalrilia.Apis.Communication
         public static void CheckAndRepairLink()
         {
             // One sweep at a time: the timer is paused during the sweep so a slow pass is not
-            // overlapped by the next tick, then restarted at the end.
+            // overlapped by the next tick, then restarted at the end if it was running.
             lock (checkAndRepairLinkLock)
             {
+            bool timerEnabled = CheckLinkTimer.Enabled;
             CheckLinkTimer.Stop();//先禁止
             try
             {
                 #region 遍历重连，和检测重连
-                foreach (TcpLink item in TcpLinkCollect)
+                // A copy, taken under the list's lock, so links created or disposed on other
+                // threads meanwhile do not break the sweep.
+                TcpLink[] links;
+                lock (TcpLinkCollect)
+                    links = TcpLinkCollect.ToArray();
+                foreach (TcpLink item in links)
                 {
 					Thread Thread_ReConnect = null;
 					ThreadStart threadStart = null;
@@ -728,7 +745,7 @@ namespace Zalrilia.Apis.Communication
                             #region 如果是行情服务器则不用重连
                             // Full-quote links are only reported as down (-1), never reconnected
                             // here.
-                            if (item.Host.ServerType == ServerType.ALL_QUOTE)
+                            if ((item.Host != null) && (item.Host.ServerType == ServerType.ALL_QUOTE))
                             {
                                 if (item.ErrorMsg != null)
                                 {
@@ -792,7 +809,8 @@ namespace Zalrilia.Apis.Communication
             catch (Exception)
             {
             }
-            CheckLinkTimer.Start();
+            if (timerEnabled)
+                CheckLinkTimer.Start();
             }
         }
         #endregion

@@ -130,6 +130,9 @@ namespace Zalrilia.Diagnostics
       /// </summary>
       private void SaveConfig( String property, String value )
       {
+         // Under the write lock, so no entry is appended between the read and the rewrite.
+         lock ( syncWriteLock )
+         {
          String log = ReadLog();
 
          int headEndIndex = log.IndexOf( FileLog.HeadEnd, StringComparison.OrdinalIgnoreCase );
@@ -153,6 +156,7 @@ namespace Zalrilia.Diagnostics
                sw.Write( FileLog.HeadEnd );
                sw.Write( body );
             }
+         }
          }
       }
 
