@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -131,6 +132,143 @@ namespace Zalrilia.Tests
          Assert.True( QuoteListTests.WaitFor( delegate { return goods.Last != 0 && card.Rows[18].Cells[1].Text == PriceSources.PriceRateFormat( goods.Last / 20.49m, goods, false ); } ) );
       }
 
+      [Fact]
+      public void ATickFromAnotherThreadChangesTheControlsOnTheUIThreadOnly()
+      {
+         QuoteGoods goods = new QuoteGoods( "81", "00700", QuoteCategory.Stock );
+         goods.Name = "腾讯控股";
+         goods.Time = DateTime.Now;
+         goods.Preclose = 378m;
+         goods.Last = 380m;
+         goods.Bid = 379.8m;
+         BrokerOrderRank bid;
+         BrokerOrderRank ask;
+         string id;
+         GoodsDetailForm.ReadBrokers( System.Text.Encoding.ASCII.GetBytes( "tQ700\0\u0001\u00011011\0\u0001\u00011027\0" ), out id, out bid, out ask );
+         goods.BidBroker = bid;
+         HKPriceCard card = new HKPriceCard();
+         HKPriceBoard board = new HKPriceBoard();
+         PriceCard priceCard = new PriceCard();
+         PriceBrokerOrder brokers = new PriceBrokerOrder();
+         PriceChangeView changes = new PriceChangeView();
+         using ( Form form = new Form() )
+         {
+            form.Controls.AddRange( new Control[] { card, board, priceCard, brokers, changes } );
+            form.Show();
+            card.Goods = goods;
+            board.Goods = goods;
+            priceCard.Goods = goods;
+            brokers.Goods = goods;
+            changes.Goods = goods;
+            changes.DataSource = new List<GoodsChangeDetail> { new GoodsChangeDetail(), new GoodsChangeDetail() };
+            UpdateTikQuoteEventArgs tick = new UpdateTikQuoteEventArgs( goods, null, new GoodsChangeDetail() );
+            goods.Last = 381m;
+            goods.Bid = 380.2m;
+            AssertShownOnTheUIThread( delegate { card.UpdatePriceCardTik( tick ); }, delegate { return Table( card, "textTableView1" ).Rows[0].Cells[1].Text; } );
+            AssertShownOnTheUIThread( delegate { board.UpdateTik( tick ); }, delegate { return Table( board, "textTableView1" ).Rows[0].Cells[0].Text; } );
+            AssertShownOnTheUIThread( delegate { priceCard.UpdateTik( tick ); }, delegate { return Table( priceCard, "textTableView1" ).Rows[12].Cells[1].Text; } );
+            goods.BidBroker = ask;
+            AssertShownOnTheUIThread( delegate { brokers.UpdateTik( tick ); }, delegate { return Table( brokers, "textTableView1" ).Rows[0].Cells[0].Text; } );
+            AssertShownOnTheUIThread( delegate { changes.UpdateTik( tick ); }, delegate { return changes.SelectedIndex.ToString(); } );
+         }
+      }
+
+      [Fact]
+      public void TheBoardShowsTheBookShareOfEachGoodsEvenWithOneSideEmpty()
+      {
+         QuoteGoods first = new QuoteGoods( "81", "00700", QuoteCategory.Stock );
+         first.Time = DateTime.Now;
+         first.BidVolume = 300;
+         first.AskVolume = 100;
+         QuoteGoods second = new QuoteGoods( "81", "00005", QuoteCategory.Stock );
+         second.Time = DateTime.Now;
+         second.BidVolume = 200;
+         HKPriceBoard board = new HKPriceBoard();
+         TextTableView table = Table( board, "textTableView1" );
+         board.Goods = first;
+         Assert.Equal( PriceSources.PriceRateFormat( 75.0m, first, true ), table.Rows[1].Cells[0].Text );
+         board.Goods = second;
+         Assert.Equal( PriceSources.PriceRateFormat( 100.0m, second, true ), table.Rows[1].Cells[0].Text );
+         Assert.Equal( PriceSources.PriceRateFormat( 0.0m, second, true ), table.Rows[1].Cells[1].Text );
+      }
+
+      [Fact]
+      public void TheValuesOfAGoodsOfAnotherCategoryKeepNoFiguresOfTheLast()
+      {
+         QuoteGoods gem = new QuoteGoods( "81", "08001", QuoteCategory.GP2 );
+         gem.Time = DateTime.Now;
+         gem.Preclose = 10m;
+         gem.FreeCashFlow = 1234m;
+         gem.LastDps = 0.5m;
+         gem.MinimumFluctuation = 0.01m;
+         PriceGoodsValue values = new PriceGoodsValue();
+         TextTableView table = Table( values, "textTableView1" );
+         values.Goods = gem;
+         Assert.NotEqual( string.Empty, table.Rows[8].Cells[1].Text );
+         values.Goods = new QuoteGoods( "17", "600000", QuoteCategory.Stock );
+         foreach ( int row in new int[] { 1, 8, 9, 11, 12, 13, 14, 17 } )
+         {
+            Assert.Equal( string.Empty, table.Rows[row].Cells[1].Text );
+         }
+      }
+
+      [Fact]
+      public void ClearedRelatedGoodsAreShownAgainForTheSameGoods()
+      {
+         QuoteGoods goods = QuoteCategoryManager.FindGoods( "81", "00700" );
+         HKRelevanceGoods related = new HKRelevanceGoods();
+         using ( Form form = new Form() )
+         {
+            form.ClientSize = new System.Drawing.Size( 500, 200 );
+            related.Dock = DockStyle.Fill;
+            form.Controls.Add( related );
+            form.Show();
+            related.Goods = goods;
+            Assert.NotNull( FindButton( related, "13579" ) );
+            related.Goods = null;
+            Assert.Null( related.Goods );
+            Assert.Null( FindButton( related, "13579" ) );
+            related.Goods = goods;
+            Assert.NotNull( FindButton( related, "13579" ) );
+         }
+      }
+
+      [Fact]
+      public void TheRelatedGoodsMenuOfFuturesFindsTheirStocksAndOtherExchanges()
+      {
+         DataTable table = Caches.MemoryData[MemoryCacheType.Goods];
+         List<DataRow> added = new List<DataRow>();
+         try
+         {
+            // a stock and a commodity futures of the futures codes 5 and 7; sort 32 and 33 goods
+            // on another exchange
+            foreach ( object[] row in new object[][] { new object[] { "75", "S1", 1, 5, "05" }, new object[] { "75", "F1", 21, 7, "" }, new object[] { "76", "G1", 32, 0, "" }, new object[] { "76", "H1", 33, 0, "" } } )
+            {
+               DataRow goods = table.NewRow();
+               goods["Exchange"] = row[0];
+               goods["SecCode"] = row[1];
+               goods["Sort"] = row[2];
+               goods["Sort2"] = row[3];
+               goods["RelateCode"] = row[4];
+               table.Rows.Add( goods );
+               added.Add( goods );
+            }
+            QuoteGoods futures = new QuoteGoods( "75", "X1", QuoteCategory.Futures );
+            futures.Sort = (GoodsType)33;
+            futures.Sort2 = 5;
+            futures.RelevanceCode = "05,07";
+            RelevanceExpress commodity = QuoteRelevanceExpress.GetRelevanceExpress( futures ).Single( e => e.Name == "关联商品期货" );
+            Assert.Equal( new string[] { "F1" }, Caches.Select( MemoryCacheType.Goods, commodity.Expression ).Select( r => (string)r["SecCode"] ) );
+            Assert.Contains( QuoteRelevanceExpress.GetRelevanceExpress( futures ), e => e.Name == "关联证券" && Caches.Select( MemoryCacheType.Goods, e.Expression ).Any( r => (string)r["SecCode"] == "S1" ) );
+            futures.Sort = (GoodsType)32;
+            Assert.Contains( QuoteRelevanceExpress.GetRelevanceExpress( futures ), e => e.Expression == "Sort='32' And Exchange<>'75'" );
+         }
+         finally
+         {
+            added.ForEach( table.Rows.Remove );
+         }
+      }
+
       private GoodsDetailForm OpenFromList( string code )
       {
          QuoteGrid grid = QuoteListManager.OpenQuoteListByPlateName( "港股" ).quoteGrid1.Grid;
@@ -143,6 +281,23 @@ namespace Zalrilia.Tests
          grid.FocusedRowHandle = handle;
          typeof( QuoteGrid ).GetMethod( "gridView1_KeyPress", BindingFlags.NonPublic | BindingFlags.Instance ).Invoke( grid, new object[] { null, new KeyPressEventArgs( '\r' ) } );
          return Application.OpenForms.OfType<GoodsDetailForm>().Single( f => f.Goods.GoodsCode == code );
+      }
+
+      /// <summary>
+      /// Runs the tick on another thread: what the control shows changes only once this (its UI)
+      /// thread takes its messages again.
+      /// </summary>
+      private static void AssertShownOnTheUIThread( ThreadStart tick, Func<string> shown )
+      {
+         string before = shown();
+         Thread worker = new Thread( tick );
+         worker.IsBackground = true;
+         worker.Start();
+         Assert.True( SpinWait.SpinUntil( delegate { return !worker.IsAlive || ( worker.ThreadState & ThreadState.WaitSleepJoin ) != 0; }, 5000 ) );
+         Thread.Sleep( 200 );
+         Assert.Equal( before, shown() );
+         Assert.True( QuoteListTests.WaitFor( delegate { return !worker.IsAlive; } ) );
+         Assert.NotEqual( before, shown() );
       }
 
       private static string Level( QuoteGoods goods, Zalrilia.Apis.Quote.PriceLevel level )

@@ -175,6 +175,60 @@ namespace Zalrilia.Tests
          Assert.Equal( shown, Shown( grid ) );
       }
 
+      [Fact]
+      public void AGridLowerThanTwoRowsStillShowsAndPagesItsGoods()
+      {
+         DataRow[] rows = QuoteCategoryManager.SelectGoodsRow( "Exchange='81'", true );
+         using ( Form form = new Form() )
+         {
+            QuoteGrid grid = new QuoteGrid();
+            grid.Height = 30;
+            form.Controls.Add( grid );
+            form.Show();
+            Application.DoEvents();
+            grid.GoodsRows = rows;
+            Assert.Equal( 1, grid.VisibleGoods.Count );
+            grid.MoveLast();
+            Assert.Equal( rows.Length - 1, grid.TopRowIndex );
+            Assert.Equal( (string)rows[rows.Length - 1]["SecCode"], grid.VisibleGoods[0].GoodsCode );
+         }
+      }
+
+      [Fact]
+      public void TheGridCornerShowsTheColumnIndicatorText()
+      {
+         using ( Form form = new Form() )
+         {
+            QuoteGrid grid = new QuoteGrid();
+            grid.Dock = DockStyle.Fill;
+            form.Controls.Add( grid );
+            form.Show();
+            grid.GoodsRows = QuoteCategoryManager.SelectGoodsRow( "Exchange='81'", true );
+            Assert.NotEqual( Corner( grid, "1" ), Corner( grid, "8" ) );
+         }
+      }
+
+      /// <summary>The pixels of the grid's corner above the row numbers, drawn with that text.</summary>
+      private static List<int> Corner( QuoteGrid grid, string text )
+      {
+         grid.ColumnIndicatorText = text;
+         GridControl control = (GridControl)grid.Controls[0];
+         GridView view = (GridView)control.MainView;
+         List<int> pixels = new List<int>();
+         using ( System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap( control.Width, control.Height ) )
+         {
+            control.DrawToBitmap( bitmap, new System.Drawing.Rectangle( 0, 0, control.Width, control.Height ) );
+            for ( int x = 0; x < view.IndicatorWidth; x++ )
+            {
+               for ( int y = 0; y < view.ColumnPanelRowHeight; y++ )
+               {
+                  pixels.Add( bitmap.GetPixel( x, y ).ToArgb() );
+               }
+            }
+         }
+         return pixels;
+      }
+
       private static void ClickHeader( QuoteGrid grid, string fieldName )
       {
          GridControl control = (GridControl)grid.Controls[0];

@@ -599,6 +599,13 @@ int row/*添加的位置所在行*/)
 
 		private void FillGoods()
 		{
+			// A tick from another thread is marshalled to the UI thread once the handle exists, so
+			// the cells never change while the card paints or rebuilds its rows.
+			if (this.IsHandleCreated && this.InvokeRequired)
+			{
+				this.Invoke(new MethodInvoker(this.FillGoods));
+				return;
+			}
 			this.FillHead();
 
 			switch(m_QuoteCategory)
@@ -662,8 +669,7 @@ int row/*添加的位置所在行*/)
 					this.FillBasePerday(2);
 					break;
 			}
-            // Only Refresh is marshalled to the UI thread. The cell texts above have already been
-            // set on the calling thread.
+            // Once the handle exists this runs on the UI thread (see the top of this method).
             if (this.IsHandleCreated && this.InvokeRequired)
             {
                 this.Invoke(new MethodInvoker(this.Refresh));

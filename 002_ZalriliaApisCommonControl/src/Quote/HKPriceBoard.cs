@@ -237,6 +237,13 @@ namespace Zalrilia.Apis.CommonControl.Quote
         /// </summary>
         private void OnGoodsChanged()
         {
+            // A tick from another thread is marshalled to the UI thread once the handle exists, so
+            // the cells and bar widths never change while the board paints.
+            if (IsHandleCreated && InvokeRequired)
+            {
+                Invoke(new MethodInvoker(OnGoodsChanged));
+                return;
+            }
             if (m_Goods != null)
             {
                 #region 买卖价
@@ -250,14 +257,14 @@ namespace Zalrilia.Apis.CommonControl.Quote
                 #endregion
 
                 #region 买卖盘
-                // The share is only recomputed when both sides have volume; otherwise row 1 text
-                // and buywidth keep the previous values.
-                if (m_Goods.BidVolume != 0 && m_Goods.AskVolume != 0)
+                // The share is recomputed on every update, so row 1 text and buywidth always
+                // belong to this instrument: one side without volume gives 100/0, and no volume
+                // on either side gives 0, as row 7 does.
                 {
                     decimal total = m_Goods.BidVolume + m_Goods.AskVolume;
                     // Bid share of total book volume. Example: bid 300, ask 100 gives 0.75, so the
                     // left cell shows 75.0 and the right 25.0.
-                    decimal buypercent = m_Goods.BidVolume / total;
+                    decimal buypercent = total == 0 ? 0 : m_Goods.BidVolume / total;
                     decimal leftPercent = Decimal.Round(buypercent*100, 1);
                     textTableView1.Rows[1].Cells[0].Text = PriceSources.PriceRateFormat(leftPercent, m_Goods, true);
                     textTableView1.Rows[1].Cells[0].Appearance.HAlignment = StringAlignment.Center;

@@ -166,7 +166,7 @@ namespace Zalrilia.Apis.CommonControl.Quote
             {
                 row.Cells[1].Text = string.Empty;
             }
-            // The same handle and thread rule as in OnGoodsChanged applies to the repaint here.
+            // The repaint is marshalled to the UI thread once the handle exists.
             if (IsHandleCreated && InvokeRequired)
             {
                 Invoke(new MethodInvoker(Refresh));
@@ -202,10 +202,16 @@ namespace Zalrilia.Apis.CommonControl.Quote
 
         /// <summary>
         /// This rebuilds every cell from m_Goods; no earlier cell content is reused. A null m_Goods
-        /// clears the card instead.
+        /// clears the card instead. A call from another thread is marshalled to the UI thread
+        /// once the handle exists, so the cells never change while the card paints.
         /// </summary>
         private void OnGoodsChanged()
         {
+            if (IsHandleCreated && InvokeRequired)
+            {
+                Invoke(new MethodInvoker(OnGoodsChanged));
+                return;
+            }
             if (m_Goods != null)
             {
                 textTableView1.Text = m_Goods.Name + "(" + m_Goods.GoodsCode + ")";
@@ -272,9 +278,8 @@ namespace Zalrilia.Apis.CommonControl.Quote
                         textTableView1.Rows[20].Cells[1].Appearance.ForeColor = PriceSources.DefaultColor.Normal;
                         textTableView1.Rows[21].Cells[1].Text = PriceSources.VolumeFormat(m_Goods.NegotiableShares, m_Goods);
                         textTableView1.Rows[21].Cells[1].Appearance.ForeColor = PriceSources.DefaultColor.Normal;
-                        // This is the only stock-layout cell written without setting a colour, so
-                        // it keeps whatever colour it had last.
                         textTableView1.Rows[22].Cells[1].Text = PriceSources.AmountFormat(m_Goods.NegotiableMarketValue, m_Goods);
+                        textTableView1.Rows[22].Cells[1].Appearance.ForeColor = PriceSources.DefaultColor.Normal;
                         textTableView1.Rows[23].Cells[1].Text = PriceSources.PriceFormat(m_Goods.YearHigh, m_Goods);
                         textTableView1.Rows[23].Cells[1].Appearance.ForeColor = PriceSources.CalcColor(m_Goods.YearHigh, m_Goods.Preclose);
                         textTableView1.Rows[24].Cells[1].Text = PriceSources.PriceFormat(m_Goods.YearLow, m_Goods);
@@ -351,8 +356,8 @@ namespace Zalrilia.Apis.CommonControl.Quote
                         break;
                 }
                 // Invoke needs a window handle, so the handle check stops it from being called
-                // before the control exists. The cell writes above run on the calling thread; only
-                // Refresh is marshalled to the UI thread.
+                // before the control exists. Once it exists, this method already runs on the UI
+                // thread.
                 if (IsHandleCreated && InvokeRequired)
                 {
                     Invoke(new MethodInvoker(Refresh));

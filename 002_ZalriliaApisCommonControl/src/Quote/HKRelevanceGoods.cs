@@ -69,8 +69,8 @@ namespace Zalrilia.Apis.CommonControl.Quote
 
             set
             {
-                // A null value only clears the buttons and m_Goods keeps its old value, so setting
-                // that same instrument again afterwards does not rebuild them.
+                // A null value clears the buttons and m_Goods (QuoteClear), so setting that same
+                // instrument again afterwards rebuilds them.
                 if (value != null)
                 {
                     // 清除以前的相关标的和行情，防止刷新时看到错误的信息。
@@ -341,6 +341,7 @@ namespace Zalrilia.Apis.CommonControl.Quote
         /// </summary>
         public void QuoteClear()
         {
+            m_Goods = null;
             // Calls from another thread are marshalled to the UI thread. Before the handle exists,
             // the buttons are cleared directly.
             if (IsHandleCreated && InvokeRequired)

@@ -65,8 +65,8 @@ namespace Zalrilia.Apis.CommonControl.Quote
             textFormat = (StringFormat)StringFormat.GenericDefault.Clone();
             // This copies the separator label's layout from the broker-code column, so both render
             // alike.
-            textFormat.LineAlignment = textTableView1.Columns[0].Appearance.HAlignment;
-            textFormat.Alignment = textTableView1.Columns[0].Appearance.VAlignment;
+            textFormat.LineAlignment = textTableView1.Columns[0].Appearance.VAlignment;
+            textFormat.Alignment = textTableView1.Columns[0].Appearance.HAlignment;
             textFormat.Trimming = textTableView1.Columns[0].Appearance.Trimming;
 
             // The gradient spans 20 pixels starting at y = 23. The brush repeats this band along
@@ -111,15 +111,15 @@ namespace Zalrilia.Apis.CommonControl.Quote
             get { return m_Goods; }
             set
             {
-                // The field is assigned before the comparison, so the category branch depends on
-                // QuoteGoods.Equals. OnGoodsChanged runs on every set, including null, which only
-                // clears the tables.
-                m_Goods = value;
+                // The new goods is compared with the previous one before the field is assigned, so
+                // the category branch runs when the goods changes. OnGoodsChanged runs on every
+                // set, including null, which only clears the tables.
                 if (value != null && !value.Equals(m_Goods))
                 {
                     this.m_QuoteCategory = value.Category;
                     this.OnQuoteCategoryChanged();
                 }
+                m_Goods = value;
                 this.OnGoodsChanged();
             }
         }
@@ -153,6 +153,13 @@ namespace Zalrilia.Apis.CommonControl.Quote
 
         private void OnGoodsChanged()
         {
+            // A tick from another thread is marshalled to the UI thread once the handle exists, so
+            // rows, cells and headers never change while the tables paint.
+            if (this.IsHandleCreated && this.InvokeRequired)
+            {
+                this.Invoke((MethodInvoker)this.OnGoodsChanged);
+                return;
+            }
             // Every row is cleared first because the new queue may be shorter than the last one.
             // Any row not refilled below stays hidden.
             this.QuoteClear();
@@ -284,9 +291,8 @@ namespace Zalrilia.Apis.CommonControl.Quote
                         }
 
                     }
-                    // Height and Refresh touch the window, so they are marshalled to the UI thread
-                    // when a tick arrives from another thread. Before the handle exists, they run
-                    // directly.
+                    // Height and Refresh touch the window; once the handle exists this method runs
+                    // on the UI thread. Before the handle exists, they run directly.
                     if (this.IsHandleCreated && this.InvokeRequired)
                     {
                         this.Invoke((MethodInvoker)ChangeHeight);
@@ -391,12 +397,13 @@ namespace Zalrilia.Apis.CommonControl.Quote
                             toolTip.ToolTipTitle = broker.Code;
 
                             // The tip is raised 60 pixels above the click so it does not cover the
-                            // clicked row.
+                            // clicked row; the point is the clicked table's, so it is mapped into
+                            // the panel the tip is shown on.
                             point.Offset(0, -60);
                             toolTip.Show(
                                 broker.Name,
                                 this,
-                                point,
+                                this.PointToClient(textTableView.PointToScreen(point)),
                                 toolTip.AutoPopDelay);
                         }
                     

@@ -209,6 +209,13 @@ namespace Zalrilia.Apis.CommonControl.Quote
         /// <param name="tik">The tik.</param>
         public void UpdateTik(UpdateTikQuoteEventArgs tik)
         {
+            // A tick from another thread is marshalled to the UI thread once the handle exists, so
+            // the selection never changes while the list paints.
+            if (IsHandleCreated && InvokeRequired)
+            {
+                Invoke(new Action<UpdateTikQuoteEventArgs>(UpdateTik), tik);
+                return;
+            }
             if (tik.Goods.Equals(m_Goods) && tik.ChangeDetail != null && DataSource != null)
             {
                 // A new detail for this instrument moves the selection to the last row.
@@ -278,7 +285,7 @@ namespace Zalrilia.Apis.CommonControl.Quote
                     break;
             }
             Columns.Add(m_Price);
-            if (!m_Goods.HasVolume) return;
+            if (!m_Goods.HasVolume) { OnSizeChanged(EventArgs.Empty); return; }
             switch (m_QuoteCategory)
             {
                 case QuoteCategory.Stock:

@@ -81,7 +81,8 @@ namespace Zalrilia.Apis.CommonControl.Quote
             textTableView1.Rows[6].Cells[1].Text = PriceSources.PriceRateFormat(m_Goods.NetProfitRate, m_Goods, true);
             textTableView1.Rows[7].Cells[1].Text = m_Goods.Naps == 0 ? string.Empty : PriceSources.AmountFormat(m_Goods.Naps, m_Goods) + m_Goods.ReportCurrency;
             // Only these two categories write the labels and values of rows 1, 8, 9 and 11 to 14
-            // and 17. In any other category those rows keep what was last written to them.
+            // and 17. Any other category blanks their values, so no figure of an earlier goods
+            // stays; the labels keep what was last written to them.
             switch (m_Goods.Category)
             {
                 case QuoteCategory.GP2:
@@ -123,6 +124,10 @@ namespace Zalrilia.Apis.CommonControl.Quote
                     textTableView1.Rows[17].Cells[1].Text = m_Goods.Area;
                     break;
                 default:
+                    foreach (int i in new int[] { 1, 8, 9, 11, 12, 13, 14, 17 })
+                    {
+                        textTableView1.Rows[i].Cells[1].Text = string.Empty;
+                    }
                     break;
             }
             // Rows 10, 15, 16 and 18 are filled for every category.

@@ -327,9 +327,8 @@ namespace Zalrilia.Apis.CommonControl.Quote
         {
             try
             {
-                // Any exception in this dispatcher is swallowed by the empty catch below. A
-                // failing handler, a missing goods entry or a bad parameter string leaves no
-                // trace.
+                // Any exception in this dispatcher is caught below and written to the log, so a
+                // failing handler, a missing goods entry or a bad parameter string leaves a trace.
                 UserDefineWindowsMessage udwm = (UserDefineWindowsMessage)lMessageType;
                 switch (udwm)
                 {
@@ -391,14 +390,13 @@ namespace Zalrilia.Apis.CommonControl.Quote
                         string requestFrom = string.Empty;
                         string requestTo = string.Empty;
                         // strParam is expected as "from,to". With no comma, arry has one element
-                        // and arry[1] throws; the empty catch at the end of this method then drops
-                        // the request silently.
+                        // and the second date stays empty, as an empty "to" does.
                         string[] arry = strParam.Split(new char[] { ',' });
                         if (!string.IsNullOrEmpty(arry[0]))
                         {
                             requestFrom = FormatSeverTime(arry[0]);
                         }
-                        if (!string.IsNullOrEmpty(arry[1]))
+                        if (arry.Length > 1 && !string.IsNullOrEmpty(arry[1]))
                         {
                             requestTo = FormatSeverTime(arry[1]);
 
@@ -599,8 +597,9 @@ namespace Zalrilia.Apis.CommonControl.Quote
                         break;
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                AddinConsole.FileLog.Write(ex);
             }
         }
 

@@ -424,8 +424,9 @@ namespace Zalrilia.Apis.CommonControl.Quote
             if (h > 0)
             {
                 // Example: height 310, header 20, row 20 and no separator give (310 - 20) / 20 - 1
-                // = 13 rows. This is one fewer than fit.
-                m_VisibleRowCount = (h - viewInfo.ColumnRowHeight) / (gridView1.RowHeight + gridView1.RowSeparatorHeight) - 1;
+                // = 13 rows. This is one fewer than fit, but at least one row, so a low grid
+                // still pages through its goods.
+                m_VisibleRowCount = Math.Max(1, (h - viewInfo.ColumnRowHeight) / (gridView1.RowHeight + gridView1.RowSeparatorHeight) - 1);
             }
             else
             {
@@ -476,7 +477,7 @@ namespace Zalrilia.Apis.CommonControl.Quote
                     }
                     else
                     {
-                        e.Appearance.DrawString(e.Cache, e.Info.DisplayText, r);
+                        e.Appearance.DrawString(e.Cache, m_ColumnIndicatorText, r);
                     }
                     e.Handled = true;
                 }
@@ -838,13 +839,15 @@ namespace Zalrilia.Apis.CommonControl.Quote
         /// <param name="e"></param>
         private void miClearSort_Click(object sender, EventArgs e)
         {
-            // Assigning BaseRows through GoodsRows also clears m_SortInfo, so the next header
-            // click starts a fresh sort.
+            // BaseRows goes back through GoodsRows, and m_SortInfo is cleared even when BaseRows
+            // is the array shown (a one-page sort), so the next header click starts a fresh sort
+            // and no page rebuild sorts again.
             gridView1.ClearSorting();
             if (m_SortInfo != null && m_SortInfo.BaseRows != null)
             {
                 this.GoodsRows = m_SortInfo.BaseRows;
             }
+            m_SortInfo = null;
         }
 
         public int GetRowHandle(int dataSourceIndex)
@@ -869,7 +872,7 @@ namespace Zalrilia.Apis.CommonControl.Quote
             if (goodsRows == null || goodsRows.Length == 0)
                 return;
 
-            if (this.FocusedRowHandle + 1 <= goodsRows.Length)
+            if (this.FocusedRowHandle + 1 < m_VisibleGoods.Count)
             {
                 this.FocusedRowHandle = this.FocusedRowHandle + 1;
             }

@@ -22,9 +22,9 @@ namespace Zalrilia.Apis.CommonControl.Quote
         private static string strZq = ",6,14,15,16,17,";   //债券
         private static string strStockSort = ",1,2,9,10,11,39,"; //股票版块
         private static string strQzAndZq = ",6,7,14,15,16,17,18,19,20,37,"; //权证品种关联标的证券
-        private static string strQH = ",21,22,23,24,25,26,32,33";//期货类型
+        private static string strQH = ",21,22,23,24,25,26,32,33,";//期货类型
         private static string strExchangeAndSort = ",3,4,5,8,12,21,22,23,24,25,26,27,28,29,30,31,32,33,34,35,36,";//交易所品种
-        private static string strOtherExchangeAndSort = ",21,22,23,24,25,26,27,28,29,32"; //可以出现交易所其他     
+        private static string strOtherExchangeAndSort = ",21,22,23,24,25,26,27,28,29,32,"; //可以出现交易所其他     
         private static string strImportantIndex = ",13,";                 //重要指数品种
         private static Collection<RelevanceExpress> relatepric = new Collection<RelevanceExpress>();
         /// <summary>
@@ -545,9 +545,10 @@ namespace Zalrilia.Apis.CommonControl.Quote
             // An empty string means no entry passed the whitelist, and no futures entry is added.
             if (sortOrSortArray.Length > 2)
             {
-                // This cuts the trailing "Or", leaving " Sort2='5' Or Sort2='7' ".
+                // This cuts the trailing "Or", leaving " Sort2='5' Or Sort2='7' ", which is
+                // bracketed so the sort condition holds for every Sort2 term.
                 sortOrSortArray = sortOrSortArray.Substring(0, sortOrSortArray.Length - 2);
-                expression = sortOrSortArray + " And ( Sort='21' Or Sort='22' Or Sort='24' ) ";
+                expression = "(" + sortOrSortArray + ") And ( Sort='21' Or Sort='22' Or Sort='24' ) ";
                 rows = Caches.Select(MemoryCacheType.Goods, expression, "seccode asc");
                 if (rows.Length > 0)
                 {
