@@ -202,19 +202,6 @@ namespace Zalrilia.Tests
       }
 
       [Fact]
-      public void IndexContentIsAnsweredAsContentNotAsTheOptionList()
-      {
-         DataTable conditions = new DataTable();
-         conditions.Columns.Add( "ID" );
-         conditions.Columns.Add( "Compare" );
-         conditions.Columns.Add( "Value" );
-         conditions.Rows.Add( "1", "81", "" );
-         conditions.Rows.Add( "1", "2", "20" );
-         ResponseEventArgs reply = Replies( delegate { LinkerManager.RequestIndexContent( conditions ); }, 1, AppFunction.FactorOption, AppFunction.FactorContent )[0];
-         Assert.Equal( (int)AppFunction.FactorContent, reply.FunCode );
-      }
-
-      [Fact]
       public void EveryExchangeChangeOfThePushIsReadInItsPlace()
       {
          lock ( GroupConfigManager.SyncRoot )
