@@ -19,7 +19,7 @@ namespace Zalrilia.Tests
    [Collection( "LinkerManager" )]
    public class CommonControlTests
    {
-      // The goods and financial tables as the cache loader keeps them: 002's columns, keyed on
+      // The goods and financial tables as the cache loader keeps them: the columns of Zalrilia.Apis.CommonControl's Caches, keyed on
       // (Exchange, SecCode) / (ExchangeCode, GoodsCode) so that Caches.Find works.
       private static void LoadCaches()
       {

@@ -1,5 +1,5 @@
 // Stand-in server: stands in for the application and quote server the client logs in to.
-// One connection: wraps the accepted socket in 007's TcpPoint, passes each received Datagram to
+// One connection: wraps the accepted socket in Zalrilia.Messages' TcpPoint, passes each received Datagram to
 // the server's Dispatcher and sends the replies.
 using System;
 using System.Net.Sockets;
