@@ -28,7 +28,7 @@ namespace FINANCEPRICELib
       /// </summary>
       public const int RequestBarCount = 300;
 
-      // definedex.h / UserDefineWindowsMessage (002): the frame messages and menu messages the
+      // definedex.h / UserDefineWindowsMessage (Zalrilia.Apis.CommonControl): the frame messages and menu messages the
       // stand-in acts on.
       // change the cycle of a view, WPARAM = the new cycle (QuoteChartManager.cs:31)
       private const int FUN_CHANGE_VIEW_CYCLE = 1126;
