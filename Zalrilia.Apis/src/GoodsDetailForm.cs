@@ -41,7 +41,7 @@ namespace Zalrilia.Apis
       /// <summary>
       /// 港股的交易所代码
       /// </summary>
-      private const string HKExchange = "81";
+      internal const string HKExchange = "81";
 
       /// <summary>
       /// 经纪队列应答的类型 (the "t" of LinkerManager.RequestHKBroker)

@@ -122,7 +122,7 @@ namespace Zalrilia.Apis
          {
             return;
          }
-         hkRelevance.Visible = goods.ExchangeCode == "81";
+         hkRelevance.Visible = goods.ExchangeCode == GoodsDetailForm.HKExchange;
          newsFeed.SetGoods( goods );
       }
 
