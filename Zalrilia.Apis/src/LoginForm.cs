@@ -195,9 +195,8 @@ namespace Zalrilia.Apis
             reported.WaitOne( SpeedTestTimeout );
             tester.Dispose();
             usable |= status != LinkerUseStatus.Unuseable;
-            ServerInfo tested = server;
             string[] texts = { speed.ToString(), UseStatusTexts[(int)status] };
-            BeginInvoke( new MethodInvoker( delegate { ShowSpeed( tested, texts ); } ) );
+            BeginInvoke( new MethodInvoker( delegate { ShowSpeed( server, texts ); } ) );
          }
          return usable;
       }

@@ -117,7 +117,7 @@ namespace Zalrilia.Apis
             }
             subscribed = ids;
          }
-         LinkerManager.SubscribeQuote( all.ConvertAll<Goods>( delegate( QuoteGoods item ) { return item; } ) );
+         LinkerManager.SubscribeQuote( all );
       }
 
       /// <summary>
