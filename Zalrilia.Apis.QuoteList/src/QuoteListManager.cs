@@ -83,18 +83,18 @@ namespace Zalrilia.Apis.QuoteList
             bool isopen = false;
             if (title.Equals(QuoteCategoryManager.NominalExchangeAbbr))
             {
-                string pricesort = QuoteCategoryManager.NominalQuoteFilterExpression;
-                string[] temp = pricesort.Split(new char[] { '=' });
+                string nominalFilter = QuoteCategoryManager.NominalQuoteFilterExpression;
+                string[] filterParts = nominalFilter.Split(new char[] { '=' });
                 // Takes the text after the first '=' and strips its first and last character, e.g.
                 // "Price='X'" gives "X". The expression must contain '=' and that part must be at
                 // least two characters long, or this throws.
-                string commissionfilter = temp[1].Remove(temp[1].Length - 1, 1).Remove(0, 1);
-                m_QuoteList.InitQuote(QuoteCategoryManager.ForeachGoodRow(commissionfilter), title);
-                foreach (DevExpress.XtraTab.XtraTabPage item1 in m_QuoteList.quoteGrid1.tabMenu.TabPages)
+                string exchangeCode = filterParts[1].Remove(filterParts[1].Length - 1, 1).Remove(0, 1);
+                m_QuoteList.InitQuote(QuoteCategoryManager.ForeachGoodRow(exchangeCode), title);
+                foreach (DevExpress.XtraTab.XtraTabPage tabPage in m_QuoteList.quoteGrid1.tabMenu.TabPages)
                 {
-                    if (item1.Text.Equals(title))
+                    if (tabPage.Text.Equals(title))
                     {
-                        m_QuoteList.quoteGrid1.tabMenu.TabPages.TabControl.SelectedTabPage = item1;
+                        m_QuoteList.quoteGrid1.tabMenu.TabPages.TabControl.SelectedTabPage = tabPage;
                         isopen = true;
                         break;
                     }
@@ -110,16 +110,16 @@ namespace Zalrilia.Apis.QuoteList
                     if (title.Equals(item.Name))
                     {
                         m_QuoteList.InitQuote(QuoteCategoryManager.SelectCustomPlateGoods(item.Code), title);
-                        foreach (DevExpress.XtraTab.XtraTabPage item1 in m_QuoteList.quoteGrid1.tabMenu.TabPages)
+                        foreach (DevExpress.XtraTab.XtraTabPage tabPage in m_QuoteList.quoteGrid1.tabMenu.TabPages)
                         {
                             // The custom tab is matched on "自定" plus QuoteList.PopupString for any
                             // plate except "自选股", which is matched on the tab titled "自选". Since
                             // && binds tighter than ||, each clause pairs one tab text with one
                             // title test.
-                            if (item1.Text.Equals("自定" + Zalrilia.Apis.CommonControl.Quote.QuoteList.PopupString) && title != "自选股" || item1.Text.Equals("自选") && title == "自选股")
+                            if (tabPage.Text.Equals("自定" + Zalrilia.Apis.CommonControl.Quote.QuoteList.PopupString) && title != "自选股" || tabPage.Text.Equals("自选") && title == "自选股")
                             {
                                 isopen = true;
-                                m_QuoteList.quoteGrid1.tabMenu.TabPages.TabControl.SelectedTabPage = item1;
+                                m_QuoteList.quoteGrid1.tabMenu.TabPages.TabControl.SelectedTabPage = tabPage;
                                 break;
                             }
                         }
@@ -135,11 +135,11 @@ namespace Zalrilia.Apis.QuoteList
                     if (title.Equals(item.strModeName))
                     {
                         m_QuoteList.InitQuote(QuoteCategoryManager.SelectGoodsRow(item.strSortFiler, true), title);
-                        foreach (DevExpress.XtraTab.XtraTabPage item1 in m_QuoteList.quoteGrid1.tabMenu.TabPages)
+                        foreach (DevExpress.XtraTab.XtraTabPage tabPage in m_QuoteList.quoteGrid1.tabMenu.TabPages)
                         {
-                            if (item1.Text.Equals(title))
+                            if (tabPage.Text.Equals(title))
                             {
-                                m_QuoteList.quoteGrid1.tabMenu.TabPages.TabControl.SelectedTabPage = item1;
+                                m_QuoteList.quoteGrid1.tabMenu.TabPages.TabControl.SelectedTabPage = tabPage;
                                 break;
                             }
                         }
