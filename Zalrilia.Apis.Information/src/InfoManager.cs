@@ -459,25 +459,25 @@ namespace Zalrilia.Apis.Information
 		/// <summary> 打开宏观和领导者界面 </summary>
 		public static MultilateralIndexForm OpenEconomyIndex(WebSiteType webtype)
 		{
-			MultilateralIndexForm pro = null;
+			MultilateralIndexForm indexForm = null;
 			// Only the two index types are supported. IniDefultPage runs on every open, so a
 			// reused window returns to its default page.
 			switch (webtype)
 			{
 				case WebSiteType.MultilateraIndex:
-					pro = MultilateraIndex;
-					pro.IniDefultPage();
+					indexForm = MultilateraIndex;
+					indexForm.IniDefultPage();
 					break;
 				case WebSiteType.Single:
-					pro = SigleIndex;
-					pro.IniDefultPage();
+					indexForm = SigleIndex;
+					indexForm.IniDefultPage();
 					break;
 			}
-			if (pro == null)
+			if (indexForm == null)
 			{
 				throw new ArgumentException("webtype");
 			}
-			return pro;
+			return indexForm;
 		}
 
 		public static InformationForm OpenSubSite(WebSiteType webtype, string abs)
@@ -591,10 +591,10 @@ namespace Zalrilia.Apis.Information
 		{
 			// Reuses the help window. The getter first points it at the help site, and the line
 			// below then replaces that address.
-			InformationForm tbInfo = HelpPage;
-			tbInfo.Url = new Uri("http://www.vendor.example/help/newkjjsm.html");
+			InformationForm info = HelpPage;
+			info.Url = new Uri("http://www.vendor.example/help/newkjjsm.html");
 			
-			return tbInfo;
+			return info;
 		}
 	}
 }

@@ -96,9 +96,9 @@ namespace Zalrilia.Apis.Information
 		{
 			if (webBrowser.Text != null)
 			{
-				if (webBrowser.Text.ToString().Length > 15)
+				if (webBrowser.Text.Length > 15)
 				{
-					string txt = webBrowser.Text.ToString().Substring(0, 15);
+					string txt = webBrowser.Text.Substring(0, 15);
 					Text = txt + "...";
 				}
 				else
@@ -168,10 +168,10 @@ namespace Zalrilia.Apis.Information
 						}
 						break;
 					case WebSiteType.HSharesF11:
-						KeysWizardResult src1 = KeysWizard.ShowDialog(this, e, KeysWizardFilters.SecurityType, "Value=81 And Value3 in(10,11)");
-						if (src1.HasResult && src1.Type == KeysWizardFilters.Quote)
+						KeysWizardResult srcF11 = KeysWizard.ShowDialog(this, e, KeysWizardFilters.SecurityType, "Value=81 And Value3 in(10,11)");
+						if (srcF11.HasResult && srcF11.Type == KeysWizardFilters.Quote)
 						{
-							QuoteGoods quote = QuoteCategoryManager.FindGoods(src1.Value, src1.Value2);
+							QuoteGoods quote = QuoteCategoryManager.FindGoods(srcF11.Value, srcF11.Value2);
 							if (quote != null && quote.ExchangeCode.Equals("81") && Events[siteKeyPress] != null)
 							{
 								(Events[siteKeyPress] as EventHandler<WebSiteKeyPress>).DynamicInvoke(this, new WebSiteKeyPress(WebSiteType.HSharesF11, quote));
