@@ -318,31 +318,31 @@ namespace Zalrilia.Diagnostics
          {
             using ( StreamWriter sw = m_LogInfo.CreateText() )
             {
-               String tempStr = "<!-- I am a log file with " + this.m_ProcessName + " -->";
-               sw.WriteLine( tempStr );
+               String line = "<!-- I am a log file with " + this.m_ProcessName + " -->";
+               sw.WriteLine( line );
 
-               tempStr = "<LogFile>";
-               sw.WriteLine( tempStr );
+               line = "<LogFile>";
+               sw.WriteLine( line );
 
                // StartTime records when the current process started, not when the file was
                // created.
                DateTime startTime = Process.GetCurrentProcess().StartTime;
-               tempStr = String.Format( "<Log Version='{0}' StartTime='{1}' RunAt='{2}'/>",
+               line = String.Format( "<Log Version='{0}' StartTime='{1}' RunAt='{2}'/>",
                   FileLog.LogVersion, startTime, Environment.MachineName );
-               sw.WriteLine( tempStr );
+               sw.WriteLine( line );
 
                m_StartTime = startTime;
                m_Version = FileLog.LogVersion;
 
-               tempStr = String.Format( "<Config MaxLength='{0}' KeepDays='{1}'/>",
+               line = String.Format( "<Config MaxLength='{0}' KeepDays='{1}'/>",
                   FileLog.DefaultMaxLength, FileLog.DefaultKeepDays );
-               sw.WriteLine( tempStr );
+               sw.WriteLine( line );
 
                m_MaxLength = FileLog.DefaultMaxLength;
                m_KeepDays = FileLog.DefaultKeepDays;
 
-               tempStr = "</LogFile>";
-               sw.WriteLine( tempStr );
+               line = "</LogFile>";
+               sw.WriteLine( line );
 
                sw.WriteLine( HeadEnd );
             }
@@ -435,7 +435,7 @@ namespace Zalrilia.Diagnostics
                // The header is XML, but the body is a sequence of Log elements with no root
                // element. The message sits inside CDATA, and Type and Time use their default
                // string forms.
-               String tempStr = "<Log Type='" + type +
+               String entry = "<Log Type='" + type +
                   "' Time='" + time +
                   "' Module='" + module +
                   "'><![CDATA[" + message +
@@ -443,9 +443,9 @@ namespace Zalrilia.Diagnostics
 
                try
                {
-                  using ( StreamWriter m_StreamWriter = m_LogInfo.AppendText() )
+                  using ( StreamWriter sw = m_LogInfo.AppendText() )
                   {
-                     m_StreamWriter.WriteLine( tempStr );
+                     sw.WriteLine( entry );
                   }
                }
                catch {}
@@ -453,7 +453,7 @@ namespace Zalrilia.Diagnostics
                // The console echo still happens when the file append fails.
                if ( m_WriteConsole )
                {
-                  Console.WriteLine( tempStr );
+                  Console.WriteLine( entry );
                }
             }
          }
