@@ -238,13 +238,13 @@ namespace Zalrilia.Apis.CommonControl.Quote
         /// <returns></returns>
         public static string GetViewAllIndexInfo()
         {
-            string str1 = string.Empty;
+            string indexInfo = string.Empty;
             string SubRet = string.Empty;
             if (FinanceChart != null)
             {
-                FinanceChart.GetFrameMessage2(1, (int)UserDefineWindowsMessage.GetViewAllIndexInfo, ref str1, ref SubRet);
+                FinanceChart.GetFrameMessage2(1, (int)UserDefineWindowsMessage.GetViewAllIndexInfo, ref indexInfo, ref SubRet);
             }
-            return str1;
+            return indexInfo;
         }
 
         /// <summary>
@@ -899,18 +899,18 @@ namespace Zalrilia.Apis.CommonControl.Quote
         /// <summary>
         /// 保存水单的现在进入的周期
         /// </summary>
-        /// <param name="wareKey">商代码</param>
+        /// <param name="viewHandle">商代码</param>
         /// <param name="cycle">图表周期</param>
-        private static void SaveWareCycle(int wareKey, int cycle)
+        private static void SaveWareCycle(int viewHandle, int cycle)
         {
             // Keyed by view handle; a later cycle for the same view overwrites the earlier one.
-            if (!m_htWareCycles.Contains(wareKey))
+            if (!m_htWareCycles.Contains(viewHandle))
             {
-                m_htWareCycles.Add(wareKey, cycle);
+                m_htWareCycles.Add(viewHandle, cycle);
             }
             else
             {
-                m_htWareCycles[wareKey] = cycle;//修改商品参数
+                m_htWareCycles[viewHandle] = cycle;//修改商品参数
             }
         }
 
@@ -954,7 +954,7 @@ namespace Zalrilia.Apis.CommonControl.Quote
             double Close = (double)goods.Preclose;
             double Open = (double)goods.Open;
             // The turnover passed to the chart is last price × volume, e.g. 10.5 × 200 = 2100.
-            double volume = Last * Volume;
+            double turnover = Last * Volume;
 
             double Hold = goods.OpenInterest;
             double BidSize = goods.BidVolume;
@@ -964,7 +964,7 @@ namespace Zalrilia.Apis.CommonControl.Quote
             {
                 FinanceChart.UpdateTickPrice3(Ware, Bid, Ask, High, Low,
                     Last, Close, Open, Volume, Hold, BidSize, AskSize,
-                    Time, int.Parse(ExchangeCode), volume);
+                    Time, int.Parse(ExchangeCode), turnover);
             }
             catch (Exception ex)
             {
@@ -1050,10 +1050,10 @@ namespace Zalrilia.Apis.CommonControl.Quote
         /// <returns></returns>
         public static string GetViewIndexInfo(QuoteChart quoteChart)
         {
-            string str1 =string.Empty;
-            string str2 = string.Empty;
-            FinanceChart.GetFrameMessage2(quoteChart.ViewHanlde,FUN_SET_ADD_INDEX,ref str1,ref str2);
-            return str1;
+            string indexInfo =string.Empty;
+            string SubRet = string.Empty;
+            FinanceChart.GetFrameMessage2(quoteChart.ViewHanlde,FUN_SET_ADD_INDEX,ref indexInfo,ref SubRet);
+            return indexInfo;
         }
 
         /// <summary>
@@ -1299,15 +1299,15 @@ namespace Zalrilia.Apis.CommonControl.Quote
         /// <returns>开启:1,关闭:0</returns>
         public static int GetDrawDisplaySign(QuoteChart chart)
         {
-            string str1 = "";
+            string sign = "";
             string SubRet = "";
-            FinanceChart.GetFrameMessage2(chart.ViewHanlde, (int)UserDefineWindowsMessage.SetRealTimeDentryDraw, ref str1, ref SubRet);
-            if (str1 == "1")
+            FinanceChart.GetFrameMessage2(chart.ViewHanlde, (int)UserDefineWindowsMessage.SetRealTimeDentryDraw, ref sign, ref SubRet);
+            if (sign == "1")
             {
                 return 1;
             }
 
-            if (str1 == "0")
+            if (sign == "0")
             {
                 return 0;
             }
