@@ -116,54 +116,54 @@ namespace Zalrilia.Apis.CommonControl.Quote
                             // Finds the instrument named by RelevanceCode on the same exchange. It
                             // fills the first row, and its SecCode is then used to find warrants
                             // whose RelateCode points to it.
-                            DataRow[] rows = QuoteCategoryManager.SelectGoodsRow("Exchange='" + this.m_Goods.ExchangeCode + "' And SecCode='" + ((Goods)m_Goods).RelevanceCode + "'", true);
+                            DataRow[] rows = QuoteCategoryManager.SelectGoodsRow("Exchange='" + this.m_Goods.ExchangeCode + "' And SecCode='" + m_Goods.RelevanceCode + "'", true);
                             if (rows.Length > 0)
                             {
                                 this.LayoutLabel(this.panel1, rows);
-                                string str = rows[0]["SecCode"].ToString();
-                                DataRow[] rowsBak = QuoteCategoryManager.SelectGoodsRow("Exchange='" + this.m_Goods.ExchangeCode + "' And RelateCode='" + str + "'", true);
-                                if (rowsBak.Length > 0)
+                                string underlyingCode = rows[0]["SecCode"].ToString();
+                                DataRow[] warrantRows = QuoteCategoryManager.SelectGoodsRow("Exchange='" + this.m_Goods.ExchangeCode + "' And RelateCode='" + underlyingCode + "'", true);
+                                if (warrantRows.Length > 0)
                                 {
-                                    List<DataRow> list = new List<DataRow>();
-                                    List<DataRow> list2 = new List<DataRow>();
-                                    foreach (DataRow row in rowsBak)
+                                    List<DataRow> callRows = new List<DataRow>();
+                                    List<DataRow> putRows = new List<DataRow>();
+                                    foreach (DataRow row in warrantRows)
                                     {
                                         // Rows with no entry in the warrants cache are skipped and
                                         // appear in neither warrant row.
-                                        DataRow bottomRow = Caches.Find(
+                                        DataRow warrantRow = Caches.Find(
                                             MemoryCacheType.QuoteGoodsWarrants, row["Exchange"], row["SecCode"]);
-                                        if (bottomRow != null)
+                                        if (warrantRow != null)
                                         {
 
                                             // Direction is stored as a char. Call and UpOut go to
                                             // the call row, and every other direction goes to the
                                             // put row.
-                                            switch ((WarrantsDirection)(char)bottomRow["Direction"])
+                                            switch ((WarrantsDirection)(char)warrantRow["Direction"])
                                             {
                                                 // 认购
                                                 case WarrantsDirection.Call:
                                                 case WarrantsDirection.UpOut:
-                                                    list.Add(row);
+                                                    callRows.Add(row);
                                                     break;
 
                                                 // 认沽
                                                 default:
-                                                    list2.Add(row);
+                                                    putRows.Add(row);
                                                     break;
                                             }
                                         }
                                     }
-                                    if (list.Count > 0)
+                                    if (callRows.Count > 0)
                                     {
-                                        this.LayoutLabel(this.panel2, list.ToArray());
+                                        this.LayoutLabel(this.panel2, callRows.ToArray());
                                     }
                                     else
                                     {
                                         ClearLabel(this.panel2);
                                     }
-                                    if (list2.Count > 0)
+                                    if (putRows.Count > 0)
                                     {
-                                        this.LayoutLabel(this.panel3, list2.ToArray());
+                                        this.LayoutLabel(this.panel3, putRows.ToArray());
                                     }
                                     else
                                     {
@@ -197,9 +197,9 @@ namespace Zalrilia.Apis.CommonControl.Quote
                         {
                             this.labelGroup1.Text = "行业";
                             // 获取行业信息进行呈现
-                            if (!string.IsNullOrEmpty(((Goods)m_Goods).SectorCode.Trim()))
+                            if (!string.IsNullOrEmpty(m_Goods.SectorCode.Trim()))
                             {
-                                DataRow[] sectorrows = QuoteCategoryManager.SelectGoodsRow("Exchange='" + this.m_Goods.ExchangeCode + "' And SectorCode='" + ((Goods)m_Goods).SectorCode + "'", true);
+                                DataRow[] sectorrows = QuoteCategoryManager.SelectGoodsRow("Exchange='" + this.m_Goods.ExchangeCode + "' And SectorCode='" + m_Goods.SectorCode + "'", true);
                                 if (sectorrows.Length > 0)
                                 {
                                     this.LayoutLabel(this.panel1, sectorrows);
@@ -212,37 +212,37 @@ namespace Zalrilia.Apis.CommonControl.Quote
                             DataRow[] rows = QuoteCategoryManager.SelectGoodsRow("Exchange='" + this.m_Goods.ExchangeCode + "' And RelateCode='" + this.m_Goods.GoodsCode + "'", true);
                             if (rows.Length > 0)
                             {
-                                List<DataRow> list = new List<DataRow>();
-                                List<DataRow> list2 = new List<DataRow>();
+                                List<DataRow> callRows = new List<DataRow>();
+                                List<DataRow> putRows = new List<DataRow>();
                                 foreach (DataRow row in rows)
                                 {
-                                    DataRow bottomRow = Caches.Find(
+                                    DataRow warrantRow = Caches.Find(
                                         MemoryCacheType.QuoteGoodsWarrants, row["Exchange"], row["SecCode"].ToString().Trim());
-                                    if (bottomRow != null)
+                                    if (warrantRow != null)
                                     {
 
-                                        switch ((WarrantsDirection)(char)bottomRow["Direction"])
+                                        switch ((WarrantsDirection)(char)warrantRow["Direction"])
                                         {
                                             // 认购
                                             case WarrantsDirection.Call:
                                             case WarrantsDirection.UpOut:
-                                                list.Add(row);
+                                                callRows.Add(row);
                                                 break;
 
                                             // 认沽
                                             default:
-                                                list2.Add(row);
+                                                putRows.Add(row);
                                                 break;
                                         }
                                     }
                                 }
-                                if (list.Count > 0)
+                                if (callRows.Count > 0)
                                 {
-                                    this.LayoutLabel(this.panel2, list.ToArray());
+                                    this.LayoutLabel(this.panel2, callRows.ToArray());
                                 }
-                                if (list2.Count > 0)
+                                if (putRows.Count > 0)
                                 {
-                                    this.LayoutLabel(this.panel3, list2.ToArray());
+                                    this.LayoutLabel(this.panel3, putRows.ToArray());
                                 }
                                 break;
                             }
@@ -260,9 +260,9 @@ namespace Zalrilia.Apis.CommonControl.Quote
             ClearLabel(panel);
             panel.SuspendLayout();
             // This gives buttons per row after keeping 20 pixels free, e.g. (503 - 20) / 60 = 8.
-            // When v is 0, no button is created and the panel stays empty.
-            int v = (panel.Width - 20) / ItemSize.Width;
-            if(v > 0)
+            // When buttonsPerRow is 0, no button is created and the panel stays empty.
+            int buttonsPerRow = (panel.Width - 20) / ItemSize.Width;
+            if(buttonsPerRow > 0)
             {
                 int x = 0;
                 int y = 0;
@@ -308,9 +308,9 @@ namespace Zalrilia.Apis.CommonControl.Quote
                     // The tooltip body is the name, and toolTip1_Popup sets the title to the
                     // button text, which is the code.
                     toolTip1.SetToolTip(b,g.Name);
-                    // This wraps after every v-th button, e.g. with v = 8, button 8 starts a new
-                    // row at x = 0, y = ItemSize.Height.
-                    if((i+1) % v == 0)
+                    // This wraps after every buttonsPerRow-th button, e.g. with buttonsPerRow = 8,
+                    // button 8 starts a new row at x = 0, y = ItemSize.Height.
+                    if((i+1) % buttonsPerRow == 0)
                     {
                         y += ItemSize.Height;
                         x = 0;
@@ -381,16 +381,16 @@ namespace Zalrilia.Apis.CommonControl.Quote
         private static void ReLayoutLabel(Panel panel)
         {
             // This uses the same grid as LayoutLabel so that buttons line up again after a resize.
-            // When v is 0, the positions are left as they were.
-            int v = (panel.Width - 20) / ItemSize.Width;
-            if (v > 0)
+            // When buttonsPerRow is 0, the positions are left as they were.
+            int buttonsPerRow = (panel.Width - 20) / ItemSize.Width;
+            if (buttonsPerRow > 0)
             {
                 int x = 0;
                 int y = 0;
                 for (int i = 0; i < panel.Controls.Count; i++)
                 {
                     panel.Controls[i].Location = new Point(x, y);
-                    if ((i + 1) % v == 0)
+                    if ((i + 1) % buttonsPerRow == 0)
                     {
                         y += ItemSize.Height;
                         x = 0;
