@@ -41,7 +41,7 @@ namespace Zalrilia.Apis.CommonControl.Quote
 
             // Sort is wrapped in commas so that Contains on the comma lists matches whole codes
             // only. For example ",1," does not match inside ",10,11,".
-            string str = "," + (int)goods.Sort + ",";
+            string sortKey = "," + (int)goods.Sort + ",";
             string sort = ((int)goods.Sort).ToString(), exchangeCode = goods.ExchangeCode,
                 code = goods.GoodsCode, comCode = goods.CompanyCode,
                 sort2 = goods.Sort2.ToString(), relationCode = goods.RelevanceCode;
@@ -52,7 +52,7 @@ namespace Zalrilia.Apis.CommonControl.Quote
             }
             // Only the first matching branch of this chain runs. The exchange-sort list wins over
             // the nominal-exchange check, and both win over the important-index check.
-            if (strExchangeAndSort.Contains(str))
+            if (strExchangeAndSort.Contains(sortKey))
             {
                 AddRelatedExchangeSort(goods);
             }
@@ -60,7 +60,7 @@ namespace Zalrilia.Apis.CommonControl.Quote
             {
                 AddRelateExchangeSort(goods, QuoteCategoryManager.NominalExchangeAbbr);
             }
-            else if (strImportantIndex.Contains(str))
+            else if (strImportantIndex.Contains(sortKey))
             {
                 AddSameSort(sort);
                 AddStockRelateSort(code, "关联指数期货", "25");
@@ -70,12 +70,12 @@ namespace Zalrilia.Apis.CommonControl.Quote
 
             // This check is independent of the chain above, so a goods can get both a
             // same-exchange entry and an other-exchange entry.
-            if (strOtherExchangeAndSort.Contains(str))
+            if (strOtherExchangeAndSort.Contains(sortKey))
             {
                 AddRelatedOtherExchangeSort(goods);
             }
 
-            if (strStockSort.Contains(str))
+            if (strStockSort.Contains(sortKey))
             {
                 AddRelatedSector(goods);
                 AddRelateCompany(comCode);
@@ -83,45 +83,45 @@ namespace Zalrilia.Apis.CommonControl.Quote
                 AddStockRelateSort(code, "关联股票期权", "34");
             }
 
-            if (strQzAndZq.Contains(str))
+            if (strQzAndZq.Contains(sortKey))
             {
                 AddRelatedStock(goods);       //关联标的证券           
             }
 
             // A warrant sort matches exactly one of the inner branches, so at most one
             // related-warrant entry is added here.
-            if (strQz.Contains(str))
+            if (strQz.Contains(sortKey))
             {
-                if (strQzYSZ.Contains(str))
+                if (strQzYSZ.Contains(sortKey))
                 {
                     AddQZReltedQZYSZ(goods, "相关衍生证");
                 }
-                else if (strQzNXZ.Contains(str))
+                else if (strQzNXZ.Contains(sortKey))
                 {
                     AddQZReltedQZNXZ(goods, "相关牛熊证");
                 }
-                else if (strQzGBQZ.Contains(str))
+                else if (strQzGBQZ.Contains(sortKey))
                 {
                     AddQZReltedQZGBQZ(goods, "相关股本权证");
                 }
-                else if (strQzGNQZ.Contains(str))
+                else if (strQzGNQZ.Contains(sortKey))
                 {
                     AddQZReltedQZGNQZ(goods, "相关股本权证");
                 }
             }
 
-            if (strZq.Contains(str))
+            if (strZq.Contains(sortKey))
             {
                 AddRelatedZQ(goods);  //相关债券证券类型
             }
-            if (strQH.Contains(str))
+            if (strQH.Contains(sortKey))
             {   //期货类型
                 AddFutruesRelatedStock(goods);
             }
 
             // This runs for every goods that is neither a warrant nor a bond and is not on the
             // nominal exchange. Stocks therefore also get futures, warrant and bond entries.
-            if (!strQzAndZq.Contains(str) && exchangeCode != QuoteCategoryManager.NominalExchangeCode)
+            if (!strQzAndZq.Contains(sortKey) && exchangeCode != QuoteCategoryManager.NominalExchangeCode)
             {
                 AddRelatedFuturesEx(relationCode, sort);
                 AddRelatedQZ(goods);
@@ -156,7 +156,7 @@ namespace Zalrilia.Apis.CommonControl.Quote
         {
             // Keyed by board name, so when two boards share a name and both hold the goods, only
             // the first board's code is used.
-            Dictionary<string, string> d = new Dictionary<string, string>();
+            Dictionary<string, string> plateCodes = new Dictionary<string, string>();
             if (QuoteCategoryManager.CustomPlate == null)
             {
                 return;
@@ -165,12 +165,12 @@ namespace Zalrilia.Apis.CommonControl.Quote
             foreach (var item in QuoteCategoryManager.CustomPlate)
             {
                 // GoodsList.Contains compares using QuoteGoods equality.
-                if (item.GoodsList.Contains(goods) && !d.ContainsKey(item.Name))
+                if (item.GoodsList.Contains(goods) && !plateCodes.ContainsKey(item.Name))
                 {
-                    d.Add(item.Name, item.Code);
+                    plateCodes.Add(item.Name, item.Code);
                 }
             }
-            foreach (var item in d)
+            foreach (var item in plateCodes)
             {
                 AddRelatePricToCollection(item.Key, item.Value, RelevanceExpressType.UserPlate);
             }
@@ -179,7 +179,7 @@ namespace Zalrilia.Apis.CommonControl.Quote
         private static void AddRelateExchangeSpecial(QuoteGoods goods, string name)
         {
             //差价合约
-            string str1 = " (Exchange='100' and  SecCode='XAUUSD') or " +
+            string expression = " (Exchange='100' and  SecCode='XAUUSD') or " +
                 " (Exchange='100' and  SecCode='DINIW') or " +
                 " (Exchange='75' and  SecCode='CLC00') or " +
                 " (Exchange='69' and  SecCode='DJI') or " +
@@ -187,7 +187,7 @@ namespace Zalrilia.Apis.CommonControl.Quote
                 " (Exchange='91' and  SecCode='AUTD') or" +
                 " (Exchange='100' and  SecCode='XAGUSD') or" +
                 " (Exchange='100' and  SecCode='XAUUSD') ";
-            AddRelatePricToCollection(name, str1, RelevanceExpressType.Express);
+            AddRelatePricToCollection(name, expression, RelevanceExpressType.Express);
         }
 
         /// <summary>
@@ -294,43 +294,43 @@ namespace Zalrilia.Apis.CommonControl.Quote
 
         private static void AddRelatedSector(QuoteGoods goods)
         {
-            string s;
+            string sectorName;
             if (SectorManager.Sectors.Contains(goods.SectorCode))
             {
-                s = SectorManager.Sectors[goods.SectorCode].Name;
+                sectorName = SectorManager.Sectors[goods.SectorCode].Name;
             }
             else
             {
-                s = goods.Sort.ToString();
+                sectorName = goods.Sort.ToString();
             }
             // The first filter covers exchanges 17 and 18 together, and the second covers exchange
             // 81 alone.
-            string relateCode = "SectorCode='" + goods.SectorCode + "' And (Exchange='17' Or Exchange='18')";
-            string relateCode1 = "SectorCode='" + goods.SectorCode + "' And Exchange='81'";
+            string mainlandExpression = "SectorCode='" + goods.SectorCode + "' And (Exchange='17' Or Exchange='18')";
+            string hkExpression = "SectorCode='" + goods.SectorCode + "' And Exchange='81'";
 
             // The goods' own market is listed first. Goods on exchange 81 show the 港交所 entry
             // before 深沪, and all others show 深沪 first. These entries are added without checking
             // that any rows match.
             if (!goods.ExchangeCode.Equals("81"))
             {
-                string expression = s + "(深沪)";
-                AddRelatePricToCollection(expression, relateCode, RelevanceExpressType.Express);
-                string expression1 = s + "(港交所)";
-                AddRelatePricToCollection(expression1, relateCode1, RelevanceExpressType.Express);
+                string mainlandName = sectorName + "(深沪)";
+                AddRelatePricToCollection(mainlandName, mainlandExpression, RelevanceExpressType.Express);
+                string hkName = sectorName + "(港交所)";
+                AddRelatePricToCollection(hkName, hkExpression, RelevanceExpressType.Express);
             }
             else
             {
-                string expression1 = s + "(港交所)";
-                AddRelatePricToCollection(expression1, relateCode1, RelevanceExpressType.Express);
+                string hkName = sectorName + "(港交所)";
+                AddRelatePricToCollection(hkName, hkExpression, RelevanceExpressType.Express);
 
-                string expression = s + "(深沪)";
-                AddRelatePricToCollection(expression, relateCode, RelevanceExpressType.Express);
+                string mainlandName = sectorName + "(深沪)";
+                AddRelatePricToCollection(mainlandName, mainlandExpression, RelevanceExpressType.Express);
             }
 
             // The "全部" entry filters on sector only, across all exchanges.
-            string expression2 = s + "(全部)";
-            string relateCode2 = "SectorCode='" + goods.SectorCode + "' ";
-            AddRelatePricToCollection(expression2, relateCode2, RelevanceExpressType.Express);
+            string allName = sectorName + "(全部)";
+            string allExpression = "SectorCode='" + goods.SectorCode + "' ";
+            AddRelatePricToCollection(allName, allExpression, RelevanceExpressType.Express);
         }
 
         private static void AddRelateCompany(string comcode)
@@ -517,14 +517,14 @@ namespace Zalrilia.Apis.CommonControl.Quote
                 }
             }
 
-            string[] ss = relateCode.Split(new char[] { ',' });
+            string[] codes = relateCode.Split(new char[] { ',' });
             string sortOrSortArray = "";
             string onecode = "";
-            foreach (var s in ss)
+            foreach (var code in codes)
             {
-                if (!String.IsNullOrEmpty(s))
+                if (!String.IsNullOrEmpty(code))
                 {
-                    onecode = s;
+                    onecode = code;
                     // Each entry loses one leading zero, for example "05" becomes "5", so it
                     // matches the whitelist and the Sort2 filter.
                     if (onecode.StartsWith("0"))
