@@ -315,7 +315,7 @@ namespace Zalrilia.Apis.CommonControl.Quote
         private void ChangeHeight()
         {
             // Both tables share one panel, so the panel takes the taller of the two sides.
-            this.Height = (int)Math.Max(this.LeftHeight, this.RightHeight);
+            this.Height = Math.Max(this.LeftHeight, this.RightHeight);
         }
 
         private void OnQuoteCategoryChanged()
