@@ -1260,10 +1260,10 @@ namespace Zalrilia.Apis.CommonControl.Quote
         /// 图表窗体切换视图
         /// </summary>
         /// <param name="ChartHandle">非一直窗口的句柄:-1</param>
-        /// <param name="flag">true:显示 false:隐藏</param>
-        public static void HideDrawChart(int ChartHandle, bool flag)
+        /// <param name="show">true:显示 false:隐藏</param>
+        public static void HideDrawChart(int ChartHandle, bool show)
         {
-            if (flag)
+            if (show)
             {
                 PostMessage(ChartHandle, (int)UserDefineWindowsMessage.SetRealTimeDentryDraw, 1, 0);// 0 close , /1 open,
             }
