@@ -899,7 +899,7 @@ namespace Zalrilia.Apis.CommonControl.Quote
         /// <summary>
         /// 保存水单的现在进入的周期
         /// </summary>
-        /// <param name="viewHandle">商代码</param>
+        /// <param name="viewHandle">图表Handle</param>
         /// <param name="cycle">图表周期</param>
         private static void SaveWareCycle(int viewHandle, int cycle)
         {
