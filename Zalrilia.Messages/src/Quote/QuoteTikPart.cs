@@ -4,7 +4,7 @@ namespace Zalrilia.Quote
 {
    /// <summary>
    /// 实时行情推送中的字段编号。数值即推送包里的字段号（见 QuoteConverter），
-   /// 客户端按编号读取（LinkerManager.5.cs ComboTikQuote）。
+   /// 客户端按编号读取（LinkerManager.Pushes.cs ComboTikQuote）。
    /// </summary>
    public enum QuoteTikPart
    {

@@ -24,10 +24,10 @@ namespace QuoteServer.Handlers
    /// </summary>
    internal static class BrokerHandlers
    {
-      /// <summary>AppFunction.BrokerList（见 001 LinkerManager.7.cs）</summary>
+      /// <summary>AppFunction.BrokerList（见 LinkerManager.LinksAndEnums.cs）</summary>
       private const int BrokerList = 4033;
 
-      /// <summary>ReqHisQuote.ReqHisQuoteTik（见 001 LinkerManager.7.cs）</summary>
+      /// <summary>ReqHisQuote.ReqHisQuoteTik（见 LinkerManager.LinksAndEnums.cs）</summary>
       private const int ReqHisQuoteTik = 1;
 
       /// <summary>经纪队列请求的类型（LinkerManager.RequestHKBroker 的 "t"）</summary>

@@ -18,7 +18,7 @@ namespace QuoteServer.Handlers
    /// </summary>
    internal static class CacheHandlers
    {
-      // AppFunction 功能号（见 001 LinkerManager.7.cs）
+      // AppFunction 功能号（见 LinkerManager.LinksAndEnums.cs）
       private const int MarketCatagory = 52;
       private const int DefaultExponent = 54;
       private const int ExchangeList = 4023;

@@ -35,10 +35,10 @@ namespace QuoteServer.Handlers
    /// </summary>
    internal static class HistoryHandlers
    {
-      /// <summary>ReqHisQuote.ReqHisQuoteMultiLine（见 001 LinkerManager.7.cs）</summary>
+      /// <summary>ReqHisQuote.ReqHisQuoteMultiLine（见 LinkerManager.LinksAndEnums.cs）</summary>
       private const int ReqHisQuoteMultiLine = 0;
 
-      // AppFunction 功能号（见 001 LinkerManager.7.cs）
+      // AppFunction 功能号（见 LinkerManager.LinksAndEnums.cs）
       private const int InformationMine = 3027;
       private const int InformationMineSimply = 3028;
       private const int MineTimeShare = 3030;

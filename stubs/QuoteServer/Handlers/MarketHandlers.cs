@@ -27,7 +27,7 @@ namespace QuoteServer.Handlers
    /// </summary>
    internal static class MarketHandlers
    {
-      /// <summary>ReqHisQuote.ReqHisQuoteSort（见 001 LinkerManager.7.cs）</summary>
+      /// <summary>ReqHisQuote.ReqHisQuoteSort（见 LinkerManager.LinksAndEnums.cs）</summary>
       private const int ReqHisQuoteSort = 3;
 
       /// <summary>推送间隔（毫秒）</summary>

@@ -24,7 +24,7 @@ namespace QuoteServer.Handlers
    /// </summary>
    internal static class PushHandlers
    {
-      /// <summary>请求行情时间（ReqHisQuote.ReqQuoteExchangeDate，见 001 LinkerManager.7.cs）</summary>
+      /// <summary>请求行情时间（ReqHisQuote.ReqQuoteExchangeDate，见 LinkerManager.LinksAndEnums.cs）</summary>
       private const int ReqQuoteExchangeDate = 4;
 
       /// <summary>行情控制消息的状态（QuoteControlMessage，见 002 ChartModel.cs）：开市、收市</summary>

@@ -21,7 +21,7 @@ namespace QuoteServer.Handlers
    /// </summary>
    internal static class RequestHandlers
    {
-      // AppFunction 功能号（见 001 LinkerManager.7.cs）
+      // AppFunction 功能号（见 LinkerManager.LinksAndEnums.cs）
       private const int NoticePublishRequest = 150;
       private const int FactorList = 4024;
       private const int FactorContent = 4025;
