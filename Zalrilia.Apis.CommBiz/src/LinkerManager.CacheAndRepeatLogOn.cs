@@ -232,7 +232,7 @@ namespace Zalrilia.Apis.CommBiz
             {
                 // For example, servers of type 3, 3 and 999 give two groups: key 3 with two
                 // servers and key 999 with one.
-                if (((int)srv.ServerType > 0 && (int)srv.ServerType < 9) || (int)srv.ServerType == 999)
+                if ((srv.ServerType > ServerType.AppServer && srv.ServerType < ServerType.Information) || srv.ServerType == ServerType.Undefined)
                 {
                     if (!srvListClassify.ContainsKey((int)srv.ServerType))
                     {

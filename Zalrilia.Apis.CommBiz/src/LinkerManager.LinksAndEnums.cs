@@ -69,7 +69,7 @@ namespace Zalrilia.Apis.CommBiz
             {
                 // The nominal quote feed is the linker stored under key 999. Only the key is
                 // tested, so an entry under 999 counts even if its QuoteLinker value is null.
-                if (item.Key.Equals(999))
+                if (item.Key.Equals((int)ServerType.Undefined))
                 {
                     is_exist = true;
                     // Dictionary keys are unique, so at most one entry can match and the rest of

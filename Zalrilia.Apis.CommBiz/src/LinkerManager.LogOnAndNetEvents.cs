@@ -649,7 +649,7 @@ namespace Zalrilia.Apis.CommBiz
                                     XmlDataTable table = new XmlDataTable(Guid.NewGuid().ToString());
                                     linker.RequestQuoteData((int)QuoteFunction.RequestHqPremiss, table);
                                     // Only the linker with Id 999 also requests exchange dates.
-                                    if (linker.Id == 999)
+                                    if (linker.Id == (int)ServerType.Undefined)
                                     {
                                         RequestExchangeDate(e.ServerInfo.ServerType);
                                     }

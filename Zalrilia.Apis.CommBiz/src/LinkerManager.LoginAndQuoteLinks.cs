@@ -263,7 +263,7 @@ namespace Zalrilia.Apis.CommBiz
       private static QuoteGoods ControlGoods( NetLinker linker, int exchangeCode, int goodsGroupCode )
       {
          string exchange = exchangeCode.ToString();
-         if ( linker.Id == 999 && QuoteCategoryManager.NominalExchangeCode != "250" )
+         if ( linker.Id == (int)ServerType.Undefined && QuoteCategoryManager.NominalExchangeCode != "250" )
          {
             exchange = QuoteCategoryManager.NominalExchangeCode;
          }

@@ -36,37 +36,36 @@ namespace Zalrilia.Apis.CommBiz
             // Each part goes through the helper for its value type. A part sent through the wrong
             // helper is stored as 0 instead of being skipped; for example, "12.5" through the int
             // helper fails to parse and becomes 0.
-            foreach (int part in new[] { 80, 79, 78, 77, 76 })
-                AddQuoteTikToDataDecType(tik, (QuoteTikPart)part, fields);
-            foreach (int part in new[] { 85, 84, 83, 82, 81 })
-                AddQuoteTikToDataIntType(tik, (QuoteTikPart)part, fields);
-            foreach (int part in new[] { 66, 67, 68, 69, 70 })
-                AddQuoteTikToDataDecType(tik, (QuoteTikPart)part, fields);
-            foreach (int part in new[] { 71, 72, 73, 74, 75 })
-                AddQuoteTikToDataIntType(tik, (QuoteTikPart)part, fields);
-            AddQuoteTikToDataDecType(tik, (QuoteTikPart)36, fields);
-            AddQuoteTikToDataIntType(tik, (QuoteTikPart)37, fields);
-            foreach (int part in new[] { 46, 44, 45 })
-                AddQuoteTikToDataDecType(tik, (QuoteTikPart)part, fields);
-            AddQuoteTikToDataLongType(tik, (QuoteTikPart)40, fields);
-            AddQuoteTikToDataDecType(tik, (QuoteTikPart)41, fields);
+            foreach (QuoteTikPart part in new[] { QuoteTikPart.AskPrice5, QuoteTikPart.AskPrice4, QuoteTikPart.AskPrice3, QuoteTikPart.AskPrice2, QuoteTikPart.AskPrice1 })
+                AddQuoteTikToDataDecType(tik, part, fields);
+            foreach (QuoteTikPart part in new[] { QuoteTikPart.AskVolume5, QuoteTikPart.AskVolume4, QuoteTikPart.AskVolume3, QuoteTikPart.AskVolume2, QuoteTikPart.AskVolume1 })
+                AddQuoteTikToDataIntType(tik, part, fields);
+            foreach (QuoteTikPart part in new[] { QuoteTikPart.BidPrice1, QuoteTikPart.BidPrice2, QuoteTikPart.BidPrice3, QuoteTikPart.BidPrice4, QuoteTikPart.BidPrice5 })
+                AddQuoteTikToDataDecType(tik, part, fields);
+            foreach (QuoteTikPart part in new[] { QuoteTikPart.BidVolume1, QuoteTikPart.BidVolume2, QuoteTikPart.BidVolume3, QuoteTikPart.BidVolume4, QuoteTikPart.BidVolume5 })
+                AddQuoteTikToDataIntType(tik, part, fields);
+            AddQuoteTikToDataDecType(tik, QuoteTikPart.Last, fields);
+            AddQuoteTikToDataIntType(tik, QuoteTikPart.Volume, fields);
+            foreach (QuoteTikPart part in new[] { QuoteTikPart.Open, QuoteTikPart.High, QuoteTikPart.Low })
+                AddQuoteTikToDataDecType(tik, part, fields);
+            AddQuoteTikToDataLongType(tik, QuoteTikPart.TotalVolume, fields);
+            AddQuoteTikToDataDecType(tik, QuoteTikPart.TotalTurnover, fields);
             // These parts are copied as text without parsing, so "N/A" is kept as it arrives; only
             // absent or empty values are skipped.
-            foreach (int part in new[] { 55, 90, 89, 107 })
+            foreach (QuoteTikPart key in new[] { QuoteTikPart.Nature, QuoteTikPart.Iep, QuoteTikPart.DirectionTag, QuoteTikPart.SettlePrice })
             {
-                QuoteTikPart key = (QuoteTikPart)part;
                 if (fields.ContainsKey(key) && !string.IsNullOrEmpty(fields[key].ToString()))
                     tik.Add(key, fields[key].ToString());
             }
-            AddQuoteTikToDataLongType(tik, (QuoteTikPart)91, fields);
-            AddQuoteTikToDataDecType(tik, (QuoteTikPart)108, fields);
-            AddQuoteTikToDataIntType(tik, (QuoteTikPart)109, fields);
+            AddQuoteTikToDataLongType(tik, QuoteTikPart.Iev, fields);
+            AddQuoteTikToDataDecType(tik, QuoteTikPart.Average, fields);
+            AddQuoteTikToDataIntType(tik, QuoteTikPart.OpenInterest, fields);
             // Only exchange "81" carries the extra parts 112 to 121 inclusive, ten parts read as
             // int.
             if (goods.ExchangeCode == "81")
             {
-                for (int part = 112; part <= 121; part++)
-                    AddQuoteTikToDataIntType(tik, (QuoteTikPart)part, fields);
+                for (QuoteTikPart part = QuoteTikPart.BidOrder1; part <= QuoteTikPart.AskOrder5; part++)
+                    AddQuoteTikToDataIntType(tik, part, fields);
             }
             return tik;
         }
@@ -173,7 +172,7 @@ namespace Zalrilia.Apis.CommBiz
                                 // NominalExchangeCode unless that code is "250". The same rule
                                 // appears in all three branches and must stay identical so config
                                 // keys match.
-                                if (linker.Id == 999 && QuoteCategoryManager.NominalExchangeCode != "250")
+                                if (linker.Id == (int)ServerType.Undefined && QuoteCategoryManager.NominalExchangeCode != "250")
                                 {
                                     exchangeCode = QuoteCategoryManager.NominalExchangeCode;
                                 }
@@ -252,7 +251,7 @@ namespace Zalrilia.Apis.CommBiz
                                 // Bytes 1 and 2 hold the exchange and goods type as decimal text,
                                 // using the same override as the trading-date branch.
                                 exCode = e.Data[1].ToString();
-                                if (linker.Id == 999 && QuoteCategoryManager.NominalExchangeCode != "250")
+                                if (linker.Id == (int)ServerType.Undefined && QuoteCategoryManager.NominalExchangeCode != "250")
                                 {
                                     exCode = QuoteCategoryManager.NominalExchangeCode;
                                 }
@@ -417,7 +416,7 @@ namespace Zalrilia.Apis.CommBiz
                         for (int i = 1; i < e.Data.Length && e.Data.Length - i >=30; ) //开始：i=1
                         {
                             string ex = e.Data[i].ToString();
-                            if (linker.Id == 999 && QuoteCategoryManager.NominalExchangeCode != "250")
+                            if (linker.Id == (int)ServerType.Undefined && QuoteCategoryManager.NominalExchangeCode != "250")
                             {
                                 ex = QuoteCategoryManager.NominalExchangeCode;
                             }

@@ -117,7 +117,7 @@ namespace Zalrilia.Apis.CommBiz
             // exchange "250". The exchange code is replaced after routing, so the server stays
             // chosen by the original code, while the request itself carries the goods' sector
             // code.
-            if(hisArgs.ExchangeCode == QuoteCategoryManager.NominalExchangeCode && serverId == 999 && hisArgs.ExchangeCode != "250")
+            if(hisArgs.ExchangeCode == QuoteCategoryManager.NominalExchangeCode && serverId == (int)ServerType.Undefined && hisArgs.ExchangeCode != "250")
             {
                 //请求沪伦行情历史数据特殊处理
                 QuoteGoods goods = QuoteCategoryManager.FindGoods(hisArgs.ExchangeCode, hisArgs.WareCode);
