@@ -57,7 +57,7 @@ namespace Zalrilia.Apis.CommBiz
                         fItem.Title = items["edittit"].Value.ToString();
 
                         // Kind is set only when type parses.
-                        if (int.TryParse(((XmlDataRow)items)["type"].Value.ToString(), out iKind))
+                        if (int.TryParse(items["type"].Value.ToString(), out iKind))
                             fItem.Kind = iKind;
 
                         DateTime dtTime = DateTime.MinValue;

@@ -218,7 +218,7 @@ namespace Zalrilia.Apis.CommBiz
             if (xmlDataSet.Count > 0 && xmlDataSet[0].Count > 0)
             {
                 // Only the first row of the first table is read, and any further rows are ignored.
-                Zalrilia.Messages.XmlDataRow dr = (Zalrilia.Messages.XmlDataRow)(xmlDataSet[0][0]);
+                Zalrilia.Messages.XmlDataRow dr = xmlDataSet[0][0];
                 decimal temp = 0;
                 // Fields missing from the row keep their constructor defaults. Fields that are
                 // present but do not parse are set to 0.
@@ -281,7 +281,7 @@ namespace Zalrilia.Apis.CommBiz
                 for (int i = 0; i < rsCount; i++)
                 {
                     // 记录
-                    Zalrilia.Messages.XmlDataTable xRs = (Zalrilia.Messages.XmlDataTable)(xmlDataSet[i]);
+                    Zalrilia.Messages.XmlDataTable xRs = xmlDataSet[i];
                     // In each table, row 0 only holds the Date shared by that table. Stock values
                     // start at row 1.
                     string date = xRs[0]["Date"].Value.ToString();
@@ -297,11 +297,9 @@ namespace Zalrilia.Apis.CommBiz
                         contentTable.Rows.Add(new object[] { subId, stockCode, value, date });
                     }
                 }
-                DataTable dt = contentTable;
-
                 // Listeners get the table as a DataTable. The header row comes first, followed by
                 // the rows of each table in order.
-                Response(null, new ResponseEventArgs(Data.ServerType.Broker, e.FunctionCode, dt));
+                Response(null, new ResponseEventArgs(Data.ServerType.Broker, e.FunctionCode, contentTable));
             }
             catch (Exception)
             {
@@ -396,7 +394,7 @@ namespace Zalrilia.Apis.CommBiz
             // raising an event.
             if (xmlDataSet.Count <= 0) return;
 
-            foreach (Zalrilia.Messages.XmlDataRow row in (Zalrilia.Messages.XmlDataTable)(xmlDataSet[0])) //循环指标
+            foreach (Zalrilia.Messages.XmlDataRow row in xmlDataSet[0]) //循环指标
             {
                 // Rows missing any of PID, StockCode or Value are skipped without a log entry.
                 if (row.Contains("PID") && row.Contains("StockCode") && row.Contains("Value"))
@@ -415,8 +413,7 @@ namespace Zalrilia.Apis.CommBiz
             }
             {
                 // The table is sent even if no rows qualified.
-                object data = contentTable;
-                Response(null, new ResponseEventArgs(Data.ServerType.Broker, e.FunctionCode, data));
+                Response(null, new ResponseEventArgs(Data.ServerType.Broker, e.FunctionCode, contentTable));
             }
         }
 
@@ -468,7 +465,7 @@ namespace Zalrilia.Apis.CommBiz
                 // Each row is parsed and handed to the chart on its own. A row that throws, for
                 // example because a column is missing, is logged and skipped, and the rows after
                 // it still get processed.
-                foreach (Zalrilia.Messages.XmlDataRow row in (Zalrilia.Messages.XmlDataTable)(xmlDataSet[0]))
+                foreach (Zalrilia.Messages.XmlDataRow row in xmlDataSet[0])
                 {
                     try
                     {
@@ -540,7 +537,7 @@ namespace Zalrilia.Apis.CommBiz
                 {
                     try
                     {
-                        Zalrilia.Messages.XmlDataRow dr = (Zalrilia.Messages.XmlDataRow)(xmlDataSet[0][i]);
+                        Zalrilia.Messages.XmlDataRow dr = xmlDataSet[0][i];
                         id = dr["id"].Value.ToString();
                         title = dr["edittit"].Value.ToString();
                         // If type does not parse, TryParse sets it to 0.
@@ -603,7 +600,7 @@ namespace Zalrilia.Apis.CommBiz
                 // kind is shared across rows, but Kind is set only when type parses, so a failed
                 // parse leaves the line at its default Kind.
                 int kind = 0;
-                foreach (Zalrilia.Messages.XmlDataRow dr in (Zalrilia.Messages.XmlDataTable)(pRs[0]))
+                foreach (Zalrilia.Messages.XmlDataRow dr in pRs[0])
                 {
                     try
                     {

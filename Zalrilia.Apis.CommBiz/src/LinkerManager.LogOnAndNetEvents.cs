@@ -715,8 +715,7 @@ namespace Zalrilia.Apis.CommBiz
             // The flag makes the server list resend happen at most once.
             if (IsReSendedLogin) return;
             IsReSendedLogin = true;
-            Collection<ServerInfo> serverList = ApplicationParamater.ServerList;
-            ReSetAppLinkerServerlist(serverList);
+            ReSetAppLinkerServerlist(ApplicationParamater.ServerList);
         }
 
         /// <summary>

@@ -57,7 +57,6 @@ namespace Zalrilia.Apis.CommBiz
                     //组合
                     if (netlinkerList.ContainsKey(serverId))
                     {
-                        QuoteLinker link = netlinkerList[serverId];
                         if (bIsMultiCol)
                         {
                             AddSendQuest(serverId, packProvider.ReqHisQuoteSortGroupToRowMultiCol(sortItem), requestList);

@@ -227,8 +227,7 @@ namespace Zalrilia.Apis.CommBiz {
 		}
 
 		public static string TestProxySpeed(ProxyServerInfo proxy) {
-			string testResult = "代理服务器测试结果如下：" + Environment.NewLine;
-			return testResult;
+			return "代理服务器测试结果如下：" + Environment.NewLine;
 		}
 
 		/// <summary>
@@ -250,8 +249,6 @@ namespace Zalrilia.Apis.CommBiz {
 		public static void InitAppLinker(Collection<ServerInfo> appserverlist) {
 			if (appserverlist == null)
 				throw new ArgumentNullException("appserverlist");
-
-			Collection<ServerInfo> serverList = new Collection<ServerInfo>();
 
 			// The previous app link is closed first, so only one app link is ever live.
 			if (AppLink != null) {
@@ -345,7 +342,7 @@ namespace Zalrilia.Apis.CommBiz {
 						netlinkerList.Add((int)s.ServerType, netLinker);
 					}
 					else {
-						netLinker = (QuoteLinker)netlinkerList[(int)s.ServerType];
+						netLinker = netlinkerList[(int)s.ServerType];
 					}
 					netLinker.NetLinker.ServerList.Add(s);
 				}
