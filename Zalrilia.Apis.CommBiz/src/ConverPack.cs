@@ -18,7 +18,7 @@ namespace Zalrilia.Apis.CommBiz
         /// <returns></returns>
         public XmlDataSet BuildXmlDataSet(Dictionary<string, FieldValueType> packtype, params object[] values)
         {
-            XmlDataRow col = new XmlDataRow();
+            XmlDataRow row = new XmlDataRow();
             int index = 0;
             int count = values.Length;
             foreach (KeyValuePair<string, FieldValueType> pair in packtype)
@@ -30,11 +30,11 @@ namespace Zalrilia.Apis.CommBiz
                 // Null values become empty strings, and this writes back into the caller's array.
                 if (values[index] == null)
                     values[index] = "";
-                col.Add(new XmlFieldValue(pair.Key, pair.Value, values[index]));
+                row.Add(new XmlFieldValue(pair.Key, pair.Value, values[index]));
                 index++;
             }
             // Unlike BuildRow, this wraps the row in a DataSet and has no exception handling.
-            return new XmlDataSet(col);
+            return new XmlDataSet(row);
         }
 
         /// <summary>
@@ -154,7 +154,7 @@ namespace Zalrilia.Apis.CommBiz
         {
             try
             {
-                XmlDataRow col = new XmlDataRow();
+                XmlDataRow row = new XmlDataRow();
                 int index = 0;
                 int count = values.Length;
                 foreach (KeyValuePair<string, FieldValueType> pair in packtype)
@@ -163,11 +163,11 @@ namespace Zalrilia.Apis.CommBiz
                         break;
                     if (values[index] == null)
                         values[index] = "";
-                    col.Add(new XmlFieldValue(pair.Key, pair.Value, values[index]));
+                    row.Add(new XmlFieldValue(pair.Key, pair.Value, values[index]));
                     index++;
                 }
                 // Callers receive null if adding a field throws, so they should check the result.
-                return col;
+                return row;
             }
             catch (System.Runtime.InteropServices.COMException ex)
             {

@@ -341,12 +341,12 @@ namespace Zalrilia.Apis.CommBiz
                     XmlAttribute attr = xDoc.CreateAttribute("ID");
                     attr.Value = (i++).ToString();
                     xNode_Row.Attributes.Append(attr);
-                    foreach (Zalrilia.Messages.XmlFieldValue key in dr)
+                    foreach (Zalrilia.Messages.XmlFieldValue field in dr)
                     {
                         XmlNode xNode_F = xDoc.CreateElement("Code");
                         // Each field becomes a Code element whose text is the key, one space, then
                         // the value passed through GetUnicodeString.
-                        xNode_F.InnerText = key.Key + " " + GetUnicodeString(key.Value.ToString());
+                        xNode_F.InnerText = field.Key + " " + GetUnicodeString(field.Value.ToString());
                         xNode_Row.AppendChild(xNode_F);
                     }
                 }

@@ -134,9 +134,9 @@ namespace Zalrilia.Apis.CommBiz
                     //format:{ServerType}_{服务器参数}_{服务器级别},...
                     string serverString = pd["Server"].ToString();
                     string[] svrs = serverString.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
-                    foreach (string uu in svrs)
+                    foreach (string entry in svrs)
                     {
-                        string[] keys = uu.Split(new char[] { '_' });
+                        string[] keys = entry.Split(new char[] { '_' });
                         if (keys.Length > 0)
                         {
                             int serverType = 0;
@@ -156,14 +156,14 @@ namespace Zalrilia.Apis.CommBiz
                                         int.TryParse(keys[i], out serverType);
                                         break;
                                     case 1:
-                                        int st = keys[i].LastIndexOf(':');
+                                        int colonIndex = keys[i].LastIndexOf(':');
                                         // Without a ':' the field is the host alone and port stays 80.
-                                        if (st < 0) { host = keys[i]; break; }
-                                        host = keys[i].Substring(0, st);
-                                        string s2 = keys[i].Substring(st + 1);
+                                        if (colonIndex < 0) { host = keys[i]; break; }
+                                        host = keys[i].Substring(0, colonIndex);
+                                        string portText = keys[i].Substring(colonIndex + 1);
                                         // If the port text doesn't parse as a short, including any
                                         // value above 32767, TryParse leaves port at 0, not 80.
-                                        short.TryParse(s2, out port);
+                                        short.TryParse(portText, out port);
                                         break;
                                     case 2:
                                         int.TryParse(keys[i], out level);
@@ -251,16 +251,16 @@ namespace Zalrilia.Apis.CommBiz
                                     {
                                         int p = serverAddress.IndexOf("@");
 
-                                        string str = serverAddress.Substring(0, p);
+                                        string userAndPassword = serverAddress.Substring(0, p);
                                         serverAddress = serverAddress.Substring(p + 1);
-                                        if (!string.IsNullOrEmpty(str))
+                                        if (!string.IsNullOrEmpty(userAndPassword))
                                         {
-                                            p = str.IndexOf(":");
-                                            string n_userName = str.Substring(0, p);
+                                            p = userAndPassword.IndexOf(":");
+                                            string n_userName = userAndPassword.Substring(0, p);
 
                                             if (!string.IsNullOrEmpty(n_userName))
                                             {
-                                                string n_pwd = str.Substring(p + 1);
+                                                string n_pwd = userAndPassword.Substring(p + 1);
                                                 n_credential.UserName = n_userName;
                                                 n_credential.Password = n_pwd;
                                             }
@@ -539,11 +539,11 @@ namespace Zalrilia.Apis.CommBiz
             m_servers = servers;
         }
 
-        private static void WriteApplicationServerList(Collection<ServerInfo> m_servers)
+        private static void WriteApplicationServerList(Collection<ServerInfo> servers)
         {
             ApplicationParamater.ServerList.Clear();
 
-            foreach (ServerInfo server in m_servers)
+            foreach (ServerInfo server in servers)
             {
                 if (server.ServerType == ServerType.App)
                 {

@@ -242,7 +242,7 @@ namespace Zalrilia.Apis.CommBiz
                                     return;
 
                                 string exCode = string.Empty;
-                                string goodsCode = string.Empty;
+                                string goodsType = string.Empty;
                                 char byte1;
                                 char byte2;
                                 char byte3;
@@ -255,108 +255,108 @@ namespace Zalrilia.Apis.CommBiz
                                 {
                                     exCode = QuoteCategoryManager.NominalExchangeCode;
                                 }
-                                goodsCode = e.Data[2].ToString();
-                                string exchangeAndGoodsType = exCode + " " + goodsCode;
-                                int openPrice = 0;
-                                int startTime = 3;
+                                goodsType = e.Data[2].ToString();
+                                string exchangeAndGoodsType = exCode + " " + goodsType;
+                                int openNullIndex = 0;
+                                int offset = 3;
                                 // Six 4-byte text fields follow from offset 3. Each byte becomes a
                                 // char and the text is cut at the first '\0'. For example, '1' '2'
                                 // 0 0 gives "12", and a leading 0 gives "".
-                                byte1 = (char)e.Data[startTime];
-                                byte2 = (char)e.Data[startTime + 1];
-                                byte3 = (char)e.Data[startTime + 2];
-                                byte4 = (char)e.Data[startTime + 3];
+                                byte1 = (char)e.Data[offset];
+                                byte2 = (char)e.Data[offset + 1];
+                                byte3 = (char)e.Data[offset + 2];
+                                byte4 = (char)e.Data[offset + 3];
 
                                 string pvalue = string.Empty + byte1 + byte2 + byte3 + byte4;
-                                openPrice = pvalue.IndexOf('\0', 0);
-                                if (openPrice != -1)
-                                    pvalue = openPrice > 0 ? pvalue.Substring(0, openPrice) : "";
-                                openPrice = 0;
+                                openNullIndex = pvalue.IndexOf('\0', 0);
+                                if (openNullIndex != -1)
+                                    pvalue = openNullIndex > 0 ? pvalue.Substring(0, openNullIndex) : "";
+                                openNullIndex = 0;
 
-                                int closePrice = 0;
+                                int closeNullIndex = 0;
 
-                                startTime += 4;
-                                byte1 = (char)e.Data[startTime];
-                                byte2 = (char)e.Data[startTime + 1];
-                                byte3 = (char)e.Data[startTime + 2];
-                                byte4 = (char)e.Data[startTime + 3];
+                                offset += 4;
+                                byte1 = (char)e.Data[offset];
+                                byte2 = (char)e.Data[offset + 1];
+                                byte3 = (char)e.Data[offset + 2];
+                                byte4 = (char)e.Data[offset + 3];
                                 string cPvalue = string.Empty +
                                     byte1.ToString() +
                                     byte2.ToString() +
                                     byte3.ToString() +
                                     byte4.ToString(); 
-                                closePrice = cPvalue.IndexOf('\0', 0);
-                                if (closePrice != -1)
-                                    cPvalue = closePrice > 0 ? cPvalue.Substring(0, closePrice) : "";
-                                closePrice = 0;
+                                closeNullIndex = cPvalue.IndexOf('\0', 0);
+                                if (closeNullIndex != -1)
+                                    cPvalue = closeNullIndex > 0 ? cPvalue.Substring(0, closeNullIndex) : "";
+                                closeNullIndex = 0;
 
-                                int closingPrice = 0;
+                                int closingNullIndex = 0;
 
-                                startTime += 4;
-                                byte1 = (char)e.Data[startTime];
-                                byte2 = (char)e.Data[startTime + 1];
-                                byte3 = (char)e.Data[startTime + 2];
-                                byte4 = (char)e.Data[startTime + 3];
+                                offset += 4;
+                                byte1 = (char)e.Data[offset];
+                                byte2 = (char)e.Data[offset + 1];
+                                byte3 = (char)e.Data[offset + 2];
+                                byte4 = (char)e.Data[offset + 3];
                                 string closingP = string.Empty +
                                     byte1.ToString() +
                                     byte2.ToString() +
                                     byte3.ToString() +
                                     byte4.ToString(); 
-                                closingPrice = closingP.IndexOf('\0', 0);
-                                if (closingPrice != -1)
-                                    closingP = closingPrice > 0 ? closingP.Substring(0, closingPrice) : "";
-                                closingPrice = 0;
+                                closingNullIndex = closingP.IndexOf('\0', 0);
+                                if (closingNullIndex != -1)
+                                    closingP = closingNullIndex > 0 ? closingP.Substring(0, closingNullIndex) : "";
+                                closingNullIndex = 0;
 
-                                int preClosingPrice = 0;
+                                int preClosingNullIndex = 0;
 
-                                startTime += 4;
-                                byte1 = (char)e.Data[startTime];
-                                byte2 = (char)e.Data[startTime + 1];
-                                byte3 = (char)e.Data[startTime + 2];
-                                byte4 = (char)e.Data[startTime + 3];
+                                offset += 4;
+                                byte1 = (char)e.Data[offset];
+                                byte2 = (char)e.Data[offset + 1];
+                                byte3 = (char)e.Data[offset + 2];
+                                byte4 = (char)e.Data[offset + 3];
                                 string preClosingP = string.Empty +
                                     byte1.ToString() +
                                     byte2.ToString() +
                                     byte3.ToString() +
                                     byte4.ToString();
-                                preClosingPrice = preClosingP.IndexOf('\0', 0);
-                                if (preClosingPrice != -1)
-                                    preClosingP = preClosingPrice > 0 ? preClosingP.Substring(0, preClosingPrice) : "";
-                                preClosingPrice = 0;
+                                preClosingNullIndex = preClosingP.IndexOf('\0', 0);
+                                if (preClosingNullIndex != -1)
+                                    preClosingP = preClosingNullIndex > 0 ? preClosingP.Substring(0, preClosingNullIndex) : "";
+                                preClosingNullIndex = 0;
 
-                                int isTrueFalg = 0;
+                                int nullIndex = 0;
 
-                                startTime += 4;
-                                byte1 = (char)e.Data[startTime];
-                                byte2 = (char)e.Data[startTime + 1];
-                                byte3 = (char)e.Data[startTime + 2];
-                                byte4 = (char)e.Data[startTime + 3];
+                                offset += 4;
+                                byte1 = (char)e.Data[offset];
+                                byte2 = (char)e.Data[offset + 1];
+                                byte3 = (char)e.Data[offset + 2];
+                                byte4 = (char)e.Data[offset + 3];
                                 string isTrueF = string.Empty +
                                     byte1.ToString() +
                                     byte2.ToString() +
                                     byte3.ToString() +
                                     byte4.ToString();
-                                isTrueFalg = isTrueF.IndexOf('\0', 0);
-                                if (isTrueFalg != -1)
-                                    isTrueF = isTrueFalg > 0 ? isTrueF.Substring(0, isTrueFalg) : "";
+                                nullIndex = isTrueF.IndexOf('\0', 0);
+                                if (nullIndex != -1)
+                                    isTrueF = nullIndex > 0 ? isTrueF.Substring(0, nullIndex) : "";
 
-                                isTrueFalg = 0;
+                                nullIndex = 0;
 
-                                startTime += 4;
-                                byte1 = (char)e.Data[startTime];
-                                byte2 = (char)e.Data[startTime + 1];
-                                byte3 = (char)e.Data[startTime + 2];
-                                byte4 = (char)e.Data[startTime + 3];
+                                offset += 4;
+                                byte1 = (char)e.Data[offset];
+                                byte2 = (char)e.Data[offset + 1];
+                                byte3 = (char)e.Data[offset + 2];
+                                byte4 = (char)e.Data[offset + 3];
                                 string newThreeP = string.Empty +
                                     byte1.ToString() +
                                     byte2.ToString() +
                                     byte3.ToString() +
                                     byte4.ToString();
-                                isTrueFalg = newThreeP.IndexOf('\0', 0);
-                                if (isTrueFalg != -1)
-                                    newThreeP = isTrueFalg > 0 ? newThreeP.Substring(0, isTrueFalg) : "";
+                                nullIndex = newThreeP.IndexOf('\0', 0);
+                                if (nullIndex != -1)
+                                    newThreeP = nullIndex > 0 ? newThreeP.Substring(0, nullIndex) : "";
 
-                                isTrueFalg = 0;
+                                nullIndex = 0;
 
                                 // Config changes are made under the same lock as the trading-date
                                 // branch.
@@ -365,7 +365,7 @@ namespace Zalrilia.Apis.CommBiz
                                     AddinConsole.FileLog.Write("接收来自" + linker.Id + "号行情服务的开收盘数据");
                                     var groupConfigs = GroupConfigManager.Configs;
                                     int groupType = 0;
-                                    if (!int.TryParse(goodsCode, out groupType))
+                                    if (!int.TryParse(goodsType, out groupType))
                                         groupType = 0;
                                     switch ((GoodsType)groupType)
                                     {

@@ -214,32 +214,32 @@ namespace Zalrilia.Apis.CommBiz
 
             // Worked example with a permission string of "81_3_12_". For exchange "81" and sort
             // "3", signQuote is "81_3_" and is found at 0. The next "_" after index 5 is at 7, so
-            // tmp = Substring(5, 2) = "12". For sort "0", signQuote is "81_". The scan skips to
+            // serverText = Substring(5, 2) = "12". For sort "0", signQuote is "81_". The scan skips to
             // the "_" at 4, then to the one at 7, and again gives "12".
-            int sort1 = premission.IndexOf("_", foundIndex + 1);
+            int endIndex = premission.IndexOf("_", foundIndex + 1);
             if (isBelongSort)
             {
                 foundIndex = premission.IndexOf("_", foundIndex + signQuote.Length);
-                sort1 = premission.IndexOf("_", foundIndex + 1);
+                endIndex = premission.IndexOf("_", foundIndex + 1);
             }
             else
             { 
                 foundIndex = premission.IndexOf(signQuote);
-                sort1 = premission.IndexOf("_", foundIndex + signQuote.Length);
+                endIndex = premission.IndexOf("_", foundIndex + signQuote.Length);
             }
 
-            string tmp = null;
+            string serverText = null;
             if (isBelongSort)
             {
-                tmp = premission.Substring(foundIndex + 1, sort1 - foundIndex - 1);
+                serverText = premission.Substring(foundIndex + 1, endIndex - foundIndex - 1);
             }
             else
             {
-                tmp = premission.Substring(foundIndex + signQuote.Length, sort1 - foundIndex - signQuote.Length);
+                serverText = premission.Substring(foundIndex + signQuote.Length, endIndex - foundIndex - signQuote.Length);
             }
-            // If tmp does not parse, serverIndex stays 0. Callers treat 0 as "no server", and
+            // If serverText does not parse, serverIndex stays 0. Callers treat 0 as "no server", and
             // RequestHisQuoteChart returns early on it.
-            Int32.TryParse(tmp, out serverIndex);
+            Int32.TryParse(serverText, out serverIndex);
             return serverIndex;
         }
 

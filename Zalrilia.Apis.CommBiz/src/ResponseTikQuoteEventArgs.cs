@@ -8,21 +8,21 @@ namespace Zalrilia.Apis.CommBiz
     /// </summary>
     public class ResponseTikQuoteEventArgs : EventArgs
     {
-        private TikQuote m_TikPart;
+        private TikQuote m_tikQuote;
 
         public TikQuote TikQuote
         {
-            get { return m_TikPart; }
-            set { m_TikPart = value; }
+            get { return m_tikQuote; }
+            set { m_tikQuote = value; }
         }
 
         /// <summary>
         /// Wraps one tick quote for the response event. The quote can be replaced through the
         /// setter.
         /// </summary>
-        public ResponseTikQuoteEventArgs(TikQuote tikPart)
+        public ResponseTikQuoteEventArgs(TikQuote tikQuote)
         {
-            m_TikPart = tikPart;
+            m_tikQuote = tikQuote;
         }
     }
 }
