@@ -36,37 +36,36 @@ namespace Zalrilia.Apis.CommBiz
             // Each part goes through the helper for its value type. A part sent through the wrong
             // helper is stored as 0 instead of being skipped; for example, "12.5" through the int
             // helper fails to parse and becomes 0.
-            foreach (int part in new[] { 80, 79, 78, 77, 76 })
-                AddQuoteTikToDataDecType(tik, (QuoteTikPart)part, fields);
-            foreach (int part in new[] { 85, 84, 83, 82, 81 })
-                AddQuoteTikToDataIntType(tik, (QuoteTikPart)part, fields);
-            foreach (int part in new[] { 66, 67, 68, 69, 70 })
-                AddQuoteTikToDataDecType(tik, (QuoteTikPart)part, fields);
-            foreach (int part in new[] { 71, 72, 73, 74, 75 })
-                AddQuoteTikToDataIntType(tik, (QuoteTikPart)part, fields);
-            AddQuoteTikToDataDecType(tik, (QuoteTikPart)36, fields);
-            AddQuoteTikToDataIntType(tik, (QuoteTikPart)37, fields);
-            foreach (int part in new[] { 46, 44, 45 })
-                AddQuoteTikToDataDecType(tik, (QuoteTikPart)part, fields);
-            AddQuoteTikToDataLongType(tik, (QuoteTikPart)40, fields);
-            AddQuoteTikToDataDecType(tik, (QuoteTikPart)41, fields);
+            foreach (QuoteTikPart part in new[] { QuoteTikPart.AskPrice5, QuoteTikPart.AskPrice4, QuoteTikPart.AskPrice3, QuoteTikPart.AskPrice2, QuoteTikPart.AskPrice1 })
+                AddQuoteTikToDataDecType(tik, part, fields);
+            foreach (QuoteTikPart part in new[] { QuoteTikPart.AskVolume5, QuoteTikPart.AskVolume4, QuoteTikPart.AskVolume3, QuoteTikPart.AskVolume2, QuoteTikPart.AskVolume1 })
+                AddQuoteTikToDataIntType(tik, part, fields);
+            foreach (QuoteTikPart part in new[] { QuoteTikPart.BidPrice1, QuoteTikPart.BidPrice2, QuoteTikPart.BidPrice3, QuoteTikPart.BidPrice4, QuoteTikPart.BidPrice5 })
+                AddQuoteTikToDataDecType(tik, part, fields);
+            foreach (QuoteTikPart part in new[] { QuoteTikPart.BidVolume1, QuoteTikPart.BidVolume2, QuoteTikPart.BidVolume3, QuoteTikPart.BidVolume4, QuoteTikPart.BidVolume5 })
+                AddQuoteTikToDataIntType(tik, part, fields);
+            AddQuoteTikToDataDecType(tik, QuoteTikPart.Last, fields);
+            AddQuoteTikToDataIntType(tik, QuoteTikPart.Volume, fields);
+            foreach (QuoteTikPart part in new[] { QuoteTikPart.Open, QuoteTikPart.High, QuoteTikPart.Low })
+                AddQuoteTikToDataDecType(tik, part, fields);
+            AddQuoteTikToDataLongType(tik, QuoteTikPart.TotalVolume, fields);
+            AddQuoteTikToDataDecType(tik, QuoteTikPart.TotalTurnover, fields);
             // These parts are copied as text without parsing, so "N/A" is kept as it arrives; only
             // absent or empty values are skipped.
-            foreach (int part in new[] { 55, 90, 89, 107 })
+            foreach (QuoteTikPart key in new[] { QuoteTikPart.Nature, QuoteTikPart.Iep, QuoteTikPart.DirectionTag, QuoteTikPart.SettlePrice })
             {
-                QuoteTikPart key = (QuoteTikPart)part;
                 if (fields.ContainsKey(key) && !string.IsNullOrEmpty(fields[key].ToString()))
                     tik.Add(key, fields[key].ToString());
             }
-            AddQuoteTikToDataLongType(tik, (QuoteTikPart)91, fields);
-            AddQuoteTikToDataDecType(tik, (QuoteTikPart)108, fields);
-            AddQuoteTikToDataIntType(tik, (QuoteTikPart)109, fields);
+            AddQuoteTikToDataLongType(tik, QuoteTikPart.Iev, fields);
+            AddQuoteTikToDataDecType(tik, QuoteTikPart.Average, fields);
+            AddQuoteTikToDataIntType(tik, QuoteTikPart.OpenInterest, fields);
             // Only exchange "81" carries the extra parts 112 to 121 inclusive, ten parts read as
             // int.
             if (goods.ExchangeCode == "81")
             {
-                for (int part = 112; part <= 121; part++)
-                    AddQuoteTikToDataIntType(tik, (QuoteTikPart)part, fields);
+                for (QuoteTikPart part = QuoteTikPart.BidOrder1; part <= QuoteTikPart.AskOrder5; part++)
+                    AddQuoteTikToDataIntType(tik, part, fields);
             }
             return tik;
         }
@@ -173,7 +172,7 @@ namespace Zalrilia.Apis.CommBiz
                                 // NominalExchangeCode unless that code is "250". The same rule
                                 // appears in all three branches and must stay identical so config
                                 // keys match.
-                                if (linker.Id == 999 && QuoteCategoryManager.NominalExchangeCode != "250")
+                                if (linker.Id == (int)ServerType.Undefined && QuoteCategoryManager.NominalExchangeCode != "250")
                                 {
                                     exchangeCode = QuoteCategoryManager.NominalExchangeCode;
                                 }
@@ -243,7 +242,7 @@ namespace Zalrilia.Apis.CommBiz
                                     return;
 
                                 string exCode = string.Empty;
-                                string goodsCode = string.Empty;
+                                string goodsType = string.Empty;
                                 char byte1;
                                 char byte2;
                                 char byte3;
@@ -252,112 +251,112 @@ namespace Zalrilia.Apis.CommBiz
                                 // Bytes 1 and 2 hold the exchange and goods type as decimal text,
                                 // using the same override as the trading-date branch.
                                 exCode = e.Data[1].ToString();
-                                if (linker.Id == 999 && QuoteCategoryManager.NominalExchangeCode != "250")
+                                if (linker.Id == (int)ServerType.Undefined && QuoteCategoryManager.NominalExchangeCode != "250")
                                 {
                                     exCode = QuoteCategoryManager.NominalExchangeCode;
                                 }
-                                goodsCode = e.Data[2].ToString();
-                                string exchangeAndGoodsType = exCode + " " + goodsCode;
-                                int openPrice = 0;
-                                int startTime = 3;
+                                goodsType = e.Data[2].ToString();
+                                string exchangeAndGoodsType = exCode + " " + goodsType;
+                                int openNullIndex = 0;
+                                int offset = 3;
                                 // Six 4-byte text fields follow from offset 3. Each byte becomes a
                                 // char and the text is cut at the first '\0'. For example, '1' '2'
                                 // 0 0 gives "12", and a leading 0 gives "".
-                                byte1 = (char)e.Data[startTime];
-                                byte2 = (char)e.Data[startTime + 1];
-                                byte3 = (char)e.Data[startTime + 2];
-                                byte4 = (char)e.Data[startTime + 3];
+                                byte1 = (char)e.Data[offset];
+                                byte2 = (char)e.Data[offset + 1];
+                                byte3 = (char)e.Data[offset + 2];
+                                byte4 = (char)e.Data[offset + 3];
 
                                 string pvalue = string.Empty + byte1 + byte2 + byte3 + byte4;
-                                openPrice = pvalue.IndexOf('\0', 0);
-                                if (openPrice != -1)
-                                    pvalue = openPrice > 0 ? pvalue.Substring(0, openPrice) : "";
-                                openPrice = 0;
+                                openNullIndex = pvalue.IndexOf('\0', 0);
+                                if (openNullIndex != -1)
+                                    pvalue = openNullIndex > 0 ? pvalue.Substring(0, openNullIndex) : "";
+                                openNullIndex = 0;
 
-                                int closePrice = 0;
+                                int closeNullIndex = 0;
 
-                                startTime += 4;
-                                byte1 = (char)e.Data[startTime];
-                                byte2 = (char)e.Data[startTime + 1];
-                                byte3 = (char)e.Data[startTime + 2];
-                                byte4 = (char)e.Data[startTime + 3];
+                                offset += 4;
+                                byte1 = (char)e.Data[offset];
+                                byte2 = (char)e.Data[offset + 1];
+                                byte3 = (char)e.Data[offset + 2];
+                                byte4 = (char)e.Data[offset + 3];
                                 string cPvalue = string.Empty +
                                     byte1.ToString() +
                                     byte2.ToString() +
                                     byte3.ToString() +
                                     byte4.ToString(); 
-                                closePrice = cPvalue.IndexOf('\0', 0);
-                                if (closePrice != -1)
-                                    cPvalue = closePrice > 0 ? cPvalue.Substring(0, closePrice) : "";
-                                closePrice = 0;
+                                closeNullIndex = cPvalue.IndexOf('\0', 0);
+                                if (closeNullIndex != -1)
+                                    cPvalue = closeNullIndex > 0 ? cPvalue.Substring(0, closeNullIndex) : "";
+                                closeNullIndex = 0;
 
-                                int closingPrice = 0;
+                                int closingNullIndex = 0;
 
-                                startTime += 4;
-                                byte1 = (char)e.Data[startTime];
-                                byte2 = (char)e.Data[startTime + 1];
-                                byte3 = (char)e.Data[startTime + 2];
-                                byte4 = (char)e.Data[startTime + 3];
+                                offset += 4;
+                                byte1 = (char)e.Data[offset];
+                                byte2 = (char)e.Data[offset + 1];
+                                byte3 = (char)e.Data[offset + 2];
+                                byte4 = (char)e.Data[offset + 3];
                                 string closingP = string.Empty +
                                     byte1.ToString() +
                                     byte2.ToString() +
                                     byte3.ToString() +
                                     byte4.ToString(); 
-                                closingPrice = closingP.IndexOf('\0', 0);
-                                if (closingPrice != -1)
-                                    closingP = closingPrice > 0 ? closingP.Substring(0, closingPrice) : "";
-                                closingPrice = 0;
+                                closingNullIndex = closingP.IndexOf('\0', 0);
+                                if (closingNullIndex != -1)
+                                    closingP = closingNullIndex > 0 ? closingP.Substring(0, closingNullIndex) : "";
+                                closingNullIndex = 0;
 
-                                int preClosingPrice = 0;
+                                int preClosingNullIndex = 0;
 
-                                startTime += 4;
-                                byte1 = (char)e.Data[startTime];
-                                byte2 = (char)e.Data[startTime + 1];
-                                byte3 = (char)e.Data[startTime + 2];
-                                byte4 = (char)e.Data[startTime + 3];
+                                offset += 4;
+                                byte1 = (char)e.Data[offset];
+                                byte2 = (char)e.Data[offset + 1];
+                                byte3 = (char)e.Data[offset + 2];
+                                byte4 = (char)e.Data[offset + 3];
                                 string preClosingP = string.Empty +
                                     byte1.ToString() +
                                     byte2.ToString() +
                                     byte3.ToString() +
                                     byte4.ToString();
-                                preClosingPrice = preClosingP.IndexOf('\0', 0);
-                                if (preClosingPrice != -1)
-                                    preClosingP = preClosingPrice > 0 ? preClosingP.Substring(0, preClosingPrice) : "";
-                                preClosingPrice = 0;
+                                preClosingNullIndex = preClosingP.IndexOf('\0', 0);
+                                if (preClosingNullIndex != -1)
+                                    preClosingP = preClosingNullIndex > 0 ? preClosingP.Substring(0, preClosingNullIndex) : "";
+                                preClosingNullIndex = 0;
 
-                                int isTrueFalg = 0;
+                                int nullIndex = 0;
 
-                                startTime += 4;
-                                byte1 = (char)e.Data[startTime];
-                                byte2 = (char)e.Data[startTime + 1];
-                                byte3 = (char)e.Data[startTime + 2];
-                                byte4 = (char)e.Data[startTime + 3];
+                                offset += 4;
+                                byte1 = (char)e.Data[offset];
+                                byte2 = (char)e.Data[offset + 1];
+                                byte3 = (char)e.Data[offset + 2];
+                                byte4 = (char)e.Data[offset + 3];
                                 string isTrueF = string.Empty +
                                     byte1.ToString() +
                                     byte2.ToString() +
                                     byte3.ToString() +
                                     byte4.ToString();
-                                isTrueFalg = isTrueF.IndexOf('\0', 0);
-                                if (isTrueFalg != -1)
-                                    isTrueF = isTrueFalg > 0 ? isTrueF.Substring(0, isTrueFalg) : "";
+                                nullIndex = isTrueF.IndexOf('\0', 0);
+                                if (nullIndex != -1)
+                                    isTrueF = nullIndex > 0 ? isTrueF.Substring(0, nullIndex) : "";
 
-                                isTrueFalg = 0;
+                                nullIndex = 0;
 
-                                startTime += 4;
-                                byte1 = (char)e.Data[startTime];
-                                byte2 = (char)e.Data[startTime + 1];
-                                byte3 = (char)e.Data[startTime + 2];
-                                byte4 = (char)e.Data[startTime + 3];
+                                offset += 4;
+                                byte1 = (char)e.Data[offset];
+                                byte2 = (char)e.Data[offset + 1];
+                                byte3 = (char)e.Data[offset + 2];
+                                byte4 = (char)e.Data[offset + 3];
                                 string newThreeP = string.Empty +
                                     byte1.ToString() +
                                     byte2.ToString() +
                                     byte3.ToString() +
                                     byte4.ToString();
-                                isTrueFalg = newThreeP.IndexOf('\0', 0);
-                                if (isTrueFalg != -1)
-                                    newThreeP = isTrueFalg > 0 ? newThreeP.Substring(0, isTrueFalg) : "";
+                                nullIndex = newThreeP.IndexOf('\0', 0);
+                                if (nullIndex != -1)
+                                    newThreeP = nullIndex > 0 ? newThreeP.Substring(0, nullIndex) : "";
 
-                                isTrueFalg = 0;
+                                nullIndex = 0;
 
                                 // Config changes are made under the same lock as the trading-date
                                 // branch.
@@ -366,7 +365,7 @@ namespace Zalrilia.Apis.CommBiz
                                     AddinConsole.FileLog.Write("接收来自" + linker.Id + "号行情服务的开收盘数据");
                                     var groupConfigs = GroupConfigManager.Configs;
                                     int groupType = 0;
-                                    if (!int.TryParse(goodsCode, out groupType))
+                                    if (!int.TryParse(goodsType, out groupType))
                                         groupType = 0;
                                     switch ((GoodsType)groupType)
                                     {
@@ -417,7 +416,7 @@ namespace Zalrilia.Apis.CommBiz
                         for (int i = 1; i < e.Data.Length && e.Data.Length - i >=30; ) //开始：i=1
                         {
                             string ex = e.Data[i].ToString();
-                            if (linker.Id == 999 && QuoteCategoryManager.NominalExchangeCode != "250")
+                            if (linker.Id == (int)ServerType.Undefined && QuoteCategoryManager.NominalExchangeCode != "250")
                             {
                                 ex = QuoteCategoryManager.NominalExchangeCode;
                             }
