@@ -1,10 +1,8 @@
 using Zalrilia;
 using Zalrilia.Communication;
 using Zalrilia.Messages;
-using Zalrilia.Communication;
 using Zalrilia.Quote;
 using Zalrilia.Diagnostics;
-using Zalrilia.Messages;
 using ServerInfo = Zalrilia.Apis.Data.ServerInfo;
 using ControlFunction = Zalrilia.Messages.ControlFunction;
 using Zalrilia.Apis.Data;

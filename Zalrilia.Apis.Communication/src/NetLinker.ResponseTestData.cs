@@ -1,10 +1,8 @@
 using Zalrilia;
 using Zalrilia.Communication;
 using Zalrilia.Messages;
-using Zalrilia.Communication;
 using Zalrilia.Quote;
 using Zalrilia.Diagnostics;
-using Zalrilia.Messages;
 using ServerInfo = Zalrilia.Apis.Data.ServerInfo;
 using ControlFunction = Zalrilia.Messages.ControlFunction;
 using Zalrilia.Apis.Data;
@@ -12,8 +10,6 @@ using ApisMessages=Zalrilia.Apis.Messages;
 using XmlData=Zalrilia.Messages;
 using Zalrilia.Apis.CommonControl;
 using Zalrilia.Apis.Messages;
-
-using Zalrilia.Apis.Data;
 
 namespace Zalrilia.Apis.Communication
 {
