@@ -287,7 +287,7 @@ namespace Zalrilia.Apis.Communication
         /// </summary>
         private object RequestDate = new object();
 
-        private object dd = new object();
+        private object quoteControl2Lock = new object();
 
         public void ReInitLinker()
         {
@@ -466,25 +466,25 @@ namespace Zalrilia.Apis.Communication
             if (ConnectedEndPoint == null)
                 return;
 
-            // Three variants of one packet: rs is the first login (relogin flag 0), rs2 the
-            // relogin credential (flag 1), rs3 the logout (DisConnect tag, flag 1).
+            // Three variants of one packet: rs is the first login (relogin flag 0), credential the
+            // relogin credential (flag 1), credentialLogOut the logout (DisConnect tag, flag 1).
             Datagram rs = SetLoginParam(userName, password, version, false, false);
 
-            Datagram rs2 = SetLoginParam(userName, password, version, true, false);
+            Datagram credential = SetLoginParam(userName, password, version, true, false);
             
-            Datagram rs3 = SetLoginParam(userName, password, version, true, true);
+            Datagram credentialLogOut = SetLoginParam(userName, password, version, true, true);
 
             // 重连验证凭证
-            m_Credential = rs2;
+            m_Credential = credential;
             if (epmTrader != null)
             {
-                // The link keeps rs2 as well, so it can revalidate by itself after its own
+                // The link keeps credential as well, so it can revalidate by itself after its own
                 // reconnect.
-                epmTrader.LoginValidDatagram = rs2;
+                epmTrader.LoginValidDatagram = credential;
             }
 
             // 退出登录凭证
-            m_CredentialLogOut = rs3;
+            m_CredentialLogOut = credentialLogOut;
 
 
 
@@ -566,18 +566,18 @@ namespace Zalrilia.Apis.Communication
         {
             // Returns true only when old equals the stored password. When the stored password is
             // empty, nothing matches.
-            bool flag = false;
+            bool matches = false;
 
             if (usePassWord == "")
             {
-                flag = false;
+                matches = false;
             }
             else if (old == usePassWord)
             {
-                flag = true;
+                matches = true;
             }
 
-            return flag;
+            return matches;
         }
         /// <summary>
         /// 修改密码
@@ -613,12 +613,12 @@ namespace Zalrilia.Apis.Communication
             usePassWord = newpassword;
 
             // 重连验证凭证
-            Datagram rs2 = SetLoginParam(useName, usePassWord, version, true, false);
-            m_Credential = rs2;
+            Datagram credential = SetLoginParam(useName, usePassWord, version, true, false);
+            m_Credential = credential;
             if (epmTrader != null)
             {
                 // The link revalidates by itself after its own reconnect with this one.
-                epmTrader.LoginValidDatagram = rs2;
+                epmTrader.LoginValidDatagram = credential;
             }
 
             // 退出登录凭证
@@ -685,7 +685,7 @@ namespace Zalrilia.Apis.Communication
                 return;
             try
             {
-                string GoodsCode = string.Empty;
+                string historyType = string.Empty;
                 Datagram rs = new Datagram();
                 // SessionId 0 and Quote mode mark this as a quote-channel request, not a trading
                 // session.
@@ -731,10 +731,10 @@ namespace Zalrilia.Apis.Communication
                     }
                     if (row.Contains("Type"))
                     {
-                        // The Type column goes into GoodsCode, which is passed to
+                        // The Type column goes into historyType, which is passed to
                         // GetResQuoteHistoryData as its type argument; the local 'type' is not
                         // used.
-                        GoodsCode = row["Type"].Value.ToString();
+                        historyType = row["Type"].Value.ToString();
                     }
                     if (row.Contains("StartTime"))
                     {
@@ -779,7 +779,7 @@ namespace Zalrilia.Apis.Communication
                     }
                     // A ranking row (LinkerManager's sort requests) also carries the columns to rank
                     // by, Column1..Column10: they follow the record, one byte each.
-                    List<byte> data = new List<byte>(GetResQuoteHistoryData(exchange, goodCode, groupId, GoodsCode, dataLength, start, end));
+                    List<byte> data = new List<byte>(GetResQuoteHistoryData(exchange, goodCode, groupId, historyType, dataLength, start, end));
                     for (int column = 1; column <= 10; column++)
                     {
                         byte columnCode;
@@ -1391,7 +1391,7 @@ namespace Zalrilia.Apis.Communication
             gia.Goods.Add(goodInfo);
             // Serializes QuoteControl2 raises so handlers do not run at the same time for
             // overlapping messages.
-            lock (dd)
+            lock (quoteControl2Lock)
             {
                 if (Events[quoteControl2] != null)
                 {
