@@ -17,7 +17,7 @@ namespace Zalrilia.Apis.Communication
     /// </summary> 
     public class TcpLink
     {
-        public delegate void ConnectingInfoEventHandler(ServerInfo info, bool flag);
+        public delegate void ConnectingInfoEventHandler(ServerInfo info, bool connected);
         public delegate void ErrorMsgEventHandler(int lFunCode, Datagram pRs);
         public delegate void HQControlMsgEventHandler(byte[] pRs);
         public delegate void HQControlReckonMsgEventHandler(byte[] pRs);
@@ -343,9 +343,9 @@ namespace Zalrilia.Apis.Communication
                     // Swap the working server into slot 0 so Host and later reconnects try it
                     // first. For example, if server 2 of [A,B,C] answers, the list becomes
                     // [C,B,A].
-                    ServerInfo Host100 = HostList[0];
+                    ServerInfo firstHost = HostList[0];
                     HostList[0] = HostList[i];
-                    HostList[i] = Host100;
+                    HostList[i] = firstHost;
                     IsEnable = true;
                     return true;
                     #endregion
@@ -369,7 +369,7 @@ namespace Zalrilia.Apis.Communication
             bool isFinish = false;
             // Connecting runs on its own thread so a hanging connect can be abandoned after the
             // wait below.
-            Thread A_thread = new Thread(new ThreadStart(delegate {
+            Thread connectThread = new Thread(new ThreadStart(delegate {
                 for (int k = 0; k < ReConnectCount; k++)
                 {
                     try
@@ -424,7 +424,7 @@ namespace Zalrilia.Apis.Communication
                     }
                 }
             }));
-            A_thread.Start();
+            connectThread.Start();
             // Wait at most 4 seconds, checking every 10 ms, for the first attempt to finish.
             for (int i = 0; i < 400; i++)
             {
@@ -442,7 +442,7 @@ namespace Zalrilia.Apis.Communication
                 }
                 AddinConsole.FileLog.Write(info.ServerType + " " + info.Address + ":" + info.Port + ",4s无响应，连接失败");
                 // No answer within 4 s: report failure and abort the connect thread.
-                A_thread.Abort();
+                connectThread.Abort();
             }
             return isSuccess;
         }
@@ -453,7 +453,7 @@ namespace Zalrilia.Apis.Communication
             {
                 if (ConnectingInfo != null)
                 {
-                    // A socket error is reported with flag false, then the repair check runs at
+                    // A socket error is reported with connected false, then the repair check runs at
                     // once on this thread instead of waiting for the timer.
                     ConnectingInfo(Host, false);
                 }
@@ -823,11 +823,11 @@ namespace Zalrilia.Apis.Communication
             int result = 0;
             try
             {
-                DateTime now_1 = DateTime.Now;
-                TcpPoint tcp_1 = new TcpPoint(ip, port);
+                DateTime start = DateTime.Now;
+                TcpPoint tcp = new TcpPoint(ip, port);
                 // Measures how long building the TcpPoint takes; -1 means it threw.
-                result = (int)((TimeSpan)(DateTime.Now - now_1)).TotalMilliseconds;
-                tcp_1.Dispose();
+                result = (int)((TimeSpan)(DateTime.Now - start)).TotalMilliseconds;
+                tcp.Dispose();
             }
             catch (Exception)
             {
