@@ -513,7 +513,7 @@ namespace Zalrilia.Apis.Communication
                 }
                 // Codes not handled by the first switch land here; anything matching neither is
                 // dropped silently.
-                switch (((PrimaryFunction)pFuncCode))//链路管理回传值
+                switch (pFuncCode)//链路管理回传值
                 {
                     case PrimaryFunction.LinkManagement:
                         {
@@ -826,7 +826,7 @@ namespace Zalrilia.Apis.Communication
                 DateTime start = DateTime.Now;
                 TcpPoint tcp = new TcpPoint(ip, port);
                 // Measures how long building the TcpPoint takes; -1 means it threw.
-                result = (int)((TimeSpan)(DateTime.Now - start)).TotalMilliseconds;
+                result = (int)(DateTime.Now - start).TotalMilliseconds;
                 tcp.Dispose();
             }
             catch (Exception)
