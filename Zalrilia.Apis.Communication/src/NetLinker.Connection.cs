@@ -1177,14 +1177,14 @@ namespace Zalrilia.Apis.Communication
                         // Link 0 reports Enabled before the application has logged on and
                         // ReLoginSusscess afterwards, so subscribers can resend their requests
                         // after a reconnect.
-                        if (Id == 0 && !ApplicotionLogOn)
+                        if (Id == Application && !ApplicotionLogOn)
                         {
                             ResponseNetEvents(NetEventType.Enabled);
                             return;
                         }
 
                         // 断线重连，手动重连请求包需要重发
-                        if (Id == 0 && ApplicotionLogOn)
+                        if (Id == Application && ApplicotionLogOn)
                         {
                             ResponseNetEvents(NetEventType.ReLoginSusscess);
                             return;

@@ -9,6 +9,7 @@ using Zalrilia.Messages;
 using System.Net.Sockets;
 using Zalrilia.Diagnostics;
 using Zalrilia.Apis.Data;
+using Zalrilia.Apis.Messages;
 
 namespace Zalrilia.Apis.Communication
 {
@@ -749,7 +750,7 @@ namespace Zalrilia.Apis.Communication
                             {
                                 if (item.ErrorMsg != null)
                                 {
-                                    item.ErrorMsg(-1, null);
+                                    item.ErrorMsg((int)NetLinkerStatus.Disconnect, null);
                                 }
                                 continue;//非行情服务器执行重连
                             }
@@ -757,7 +758,7 @@ namespace Zalrilia.Apis.Communication
                             #region 向应用层回传链路断开信息
                             if (item.ErrorMsg != null)
                             {
-                                item.ErrorMsg(-1, null);
+                                item.ErrorMsg((int)NetLinkerStatus.Disconnect, null);
                             }
                             #endregion
 
@@ -783,7 +784,7 @@ namespace Zalrilia.Apis.Communication
 											item.CurrentConnectCount = 1;//连接成功重置重连次数
 											if (item.ErrorMsg != null)
 											{
-												item.ErrorMsg(100, null);
+												item.ErrorMsg((int)NetLinkerStatus.Connected, null);
 											}
 										}
 										else
@@ -791,7 +792,7 @@ namespace Zalrilia.Apis.Communication
 											item.CurrentConnectCount++;//连接失败自增重连次数
 											if (item.ErrorMsg != null)
 											{
-												item.ErrorMsg(-1, null);
+												item.ErrorMsg((int)NetLinkerStatus.Disconnect, null);
 											}
 										}
 									}
