@@ -536,8 +536,7 @@ namespace Zalrilia.Apis.Communication
             p.SetDataRow(row);
 
             // 登录
-            Datagram rs = p.MakeDatagramByDataRow();
-            return rs;
+            return p.MakeDatagramByDataRow();
         }
 
         private void Login(Datagram rs)
