@@ -27,7 +27,7 @@ namespace QuoteServer.Handlers
       /// <summary>请求行情时间（ReqHisQuote.ReqQuoteExchangeDate，见 LinkerManager.LinksAndEnums.cs）</summary>
       private const int ReqQuoteExchangeDate = 4;
 
-      /// <summary>行情控制消息的状态（QuoteControlMessage，见 002 ChartModel.cs）：开市、收市</summary>
+      /// <summary>行情控制消息的状态（QuoteControlMessage，见 ChartModel.cs）：开市、收市</summary>
       private const byte QuoteOpen = 4;
       private const byte QuoteClose = 5;
 
