@@ -49,10 +49,10 @@ namespace Zalrilia.Apis.CommonControl
                 return;
             }
             XmlDocument xmldoc = new XmlDocument();
-            XmlReaderSettings set = new XmlReaderSettings();
-            set.IgnoreComments = true;
+            XmlReaderSettings settings = new XmlReaderSettings();
+            settings.IgnoreComments = true;
             // The reader is closed once the file is read, so the file is not held open.
-            XmlReader xmlreader = XmlReader.Create(fileName, set);
+            XmlReader xmlreader = XmlReader.Create(fileName, settings);
             try
             {
                 xmldoc.Load(xmlreader);
@@ -79,12 +79,12 @@ namespace Zalrilia.Apis.CommonControl
                     XmlNode @quote = node.ChildNodes[0];
                     if (@quote != null)
                     {
-                        int num = 0;
+                        int cycle = 0;
                         // A missing Cycle attribute throws NullReferenceException here, which is
                         // not caught.
-                        if (@quote.Attributes != null && !int.TryParse(@quote.Attributes["Cycle"].Value, out num))
+                        if (@quote.Attributes != null && !int.TryParse(@quote.Attributes["Cycle"].Value, out cycle))
                         {
-                            num = 0;
+                            cycle = 0;
                         }
                         lock (syncObject)
                         {
@@ -92,7 +92,7 @@ namespace Zalrilia.Apis.CommonControl
                             {
                                 // Applies only to configs already present; groups added later from
                                 // GoodsGroup nodes are not affected.
-                                ggConfig.DefaultCycle = (CycleType)num;
+                                ggConfig.DefaultCycle = (CycleType)cycle;
                             }
                         }
                     }
@@ -108,10 +108,10 @@ namespace Zalrilia.Apis.CommonControl
                         }
                         string exchange = node.Attributes["Exchange"].Value;
                         XmlNode quote = node.ChildNodes[0];
-                        int num = 0;
-                        if (quote.Attributes != null && !int.TryParse(quote.Attributes["Cycle"].Value, out num))
+                        int cycle = 0;
+                        if (quote.Attributes != null && !int.TryParse(quote.Attributes["Cycle"].Value, out cycle))
                         {
-                            num = 0;
+                            cycle = 0;
                         }
                         foreach (GoodsGroupConfig ggConfig in configs)
                         {
@@ -121,7 +121,7 @@ namespace Zalrilia.Apis.CommonControl
                             {
                                 lock (syncObject)
                                 {
-                                    ggConfig.DefaultCycle = (CycleType)num;
+                                    ggConfig.DefaultCycle = (CycleType)cycle;
                                 }
                             }
                         }
@@ -153,35 +153,35 @@ namespace Zalrilia.Apis.CommonControl
                             configs.Add(ggConfig);
                         }
                         XmlNode quote = node.ChildNodes[0];
-                        int num = 0;
-                        if (quote.Attributes != null && !int.TryParse(quote.Attributes["Category"].Value, out num))
+                        int category = 0;
+                        if (quote.Attributes != null && !int.TryParse(quote.Attributes["Category"].Value, out category))
                         {
-                            num = 0;
+                            category = 0;
                         }
-                        ggConfig.QuoteCategory = (QuoteCategory)num;
+                        ggConfig.QuoteCategory = (QuoteCategory)category;
 
-                        int num2 = 0;
-                        if (quote.Attributes != null && !int.TryParse(quote.Attributes["Cycle"].Value, out num2))
+                        int cycle = 0;
+                        if (quote.Attributes != null && !int.TryParse(quote.Attributes["Cycle"].Value, out cycle))
                         {
-                            num2 = 0;
+                            cycle = 0;
                         }
-                        ggConfig.DefaultCycle = (CycleType)num2;
+                        ggConfig.DefaultCycle = (CycleType)cycle;
 
                         // Defaults: Scale 120, AverageLine 2, HasVolume false, Category and Cycle
                         // 0 when an attribute fails to parse.
-                        int num3 = 120;
-                        if (quote.Attributes != null && !int.TryParse(quote.Attributes["Scale"].Value, out num3))
+                        int scale = 120;
+                        if (quote.Attributes != null && !int.TryParse(quote.Attributes["Scale"].Value, out scale))
                         {
-                            num3 = 120;
+                            scale = 120;
                         }
-                        ggConfig.Scale = num3;
+                        ggConfig.Scale = scale;
 
-                        int num4 = 2;
-                        if (quote.Attributes != null && !int.TryParse(quote.Attributes["AverageLine"].Value, out num4))
+                        int averageLine = 2;
+                        if (quote.Attributes != null && !int.TryParse(quote.Attributes["AverageLine"].Value, out averageLine))
                         {
-                            num4 = 2;
+                            averageLine = 2;
                         }
-                        ggConfig.AverageLineMode = (AveragePriceCalculateMode)num4;
+                        ggConfig.AverageLineMode = (AveragePriceCalculateMode)averageLine;
 
                         bool volume = false;
                         if (quote.Attributes != null && !bool.TryParse(quote.Attributes["HasVolume"].Value, out volume))
@@ -252,29 +252,29 @@ namespace Zalrilia.Apis.CommonControl
         /// <returns></returns>
         public static DateTime GetClearTime(QuoteGoods goods)
         {
-            DateTime dtn = DateTime.MinValue;
+            DateTime clearTime = DateTime.MinValue;
             if (goods.Config != null)
             {
                 foreach (TradeTime time in goods.Config.Time)
                 {
                     if (time.TradeTimeType == TradeTimeType.ClearPrice)
                     {
-                        dtn = time.DateTime;
+                        clearTime = time.DateTime;
                         // For exchange "91" a clear time later than server time is moved to the
                         // previous day, e.g. 05:00 at 23:00 server time becomes yesterday 05:00.
                         if (goods.ExchangeCode == "91")
                         {
-                            DateTime dtn2 = ApplicationParamater.ServerTimeNow;
-                            if (dtn > dtn2)
+                            DateTime serverTime = ApplicationParamater.ServerTimeNow;
+                            if (clearTime > serverTime)
                             {
-                                dtn = dtn.AddDays(-1.0);
+                                clearTime = clearTime.AddDays(-1.0);
                             }
                         }
                         break;
                     }
                 }
             }
-            return dtn;
+            return clearTime;
         }
 
 
@@ -286,19 +286,19 @@ namespace Zalrilia.Apis.CommonControl
         /// <returns></returns>
         public static DateTime GetOpenTime(QuoteGoods goods)
         {
-            DateTime dtn = DateTime.MinValue;
+            DateTime openTime = DateTime.MinValue;
             if (goods.Config != null)
             {
                 foreach (TradeTime time in goods.Config.Time)
                 {
                     if (time.TradeTimeType == TradeTimeType.OpenPrice)
                     {
-                        dtn = time.DateTime;
+                        openTime = time.DateTime;
                         break;
                     }
                 }
             }
-            return dtn;
+            return openTime;
         }
 
         /// <summary>
@@ -310,7 +310,7 @@ namespace Zalrilia.Apis.CommonControl
         public static DateTime GetCloseTime(QuoteGoods goods)
         {
             // Defaults to MaxValue so a goods without a close time is never treated as closed.
-            DateTime dtx = DateTime.MaxValue;
+            DateTime closeTime = DateTime.MaxValue;
             if (goods.Config != null)
             {
                 foreach (TradeTime time in goods.Config.Time)
@@ -319,11 +319,11 @@ namespace Zalrilia.Apis.CommonControl
                     {
                         // No break, so with several ClosePrice entries the last one wins, unlike
                         // open and clear times which take the first.
-                        dtx = time.DateTime;
+                        closeTime = time.DateTime;
                     }
                 }
             }
-            return dtx;
+            return closeTime;
         }
     }
 

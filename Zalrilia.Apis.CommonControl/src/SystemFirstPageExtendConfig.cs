@@ -55,24 +55,24 @@ namespace Zalrilia.Apis.CommonControl
                     xmlDoc.Load(fileName);
                     // ShowModel is reset to ArrangeIcons before parsing, so an unparsable Model
                     // attribute still gives a known mode.
-                    int intemp = (int)FromShowModel.ArrangeIcons;//设置默认
-                    showModel = (FromShowModel)intemp;
+                    int model = (int)FromShowModel.ArrangeIcons;//设置默认
+                    showModel = (FromShowModel)model;
                     System.Xml.XmlNode windowsNodes = xmlDoc["configuration"]["windows"];
-                    if (int.TryParse(windowsNodes.Attributes["Model"].Value.ToString(), out intemp))
+                    if (int.TryParse(windowsNodes.Attributes["Model"].Value.ToString(), out model))
                     {
-                        showModel = (FromShowModel)intemp;
+                        showModel = (FromShowModel)model;
                     }
                     else
                     {
                         showModel = FromShowModel.ArrangeIcons;
                     }
                     FirstPageFrom pageForm;
-                    int tem = 0;
-                    bool b1 = true;
+                    int number = 0;
+                    bool isVisible = true;
                     // OnlyViewMode is left unchanged when the attribute is not an integer.
-                    if (int.TryParse(windowsNodes.Attributes["OnlyViewMode"].Value.ToString(), out tem))
+                    if (int.TryParse(windowsNodes.Attributes["OnlyViewMode"].Value.ToString(), out number))
                     {
-                        m_OnlyViewMode = (Zalrilia.Apis.CommonControl.ChartViewType)tem;
+                        m_OnlyViewMode = (Zalrilia.Apis.CommonControl.ChartViewType)number;
                     }
                     foreach (System.Xml.XmlNode windowNode in windowsNodes.ChildNodes)
                     {
@@ -80,27 +80,27 @@ namespace Zalrilia.Apis.CommonControl
                         if (windowNode.NodeType != System.Xml.XmlNodeType.Element) continue;
                         pageForm = new FirstPageFrom();
                         System.Drawing.Point loction = new System.Drawing.Point(0, 0);
-                        if (int.TryParse(windowNode.Attributes["Name"].Value.ToString(), out tem))
+                        if (int.TryParse(windowNode.Attributes["Name"].Value.ToString(), out number))
                         {
-                            pageForm.FunName = (FunctionName)tem;
+                            pageForm.FunName = (FunctionName)number;
                         }
                         else
                         {
                             pageForm.FunName = FunctionName.None;
                         }
-                        if (bool.TryParse(windowNode.Attributes["IsVisible"].Value.ToString(), out b1))
+                        if (bool.TryParse(windowNode.Attributes["IsVisible"].Value.ToString(), out isVisible))
                         {
-                            pageForm.IsVisible = b1;
+                            pageForm.IsVisible = isVisible;
                         }
                         else
                         {
                             pageForm.IsVisible = false;
                         }
-                        tem = 0;
+                        number = 0;
 
-                        if (int.TryParse(windowNode.Attributes["order"].Value.ToString(), out tem))
+                        if (int.TryParse(windowNode.Attributes["order"].Value.ToString(), out number))
                         {
-                            pageForm.Order = tem;
+                            pageForm.Order = number;
                         }
                         else
                         {
@@ -114,18 +114,18 @@ namespace Zalrilia.Apis.CommonControl
                             // Point is written as "X*Y", for example "120*45" gives (120, 45). A
                             // part that is not an integer stays 0; with fewer than two parts the
                             // location stays (0, 0).
-                            string[] ary = windowNode.Attributes["Point"].Value.ToString().Split('*');
-                            if (ary.Length > 1)
+                            string[] pointParts = windowNode.Attributes["Point"].Value.ToString().Split('*');
+                            if (pointParts.Length > 1)
                             {
-                                tem = 0;
-                                if (int.TryParse(ary[0], out tem))
+                                number = 0;
+                                if (int.TryParse(pointParts[0], out number))
                                 {
-                                    loction.X = tem;
+                                    loction.X = number;
                                 }
-                                tem = 0;
-                                if (int.TryParse(ary[1], out tem))
+                                number = 0;
+                                if (int.TryParse(pointParts[1], out number))
                                 {
-                                    loction.Y = tem;
+                                    loction.Y = number;
                                 }
                             }
                         }
@@ -135,30 +135,30 @@ namespace Zalrilia.Apis.CommonControl
                         {
                             // Size uses the same "W*H" form, for example "300*200". Without two
                             // parts Width and Height keep their default of 0.
-                            string[] sary = windowNode.Attributes["size"].Value.ToString().Split('*');
-                            if (sary.Length > 1)
+                            string[] sizeParts = windowNode.Attributes["size"].Value.ToString().Split('*');
+                            if (sizeParts.Length > 1)
                             {
-                                tem = 0;
-                                if (int.TryParse(sary[0], out tem))
+                                number = 0;
+                                if (int.TryParse(sizeParts[0], out number))
                                 {
-                                    pageForm.Width = tem;
+                                    pageForm.Width = number;
                                 }
-                                tem = 0;
-                                if (int.TryParse(sary[1], out tem))
+                                number = 0;
+                                if (int.TryParse(sizeParts[1], out number))
                                 {
-                                    pageForm.Height = tem;
+                                    pageForm.Height = number;
                                 }
                             }
                         }
 
                         if (!string.IsNullOrEmpty(windowNode.Attributes["CycleType"].Value.ToString()))
                         {
-                            tem = -1;
+                            number = -1;
                             // An unparsable CycleType keeps the default of Day, because the -1 is
                             // only the out seed and is never assigned.
-                            if (int.TryParse(windowNode.Attributes["CycleType"].Value.ToString(), out tem))
+                            if (int.TryParse(windowNode.Attributes["CycleType"].Value.ToString(), out number))
                             {
-                                pageForm.DefaultCycle = (Zalrilia.Apis.Data.CycleType)tem;
+                                pageForm.DefaultCycle = (Zalrilia.Apis.Data.CycleType)number;
                             }
                         }
 
