@@ -201,8 +201,7 @@ namespace Zalrilia.Apis.CommonControl
         /// </summary>
         public static DataRow[] GetGoodsByQuery(string expression)
         {
-            DataRow[] rows = Caches.GetDataTableByCacheType(MemoryCacheType.Goods, expression);
-            return rows;
+            return Caches.GetDataTableByCacheType(MemoryCacheType.Goods, expression);
         }
 
         /// <summary>
@@ -422,18 +421,18 @@ namespace Zalrilia.Apis.CommonControl
                             // Direction and Cbbc are stored as one-character codes. The enum value
                             // is that character's code, and '\0' is used when the cell is not
                             // exactly one character.
-                            char nature = '\0';
-                            if (!char.TryParse(row["Direction"].ToString(), out nature))
-                                nature = '\0';
-                            goodsIn.Direction = ((Zalrilia.Apis.Data.WarrantsDirection)nature);
+                            char charCode = '\0';
+                            if (!char.TryParse(row["Direction"].ToString(), out charCode))
+                                charCode = '\0';
+                            goodsIn.Direction = ((Zalrilia.Apis.Data.WarrantsDirection)charCode);
                             wrtSort = 0;
                             if (!Int32.TryParse(row["Nature"].ToString(), out wrtSort))
                                 wrtSort = 0;
                             goodsIn.Nature = ((Zalrilia.Apis.Data.WarrantsNature)wrtSort);
-                            nature = '\0';
-                            if (!char.TryParse(row["Cbbc"].ToString(), out nature))
-                                nature = '\0';
-                            goodsIn.CbbcType = ((Zalrilia.Apis.Data.CbbcType)nature);
+                            charCode = '\0';
+                            if (!char.TryParse(row["Cbbc"].ToString(), out charCode))
+                                charCode = '\0';
+                            goodsIn.CbbcType = ((Zalrilia.Apis.Data.CbbcType)charCode);
                             // Dates replace the values already on the item only when they parse,
                             // so a warrant keeps its goods-table listing date otherwise.
                             DateTime dteValue = DateTime.MinValue;
@@ -558,10 +557,7 @@ namespace Zalrilia.Apis.CommonControl
             {
                 throw new ArgumentNullException("goods");
             }
-            DataRow[] rows = null;
-
-            rows = Caches.Select(MemoryCacheType.Goods, @"Exchange='" + goods.ExchangeCode + @"'", "Exchange asc, SecCode asc");
-            return rows;
+            return Caches.Select(MemoryCacheType.Goods, @"Exchange='" + goods.ExchangeCode + @"'", "Exchange asc, SecCode asc");
         }
 
         /// <summary>
@@ -573,10 +569,7 @@ namespace Zalrilia.Apis.CommonControl
             {
                 throw new ArgumentNullException("goods");
             }
-            DataRow[] rows = null;
-
-            rows = Caches.Select(MemoryCacheType.Goods, @"Exchange='" + goods.ExchangeCode + @"' And Sort='" + (int)goods.Sort + @"'", "Exchange asc, SecCode asc");
-            return rows;
+            return Caches.Select(MemoryCacheType.Goods, @"Exchange='" + goods.ExchangeCode + @"' And Sort='" + (int)goods.Sort + @"'", "Exchange asc, SecCode asc");
         }
 
         /// <summary>
@@ -615,9 +608,7 @@ namespace Zalrilia.Apis.CommonControl
         /// </summary>
         public static DataRow[] ForeachGoodRow(string exchangecode)
         {
-            DataRow[] rows = null;
-            rows = Caches.GetDataTableByCacheType(MemoryCacheType.Goods, exchangecode);
-            return rows;
+            return Caches.GetDataTableByCacheType(MemoryCacheType.Goods, exchangecode);
         }
 
         /// <summary>
@@ -653,8 +644,7 @@ namespace Zalrilia.Apis.CommonControl
                 // For a plain filter, the category comes from its Sort or Exchange conditions.
                 // Results are ordered by SecCode.
                 category = GetCategory(expression);
-                MemoryCacheType rel = MemoryCacheType.Goods;
-                rows = Caches.Select(rel, expression, "SecCode asc");
+                rows = Caches.Select(MemoryCacheType.Goods, expression, "SecCode asc");
             }
 
 
@@ -741,46 +731,46 @@ namespace Zalrilia.Apis.CommonControl
                 #region 合并所有可能的商品类型判断
                 // The list starts with a comma so each value can be tested as ",x,". For example,
                 // sorts {"10","11"} that both map to "12" leave ",12,".
-                string s = ",";
+                string categoryList = ",";
                 for (int i = 0; i < sorts.Length; i++)
                 {
-                    string ss = GetSortCategory(sorts[i]);
-                    if (!s.Contains("," + ss + ","))
+                    string category = GetSortCategory(sorts[i]);
+                    if (!categoryList.Contains("," + category + ","))
                     {
-                        s += ss + @",";
+                        categoryList += category + @",";
                     }
                 }
-                if (s.Length > 1)
+                if (categoryList.Length > 1)
                 {
                     // This strips the leading and trailing commas, so ",7,14," becomes "7,14".
-                    // With two or more sorts, s always holds at least one value here.
-                    s = s.Substring(1, s.Length - 2);
+                    // With two or more sorts, categoryList always holds at least one value here.
+                    categoryList = categoryList.Substring(1, categoryList.Length - 2);
                 }
                 #endregion
 
-                string[] strs = s.Split(',');
-                if (strs.Length > 1)
+                string[] categories = categoryList.Split(',');
+                if (categories.Length > 1)
                 {
 
                     // 所有的选项为期货和期货期权返回期货期权混合分类
-                    if (JudgeStringElememt(strs, "7", "14"))
+                    if (JudgeStringElememt(categories, "7", "14"))
                     {
                         return QuoteCategory.FutureOption;
                     }
 
                     // 所有的选项为牛熊证和权证牛熊返回权证牛熊混合分类
-                    if (JudgeStringElememt(strs, "12", "13"))
+                    if (JudgeStringElememt(categories, "12", "13"))
                     {
                         return QuoteCategory.WarrantsCbbc;
                     }
 
                     // 所有的选项为权证和权证牛熊返回权证分类
-                    if (JudgeStringElememt(strs, "10", "12"))
+                    if (JudgeStringElememt(categories, "10", "12"))
                     {
                         return QuoteCategory.Warrants;
                     }
                     // 所有的选项为股票和指数返回股票类
-                    if (JudgeStringElememt(strs, "4", "5"))
+                    if (JudgeStringElememt(categories, "4", "5"))
                     {
                         return QuoteCategory.Stock;
                     }
@@ -791,7 +781,7 @@ namespace Zalrilia.Apis.CommonControl
                 {
                     // Only one distinct category remains. GetSortCategory always returns digits,
                     // so the conversion does not fail.
-                    return (QuoteCategory)(Convert.ToInt32(strs[0]));
+                    return (QuoteCategory)(Convert.ToInt32(categories[0]));
                 }
             }
             else
@@ -812,20 +802,20 @@ namespace Zalrilia.Apis.CommonControl
         ///</remarks>
         private static QuoteCategory GetCategory(string filter)
         {
-            string strsort = GetKeyValues("Sort", filter);
-            if (strsort.Length > 0)
+            string sorts = GetKeyValues("Sort", filter);
+            if (sorts.Length > 0)
             {
-                return GetCategory(strsort.Split(','));
+                return GetCategory(sorts.Split(','));
             }
 
-            string strEx = GetKeyValues("Exchange", filter);
-            string[] ss = strEx.Split(',');
+            string exchanges = GetKeyValues("Exchange", filter);
+            string[] exchangeCodes = exchanges.Split(',');
             // With several exchanges, only the exact set 17, 18 and 81 is tested. Every other
             // multi-exchange filter also falls through to Stock below.
-            if (ss.Length > 1)
+            if (exchangeCodes.Length > 1)
             {
                 // 多市场单商品
-                if (JudgeStringElememt(ss, "17", "18", "81"))
+                if (JudgeStringElememt(exchangeCodes, "17", "18", "81"))
                 {
                     return QuoteCategory.Stock;
                 }
@@ -837,7 +827,7 @@ namespace Zalrilia.Apis.CommonControl
                 // gives Basic instead of an exception.
                 try
                 {
-                    return (QuoteCategory)Convert.ToInt32(GroupConfigManager.Configs.Find(strEx).QuoteCategory);
+                    return (QuoteCategory)Convert.ToInt32(GroupConfigManager.Configs.Find(exchanges).QuoteCategory);
                 }
                 catch (Exception exp)
                 {
@@ -859,7 +849,7 @@ namespace Zalrilia.Apis.CommonControl
             key += @"=";
             int idxofstart = -1;
             int idxofend = -1;
-            string s = String.Empty;
+            string values = String.Empty;
 
             idxofstart = filter.IndexOf(key);
             if (idxofstart >= 0)
@@ -871,13 +861,13 @@ namespace Zalrilia.Apis.CommonControl
                 idxofend = filter.IndexOf(@"'", idxofstart + 1);
                 if (idxofend > idxofstart)
                 {
-                    string ss = filter.Substring(idxofstart + 1, idxofend - idxofstart - 1);
+                    string value = filter.Substring(idxofstart + 1, idxofend - idxofstart - 1);
                     // The existing list is wrapped in commas so the duplicate test compares whole
                     // values. Without this, "1" would be treated as already present in "12,".
-                    string s1 = @"," + s + @",";
-                    if (!s1.Contains(@"," + ss + @","))
+                    string valueList = @"," + values + @",";
+                    if (!valueList.Contains(@"," + value + @","))
                     {
-                        s += ss + @",";
+                        values += value + @",";
                     }
                 }
                 // The search resumes after the closing quote, so a value that contains the key
@@ -890,11 +880,11 @@ namespace Zalrilia.Apis.CommonControl
                 idxofstart = filter.IndexOf(@"'", idxofstart);
             }
             // This trims the trailing comma, so "4,5," becomes "4,5".
-            if (s.Length > 1)
+            if (values.Length > 1)
             {
-                s = s.Substring(0, s.Length - 1);
+                values = values.Substring(0, values.Length - 1);
             }
-            return s;
+            return values;
         }
 
         /// <summary>
@@ -907,11 +897,11 @@ namespace Zalrilia.Apis.CommonControl
             sortcode = @"," + sortcode + @",";
             foreach (QuoteCategoryHead head in m_List.Keys)
             {
-                string s = @"," + head.Sorts + ",";
+                string headSorts = @"," + head.Sorts + ",";
                 // Full-width commas and spaces in the configured Sorts text are normalised before
                 // matching, so "4， 5" counts as "4,5".
-                string s1 = s.Replace("，", @",").Replace(" ", String.Empty);
-                if (s1.Contains(sortcode))
+                string normalizedSorts = headSorts.Replace("，", @",").Replace(" ", String.Empty);
+                if (normalizedSorts.Contains(sortcode))
                 {
                     return Convert.ToString((int)head.Type);
                 }
