@@ -406,43 +406,43 @@ namespace Zalrilia.Apis.CommonControl
         {
             // Note "ExchangeCode"/"GoodsCode" here versus "Exchange"/"SecCode" in the goods table;
             // the key column names differ between tables.
-            DataColumn[] goodsColumn = new DataColumn[31];
+            DataColumn[] financialColumn = new DataColumn[31];
 
-            goodsColumn[0] = new DataColumn("ExchangeCode");
-            goodsColumn[1] = new DataColumn("GoodsCode");
-            goodsColumn[2] = new DataColumn("Eps", typeof(double));
-            goodsColumn[3] = new DataColumn("YearEps", typeof(double));
-            goodsColumn[4] = new DataColumn("NegotiableShares", typeof(long));
-            goodsColumn[5] = new DataColumn("TotalShares", typeof(long));
-            goodsColumn[6] = new DataColumn("Naps", typeof(double));//每股净资产
-            goodsColumn[7] = new DataColumn("Naps1", typeof(double));//剔除无形资产的每股净资产
-            goodsColumn[8] = new DataColumn("NetAssets", typeof(double));
-            goodsColumn[9] = new DataColumn("NetProfit", typeof(double));
-            goodsColumn[10] = new DataColumn("FinancialState", typeof(int));
+            financialColumn[0] = new DataColumn("ExchangeCode");
+            financialColumn[1] = new DataColumn("GoodsCode");
+            financialColumn[2] = new DataColumn("Eps", typeof(double));
+            financialColumn[3] = new DataColumn("YearEps", typeof(double));
+            financialColumn[4] = new DataColumn("NegotiableShares", typeof(long));
+            financialColumn[5] = new DataColumn("TotalShares", typeof(long));
+            financialColumn[6] = new DataColumn("Naps", typeof(double));//每股净资产
+            financialColumn[7] = new DataColumn("Naps1", typeof(double));//剔除无形资产的每股净资产
+            financialColumn[8] = new DataColumn("NetAssets", typeof(double));
+            financialColumn[9] = new DataColumn("NetProfit", typeof(double));
+            financialColumn[10] = new DataColumn("FinancialState", typeof(int));
 
-            goodsColumn[11] = new DataColumn("OperatingIncome", typeof(double));//营业总收入
-            goodsColumn[12] = new DataColumn("NetOperatingIncome", typeof(double));//营业利润
+            financialColumn[11] = new DataColumn("OperatingIncome", typeof(double));//营业总收入
+            financialColumn[12] = new DataColumn("NetOperatingIncome", typeof(double));//营业利润
 
-            goodsColumn[13] = new DataColumn("OperatingProfitRatio", typeof(double));//营业利润率
-            goodsColumn[14] = new DataColumn("AssetLiabilityRatio", typeof(double));//资产负债率
-            goodsColumn[15] = new DataColumn("CapitalAdequacyRatio", typeof(double));//资本充足率
-            goodsColumn[16] = new DataColumn("Roe", typeof(double));//净资产收益率
-            goodsColumn[17] = new DataColumn("Cps", typeof(double));//每股现金流量
-            goodsColumn[18] = new DataColumn("Ups", typeof(double));//每股未分配利润
-            goodsColumn[19] = new DataColumn("Cenps", typeof(double));//公积金
-            goodsColumn[20] = new DataColumn("NetProfitRate", typeof(double));//净利润率
-            goodsColumn[21] = new DataColumn("NetProfitGrowthRate", typeof(double));//净利润增长率
-            goodsColumn[22] = new DataColumn("CashFlowPerShare", typeof(double));//每股现金流量
-            goodsColumn[23] = new DataColumn("FreeCashFlow", typeof(double));//自由现金流量
-            goodsColumn[24] = new DataColumn("LastDps", typeof(double));//最近一次除息每股派现
-            goodsColumn[25] = new DataColumn("DividendPerShare", typeof(double));//每股派现
-            goodsColumn[26] = new DataColumn("DividendPerShare1", typeof(double));//每股派送红股
-            goodsColumn[27] = new DataColumn("DividendRatio", typeof(double));//股息率
-            goodsColumn[28] = new DataColumn("Currency");//币种
-            goodsColumn[29] = new DataColumn("ReportCurrency");//报告期币种
-            goodsColumn[30] = new DataColumn("EndDate");//截止日期
+            financialColumn[13] = new DataColumn("OperatingProfitRatio", typeof(double));//营业利润率
+            financialColumn[14] = new DataColumn("AssetLiabilityRatio", typeof(double));//资产负债率
+            financialColumn[15] = new DataColumn("CapitalAdequacyRatio", typeof(double));//资本充足率
+            financialColumn[16] = new DataColumn("Roe", typeof(double));//净资产收益率
+            financialColumn[17] = new DataColumn("Cps", typeof(double));//每股现金流量
+            financialColumn[18] = new DataColumn("Ups", typeof(double));//每股未分配利润
+            financialColumn[19] = new DataColumn("Cenps", typeof(double));//公积金
+            financialColumn[20] = new DataColumn("NetProfitRate", typeof(double));//净利润率
+            financialColumn[21] = new DataColumn("NetProfitGrowthRate", typeof(double));//净利润增长率
+            financialColumn[22] = new DataColumn("CashFlowPerShare", typeof(double));//每股现金流量
+            financialColumn[23] = new DataColumn("FreeCashFlow", typeof(double));//自由现金流量
+            financialColumn[24] = new DataColumn("LastDps", typeof(double));//最近一次除息每股派现
+            financialColumn[25] = new DataColumn("DividendPerShare", typeof(double));//每股派现
+            financialColumn[26] = new DataColumn("DividendPerShare1", typeof(double));//每股派送红股
+            financialColumn[27] = new DataColumn("DividendRatio", typeof(double));//股息率
+            financialColumn[28] = new DataColumn("Currency");//币种
+            financialColumn[29] = new DataColumn("ReportCurrency");//报告期币种
+            financialColumn[30] = new DataColumn("EndDate");//截止日期
 
-            return goodsColumn;
+            return financialColumn;
         }
 
         public static DataColumn[] InitKeysWizardColumn()

@@ -259,10 +259,10 @@ namespace Zalrilia.Apis.CommonControl
                     {
                         code = 0;
                     }
-                    string flag = "1";
+                    string layout = "1";
                     if (xmlNode.Attributes["LayoutUse"] != null)
                     {
-                        flag = xmlNode.Attributes["LayoutUse"].Value;
+                        layout = xmlNode.Attributes["LayoutUse"].Value;
                     }
                     // The goods type codes of the category (QuoteCategoryManager.GetCategory reads
                     // them from the head), e.g. Sorts="1,2,3".
@@ -300,7 +300,7 @@ namespace Zalrilia.Apis.CommonControl
                             QuoteCategoryDetail detail = new QuoteCategoryDetail(name, width, showFlag != 0);
                             collection.Add(detail);
                         }
-                        dictionary.Add(new QuoteCategoryHead((QuoteCategory)code, sorts, flag), collection);
+                        dictionary.Add(new QuoteCategoryHead((QuoteCategory)code, sorts, layout), collection);
                     }
                 }
 
@@ -317,10 +317,10 @@ namespace Zalrilia.Apis.CommonControl
                     {
                         code = 0;
                     }
-                    string flag = "1";
+                    string layout = "1";
                     if (xmlNode.Attributes["LayoutUse"] != null)
                     {
-                        flag = xmlNode.Attributes["LayoutUse"].Value;
+                        layout = xmlNode.Attributes["LayoutUse"].Value;
                     }
                     // The goods type codes of the category (QuoteCategoryManager.GetCategory reads
                     // them from the head), e.g. Sorts="1,2,3".
@@ -349,7 +349,7 @@ namespace Zalrilia.Apis.CommonControl
                             QuoteCategoryDetail detail = new QuoteCategoryDetail(name, width, show != 0);
                             collection.Add(detail);
                         }
-                        dictionary.Add(new QuoteCategoryHead((QuoteCategory)code, sorts, flag), collection);
+                        dictionary.Add(new QuoteCategoryHead((QuoteCategory)code, sorts, layout), collection);
                     }
                 }
 
@@ -400,24 +400,24 @@ namespace Zalrilia.Apis.CommonControl
                     // keep their configured positions.
                     if (detail != null)
                     {
-                        string str = detail.FieldName;
+                        string fieldName = detail.FieldName;
                         CreateField(gridCollection, detail, index);
-                        fields.Add(str);
+                        fields.Add(fieldName);
                     }
                 }
-                int index1 = 0;
+                int columnIndex = 0;
                 // Columns not listed for the category are disposed. Disposing removes the column
                 // from the collection, so the next column moves into the same index, which is why
-                // index1 is only advanced for columns that are kept.
-                while (index1 < gridCollection.Count)
+                // columnIndex is only advanced for columns that are kept.
+                while (columnIndex < gridCollection.Count)
                 {
-                    GridColumn list = gridCollection[index1];
-                    if (!fields.Contains(list.FieldName))
+                    GridColumn column = gridCollection[columnIndex];
+                    if (!fields.Contains(column.FieldName))
                     {
-                        list.Dispose();
+                        column.Dispose();
                         continue;
                     }
-                    index1++;
+                    columnIndex++;
                 }
             }
         }
@@ -994,13 +994,13 @@ namespace Zalrilia.Apis.CommonControl
         /// <summary>
         /// 应用字体样式到列表上
         /// </summary>
-        public static void ApplyFontStyle(GridView gridView1, QuoteGridFontStyle m_FontStyle)
+        public static void ApplyFontStyle(GridView gridView, QuoteGridFontStyle fontStyle)
         {
             // The enum value is used as a size step. For example, a step of 2 adds 2 pt to the
             // header font and 1 pt to the cell font, so a 9 pt cell font becomes 10 pt.
-            int add = (int)m_FontStyle;
-            gridView1.GridControl.PerformLayout();
-            foreach (GridColumn column in gridView1.Columns)
+            int add = (int)fontStyle;
+            gridView.GridControl.PerformLayout();
+            foreach (GridColumn column in gridView.Columns)
             {
                 // New Font objects are created for every column on each call, and they are built
                 // from the base fonts, so repeated calls do not add to each other.
@@ -1012,8 +1012,8 @@ namespace Zalrilia.Apis.CommonControl
                 }
             }
             // Columns are fitted again because the text width changes with the new font size.
-            gridView1.BestFitColumns();
-            gridView1.GridControl.ResumeLayout();
+            gridView.BestFitColumns();
+            gridView.GridControl.ResumeLayout();
         }
         #endregion
     }
