@@ -217,14 +217,14 @@ namespace Zalrilia.Apis.CommonControl
 					break;
 				case QuoteCategory.ETF:
 				case QuoteCategory.Fund:
-					this.NewCommission((int)(18 * ApplicationParamater.ScaleUI.Y));
-					this.NewRow(10, (int)(18 * ApplicationParamater.ScaleUI.Y), 4);
+					this.NewCommission((int)(m_RowHeight * ApplicationParamater.ScaleUI.Y));
+					this.NewRow(10, (int)(m_RowHeight * ApplicationParamater.ScaleUI.Y), 4);
 					this.New5CommissionList(2);
-					this.NewRow(6, (int)(18 * ApplicationParamater.ScaleUI.Y), 4);
+					this.NewRow(6, (int)(m_RowHeight * ApplicationParamater.ScaleUI.Y), 4);
 					this.NewVolumePerday(12);
 					// This block adds four rows (18 to 21) instead of three, because NewFunds
 					// fills rows 18 to 21. That is why the height below uses 21 row heights.
-					this.NewRow(4, (int)(18 * ApplicationParamater.ScaleUI.Y), 4);
+					this.NewRow(4, (int)(m_RowHeight * ApplicationParamater.ScaleUI.Y), 4);
 					this.NewFunds(18);
 					this.Height = this.CaptionHeight + this.RowHeight*(21);
 					break;
@@ -263,7 +263,7 @@ namespace Zalrilia.Apis.CommonControl
 					// It then adds rows 2 to 5. FillIndexPerday(1) writes to rows 1 to 5, so row 1
 					// and the four later rows must stay adjacent.
 					this.BuildIndexLast((int)(30 * ApplicationParamater.ScaleUI.Y));
-					this.NewRow(4, (int)(18 * ApplicationParamater.ScaleUI.Y), 4);
+					this.NewRow(4, (int)(m_RowHeight * ApplicationParamater.ScaleUI.Y), 4);
 					this.NewIndexPerday(2);
 					// The height is taken from the tall row 1 plus the caption plus four normal
 					// rows. For example, at a scale of 1.0 this gives 30 + 22 + 72 = 124.
@@ -390,7 +390,7 @@ namespace Zalrilia.Apis.CommonControl
 			//第一，二行
 			//第三，四，五，六...行
 			this.NewBaseBuyAndSell((int)(45 * ApplicationParamater.ScaleUI.Y));
-			this.NewRow(3, (int)(18 * ApplicationParamater.ScaleUI.Y), 4);
+			this.NewRow(3, (int)(m_RowHeight * ApplicationParamater.ScaleUI.Y), 4);
 			this.NewBasePerday(2 
 			);
 			this.Height = (int)(45 * ApplicationParamater.ScaleUI.Y) + this.CaptionHeight + this.RowHeight*(3);
@@ -685,7 +685,7 @@ int row/*添加的位置所在行*/)
 			textTableView1.Rows[row].Cells[1].Appearance.HAlignment = System.Drawing.StringAlignment.Far;
 			textTableView1.Rows[row].Cells[1].Appearance.ForeColor = PriceSources.DefaultColor.Normal;
 			//每手
-			textTableView1.Rows[row].Cells[3].Text = String.Empty + ((Goods)m_Goods).LotSize;
+			textTableView1.Rows[row].Cells[3].Text = String.Empty + m_Goods.LotSize;
 			textTableView1.Rows[row].Cells[3].Appearance.HAlignment = System.Drawing.StringAlignment.Far;
 			textTableView1.Rows[row].Cells[3].Appearance.ForeColor = PriceSources.DefaultColor.Normal;
 			//收益
@@ -831,10 +831,10 @@ private void FillIndexPerday(int row)
 			textTableView1.Rows[row].Cells[1].Appearance.HAlignment = System.Drawing.StringAlignment.Far;
 			textTableView1.Rows[row].Cells[1].Appearance.ForeColor = PriceSources.DefaultColor.Normal;
 			//股本
-			if (((Goods)m_Goods).ExchangeCode == "81")//场内基金取每手
+			if (m_Goods.ExchangeCode == "81")//场内基金取每手
 			{
 				textTableView1.Rows[row].Cells[2].Text = "每手";
-				textTableView1.Rows[row].Cells[3].Text = String.Empty + ((Goods)m_Goods).LotSize;
+				textTableView1.Rows[row].Cells[3].Text = String.Empty + m_Goods.LotSize;
 				textTableView1.Rows[row].Cells[3].Appearance.HAlignment = System.Drawing.StringAlignment.Far;
 				textTableView1.Rows[row].Cells[3].Appearance.ForeColor = PriceSources.DefaultColor.Normal;
 			}
@@ -1051,7 +1051,7 @@ private void Fill3CommissionList(int row)
 		{
 			// Cell 0 receives the name and cell 1 the market code. DrawHead measures cell 1 to
 			// split the row.
-			textTableView1.Rows[0].Cells[0].Text = ((Goods)m_Goods).Name;
+			textTableView1.Rows[0].Cells[0].Text = m_Goods.Name;
 			textTableView1.Rows[0].Cells[1].Text = m_Goods.MarketCode;
 		}
 
@@ -1277,10 +1277,10 @@ private void Fill3CommissionList(int row)
 
 			//买价
 			
-			float rw = bound.Width / 2.0f;
+			float halfWidth = bound.Width / 2.0f;
 			// This splits the row into equal halves. For example, a width of 250 gives the bid 0
 			// to 125 and, after the offset, the ask 125 to 250.
-			bound.Width -= rw;
+			bound.Width -= halfWidth;
 
 			// The brush colour is set from the numeric Bid and Ask, while the text comes from the
 			// cells filled by FillBaseBuyAndSell.
@@ -1288,7 +1288,7 @@ private void Fill3CommissionList(int row)
 			e.Graphics.DrawString(e.Row.Cells[0].Text, PriceSources.MaxNumberFont, m_ForeBrush, bound, m_StringFormat);
 
 			//卖价
-			bound.Offset(rw, 0);
+			bound.Offset(halfWidth, 0);
 
 			m_ForeBrush.Color = PriceSources.CalcColor(m_Goods.Ask, m_Goods.Preclose);
 			e.Graphics.DrawString(e.Row.Cells[1].Text, PriceSources.MaxNumberFont, m_ForeBrush, bound, m_StringFormat);
@@ -1313,10 +1313,10 @@ private void Fill3CommissionList(int row)
 			// The code's width is measured with the same font and format it is drawn with below,
 			// so the name gets exactly the remaining width.
 			SizeF size = e.Graphics.MeasureString(e.Row.Cells[1].Text, PriceSources.MagnifyNumberFont, bound.Location, m_StringFormat);
-			float rw = size.Width;
+			float codeWidth = size.Width;
 			// The name rectangle is shortened by the code's width. For example, a width of 250 and
 			// a code 60 wide give the name 0 to 190.
-			bound.Width -= rw;
+			bound.Width -= codeWidth;
 
 			//名称
 			m_ForeBrush.Color = PriceSources.DefaultColor.HotTrack;
@@ -1329,7 +1329,7 @@ private void Fill3CommissionList(int row)
 			// Shifting the shortened rectangle by the code's width puts its right edge back at the
 			// row's right edge. For example, 60 to 250, so the code drawn Far-aligned ends flush
 			// right.
-			bound.Offset(rw, 0);
+			bound.Offset(codeWidth, 0);
 			//商品代码
 			m_ForeBrush.Color = PriceSources.DefaultColor.Sustained;
 			m_StringFormat.Alignment = StringAlignment.Far;
