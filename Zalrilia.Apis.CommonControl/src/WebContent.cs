@@ -150,10 +150,10 @@ namespace Zalrilia.Apis.CommonControl
         /// <summary>
         /// 导航至由 Url 表示的资源。
         /// </summary>
-        /// <param name="Url"></param>
-        public void NavigateUrl(Uri Url)
+        /// <param name="url"></param>
+        public void NavigateUrl(Uri url)
         {
-            this.webBrowser.Navigate(Url);
+            this.webBrowser.Navigate(url);
         }
 
         /// <summary>
@@ -245,8 +245,7 @@ namespace Zalrilia.Apis.CommonControl
             // trailing "...". If neither applies, nothing is opened.
             if ((!String.IsNullOrEmpty(urlString)) && (!urlString.ToLower().Contains("http")))
             {
-                Uri url = new Uri(ApplicationParamater.InformationRoot, urlString);
-                Url = url;
+                Url = new Uri(ApplicationParamater.InformationRoot, urlString);
             }
             else if (this.webBrowser.StatusText.Contains("http"))
             {
@@ -266,15 +265,14 @@ namespace Zalrilia.Apis.CommonControl
         {
             // Finds the first literal window.open('...') script tag, ignoring case. The result is
             // lowercased. For example, "<SCRIPT>window.open('A.htm')</script>" gives "a.htm".
-            string strStar = "<script>window.open('";
-            string strEnd = "')</script>";
-            int star = scriptText.ToLower().IndexOf(strStar) + strStar.Length;
-            int end = scriptText.ToLower().IndexOf(strEnd);
-            // When the start marker is missing, IndexOf returns -1, so star equals strStar.Length
+            string startMarker = "<script>window.open('";
+            string endMarker = "')</script>";
+            int start = scriptText.ToLower().IndexOf(startMarker) + startMarker.Length;
+            int end = scriptText.ToLower().IndexOf(endMarker);
+            // When the start marker is missing, IndexOf returns -1, so start equals startMarker.Length
             // - 1 and fails the first test.
-            if (star < strStar.Length || end < star) return "";
-            string url = scriptText.ToLower().Substring(star, end - star);
-            return url;
+            if (start < startMarker.Length || end < start) return "";
+            return scriptText.ToLower().Substring(start, end - start);
         }
 
         private void webBrowser_Navigated(object sender, WebBrowserNavigatedEventArgs e)
