@@ -51,14 +51,14 @@ namespace Zalrilia.Apis.CommonControl {
         /// Only the owning list view builds these; every argument is stored as given, with no null
         /// checks.
         /// </summary>
-        internal CustomDrawRowEventArgs(int sourceIndex, FlowListViewColumn column, Font font, SolidBrush brush, StringFormat stringFormat, Rectangle bounds, Graphics e) {
+        internal CustomDrawRowEventArgs(int sourceIndex, FlowListViewColumn column, Font font, SolidBrush brush, StringFormat stringFormat, Rectangle bounds, Graphics graphics) {
             m_SourceIndex = sourceIndex;
             m_Bounds = bounds;
             m_Column = column;
             m_Font = font;
             m_Brush = brush;
             m_StringFormat = stringFormat;
-            m_DrawHandle = e;
+            m_DrawHandle = graphics;
         }
 
         /// <summary>

@@ -158,9 +158,9 @@ namespace Zalrilia.Apis.CommonControl
 
                 m_ExpressCollection = CommonControl.Quote.QuoteRelevanceExpress.GetRelevanceExpress(this.m_goods);
 
-                foreach (CommonControl.Quote.RelevanceExpress o in m_ExpressCollection)
+                foreach (CommonControl.Quote.RelevanceExpress express in m_ExpressCollection)
                 {
-                    this.comboBox1.Properties.Items.Add(o);
+                    this.comboBox1.Properties.Items.Add(express);
                 }
                 // Selecting the first entry raises SelectedValueChanged, which loads the grid rows
                 // and columns for that expression.
@@ -259,9 +259,9 @@ namespace Zalrilia.Apis.CommonControl
 
                 m_ExpressCollection = CommonControl.Quote.QuoteRelevanceExpress.GetRelevanceExpress(this.m_goods);
 
-                foreach (CommonControl.Quote.RelevanceExpress o in m_ExpressCollection)
+                foreach (CommonControl.Quote.RelevanceExpress express in m_ExpressCollection)
                 {
-                    this.comboBox1.Properties.Items.Add(o);
+                    this.comboBox1.Properties.Items.Add(express);
                 }
                 this.comboBox1.SelectedIndex = 0;
             }
@@ -278,7 +278,7 @@ namespace Zalrilia.Apis.CommonControl
 
         private void quoteGrid1_CustomDrawCell(object sender, CommonControl.Quote.CustomDrawCellEventArgs e)
         {
-            QuoteGoods goods = (QuoteGoods)e.View.GetRow(e.DrawArgs.RowHandle) as QuoteGoods;
+            QuoteGoods goods = (QuoteGoods)e.View.GetRow(e.DrawArgs.RowHandle);
             if (goods != null)
                 PriceSources.CustomDrawCell(goods.Category, goods, e);
         }
@@ -287,22 +287,22 @@ namespace Zalrilia.Apis.CommonControl
         {
             if (comboBox1.SelectedItem != null)
             {
-                CommonControl.Quote.RelevanceExpress ep = (CommonControl.Quote.RelevanceExpress)comboBox1.SelectedItem;
+                CommonControl.Quote.RelevanceExpress express = (CommonControl.Quote.RelevanceExpress)comboBox1.SelectedItem;
 
-                switch (ep.ExpressType)
+                switch (express.ExpressType)
                 {
                     case CommonControl.Quote.RelevanceExpressType.Express:
 
                         // Express selects rows by the expression, IndexCode takes the index
                         // components of the current goods, and UserPlate takes a custom plate.
-                        this.quoteGrid1.GoodsRows = QuoteCategoryManager.SelectGoodsRow(ep.Expression, true);
+                        this.quoteGrid1.GoodsRows = QuoteCategoryManager.SelectGoodsRow(express.Expression, true);
 
                         break;
                     case CommonControl.Quote.RelevanceExpressType.IndexCode:
                         this.quoteGrid1.GoodsRows = QuoteCategoryManager.SelectIndexComponentRow(this.m_goods);
                         break;
                     case CommonControl.Quote.RelevanceExpressType.UserPlate:
-                        this.quoteGrid1.GoodsRows = QuoteCategoryManager.SelectCustomPlateGoods(ep.Expression);
+                        this.quoteGrid1.GoodsRows = QuoteCategoryManager.SelectCustomPlateGoods(express.Expression);
                         break;
                 }
 
@@ -382,9 +382,9 @@ namespace Zalrilia.Apis.CommonControl
             // drop-down.
             if (e.Button.Kind == DevExpress.XtraEditors.Controls.ButtonPredefines.Glyph)
             {
-                CommonControl.Quote.RelevanceExpress expres = this.comboBox1.SelectedItem as CommonControl.Quote.RelevanceExpress;
-                if (expres != null && Events[relevanceDetailOpen] != null)
-                    ((EventHandler<CommonControl.Quote.RelevanceExpress>)Events[relevanceDetailOpen])(this, expres);
+                CommonControl.Quote.RelevanceExpress express = this.comboBox1.SelectedItem as CommonControl.Quote.RelevanceExpress;
+                if (express != null && Events[relevanceDetailOpen] != null)
+                    ((EventHandler<CommonControl.Quote.RelevanceExpress>)Events[relevanceDetailOpen])(this, express);
             }
         }
 

@@ -57,27 +57,27 @@ namespace Zalrilia.Apis.CommonControl
                     }
                     UserCustomMenu.Add(menu);
 
-                    foreach (XmlNode ie in myNode.ChildNodes)
+                    foreach (XmlNode itemNode in myNode.ChildNodes)
                     {
                         // A comment or text between the menu elements is no menu entry.
-                        if (ie.NodeType != XmlNodeType.Element) continue;
+                        if (itemNode.NodeType != XmlNodeType.Element) continue;
                         UserCustomMenuDate sonmenu = new UserCustomMenuDate();
-                        sonmenu.Action = ie.Attributes["Action"].Value.ToString();
-                        sonmenu.Name = ie.Attributes["Name"].Value.ToString();
-                        if (bool.TryParse(ie.Attributes["IsVisible"].Value, out isVisible))
+                        sonmenu.Action = itemNode.Attributes["Action"].Value.ToString();
+                        sonmenu.Name = itemNode.Attributes["Name"].Value.ToString();
+                        if (bool.TryParse(itemNode.Attributes["IsVisible"].Value, out isVisible))
                         {
                             sonmenu.Visible = isVisible;
                         }
-                        imageName = ie.Attributes["Icon"].Value.ToString();
+                        imageName = itemNode.Attributes["Icon"].Value.ToString();
                         if (File.Exists(imageName))
                         {
                             sonmenu.image = new Icon(imageName, (int)(10f * ApplicationParamater.ScaleUI.X), (int)(10f * ApplicationParamater.ScaleUI.Y));
                         }
                         menu.lstSubCateMenuData.Add(sonmenu);
 
-                        foreach (XmlNode xmls in ie.ChildNodes)
+                        foreach (XmlNode childNode in itemNode.ChildNodes)
                         {
-                            ReadMenuExtent(sonmenu, xmls);
+                            ReadMenuExtent(sonmenu, childNode);
                         }
 
                     }

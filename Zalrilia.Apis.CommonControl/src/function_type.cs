@@ -459,13 +459,13 @@ public interface IQuoteViewOperate
     void AddgoodsChange();
     void OpenNextGoods();
     void OpenPrevGoods();
-    void SetChartDisplayState(bool flage);
+    void SetChartDisplayState(bool displayed);
     void MoveChart();
 
     void ExportDataToExcel();
     void RepeatLoadInvestLog();
     void DeleteInvestLog();
-    void ChangeCycView(MenuItemMessage men);
+    void ChangeCycView(MenuItemMessage message);
     void ChangeCyc(CycleType cyc);
     CycleType CurrCycleType
     {
@@ -479,7 +479,7 @@ public interface IQuoteViewOperate
 
     void DrawLine(int lintype);
     
-    void ViewRehabilitation(Rehanotation re);
+    void ViewRehabilitation(Rehanotation rehanotation);
 }
 
 
