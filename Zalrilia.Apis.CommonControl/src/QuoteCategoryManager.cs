@@ -487,7 +487,7 @@ namespace Zalrilia.Apis.CommonControl
         /// </summary>
         public static GoodsKeyedCollection SelectStaticIndex()
         {
-            QuoteCategory category = 0;
+            QuoteCategory category = QuoteCategory.Null;
 
             GoodsKeyedCollection goodsList = new GoodsKeyedCollection(category);
             if (StaticIndex != null)
@@ -616,7 +616,7 @@ namespace Zalrilia.Apis.CommonControl
         /// </summary>
         public static GoodsKeyedCollection SelectGoods(string expression)
         {
-            QuoteCategory category = 0;
+            QuoteCategory category = QuoteCategory.Null;
             DataRow[] rows;
             // A filter that mentions IndexCode is run against the index-component table. Its rows
             // are then mapped to goods rows through the goods table's two-column key (Exchange,
