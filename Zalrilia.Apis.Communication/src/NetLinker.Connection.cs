@@ -809,11 +809,8 @@ namespace Zalrilia.Apis.Communication
             // bytes.
             byte[] _data = null;
 
-            Datagram rs = new Datagram();
-
             goodcode = goodcode.PadLeft(6);
 
-            string goodFullCode = exchange + goodcode;
             // Seconds are counted from 1970-1-1 08:00 local time, so 1970-1-2 08:00 gives 86400;
             // dates before the epoch go negative.
             TimeSpan spanS = startDt - Convert.ToDateTime("1970-1-1 8:00:00");
@@ -918,11 +915,8 @@ namespace Zalrilia.Apis.Communication
         {
             byte[] _data = null;
 
-            Datagram rs = new Datagram();
-
             goodcode = goodcode.PadLeft(6);
 
-            string goodFullCode = exchange + goodcode;
             using (MemoryStream ms = new MemoryStream())
             {
                 ms.WriteByte(byte.Parse(exchange));
@@ -1006,11 +1000,8 @@ namespace Zalrilia.Apis.Communication
         {
             byte[] _data = null;
 
-            Datagram rs = new Datagram();
-
             goodcode = goodcode.PadLeft(6);
 
-            string goodFullCode = exchange + goodcode;
             using (MemoryStream ms = new MemoryStream())
             {
                 ms.WriteByte(byte.Parse(exchange));
