@@ -837,13 +837,13 @@ namespace Zalrilia.Apis.CommonControl.Quote
                 int requestNumber = data[9];
                 int EndIndex = BitConverter.ToInt32(data, 10);
 
-                DateTime start1970 = new DateTime(1970, 1, 1, 8, 0, 0);
-                start1970 = start1970.AddSeconds(EndIndex);
+                DateTime endTime = new DateTime(1970, 1, 1, 8, 0, 0);
+                endTime = endTime.AddSeconds(EndIndex);
 
                 char reqType = (char)data[0];
                 int priceNum = (data.Length - 10) / 36;
 
-                AddinConsole.FileLog.Write(EntryType.MemoryQuote, string.Format("历史回应图表:{1} {2} T:{0} From:{4} To:{5} n:{3}", reqType, exchangeCode, warecode, priceNum, "", start1970.ToString("yyyy-MM-dd HH:mm:ss")));
+                AddinConsole.FileLog.Write(EntryType.MemoryQuote, string.Format("历史回应图表:{1} {2} T:{0} From:{4} To:{5} n:{3}", reqType, exchangeCode, warecode, priceNum, "", endTime.ToString("yyyy-MM-dd HH:mm:ss")));
 
 
             }
