@@ -746,9 +746,7 @@ namespace Zalrilia.Apis.CommBiz
                         // filter.
                         if (tmpServerArray.Length > 4 && tmpServerArray[tmpServerArray.Length - 1].Equals("1"))
                         { 
-                            string exp = "";
-                            exp = string.Format("Exchange='{0}' And Sort='{1}'", tmpServerArray[0], tmpServerArray[1]);
-                            builder.Append(exp);
+                            builder.Append(string.Format("Exchange='{0}' And Sort='{1}'", tmpServerArray[0], tmpServerArray[1]));
                             builder.Append(" OR ");
                         }
                     }
