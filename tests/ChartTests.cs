@@ -37,10 +37,10 @@ namespace Zalrilia.Tests
          int histories = 0;
          EventHandler<ReqViewHisArgs> mines = delegate( object sender, ReqViewHisArgs e ) { Interlocked.Increment( ref histories ); };
          QuoteChartManager.RequestMine += mines;
+         QuoteGoods goods = QuoteCategoryManager.FindGoods( "81", "00700" );
+         DateTime tradeDate = goods.Config.TradeDate;
          try
          {
-            ChartForm chart = ChartForm.Open( QuoteCategoryManager.FindGoods( "81", "00700" ) );
-            Assert.True( QuoteListTests.WaitFor( delegate { return histories == 1; } ) );
             // day bars up to the weekday before the trading date (today, on a weekend the Friday
             // before), the last closing at the previous close of goods.xml
             DateTime last = DateTime.Today;
@@ -53,6 +53,12 @@ namespace Zalrilia.Tests
                last = last.AddDays( -1 );
             }
             while ( last.DayOfWeek == DayOfWeek.Saturday || last.DayOfWeek == DayOfWeek.Sunday );
+            // the 分时 view shows the group's trading date: once the quote links have pushed theirs
+            // (the nominal link's last), it is set to the last whole day
+            Assert.True( QuoteListTests.WaitFor( delegate { return GroupConfigManager.Configs.Contains( "250 38" ) && GroupConfigManager.Configs["250 38"].TradeDate != DateTime.MinValue; } ) );
+            goods.Config.TradeDate = last;
+            ChartForm chart = ChartForm.Open( goods );
+            Assert.True( QuoteListTests.WaitFor( delegate { return histories == 1; } ) );
             string[] lines = Export( chart, "81_00700_3.txt" );
             Assert.Equal( 302, lines.Length );
             Assert.Equal( "腾讯控股\t81 00700\t日线", lines[0] );
@@ -65,9 +71,19 @@ namespace Zalrilia.Tests
             lines = Export( chart, "81_00700_2.txt" );
             Assert.Equal( 302, lines.Length );
             Assert.Equal( "腾讯控股\t81 00700\t分钟K线", lines[0] );
+
+            // the engine's 分时 item: that day's minute bars of its session (Mark "0930,1600")
+            Click( chart, "分时" );
+            Assert.True( QuoteListTests.WaitFor( delegate { return histories == 3; } ) );
+            lines = Export( chart, "81_00700_1.txt" );
+            Assert.Equal( 2 + 390, lines.Length );
+            Assert.Equal( "腾讯控股\t81 00700\t分时", lines[0] );
+            Assert.StartsWith( last.ToString( "yyyy-MM-dd" ) + " 09:30\t", lines[2] );
+            Assert.StartsWith( last.ToString( "yyyy-MM-dd" ) + " 15:59\t", lines[391] );
          }
          finally
          {
+            goods.Config.TradeDate = tradeDate;
             QuoteChartManager.RequestMine -= mines;
          }
       }

@@ -312,7 +312,8 @@ namespace Zalrilia.Apis
       }
 
       /// <summary>
-      /// 品种组: Exchange, Sort and the config's Category, Cycle, Scale, AverageLine, HasVolume; a
+      /// 品种组: Exchange, Sort and the config's Category, Cycle, Scale, AverageLine, HasVolume, the
+      /// trading section Mark ("Open,Close"); a
       /// group without trading hours yet (the quote links push them) gets Open, Close and Clear
       /// ("hhmm") on the server's day.
       /// </summary>
@@ -333,6 +334,7 @@ namespace Zalrilia.Apis
                config.Scale = int.Parse( row["Scale"], CultureInfo.InvariantCulture );
                config.AverageLineMode = (AveragePriceCalculateMode)int.Parse( row["AverageLine"], CultureInfo.InvariantCulture );
                config.HasVolume = bool.Parse( row["HasVolume"] );
+               config.Mark = row["Open"] + "," + row["Close"];
                if ( config.Time.Count == 0 )
                {
                   DateTime day = ApplicationParamater.ServerTimeNow.Date;
