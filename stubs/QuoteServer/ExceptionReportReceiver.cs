@@ -50,8 +50,12 @@ namespace QuoteServer
          }
          m_Listener = new HttpListener();
          m_Listener.Prefixes.Add( "http://" + m_Settings.Address + ":" + Port + "/" );
-         m_Listener.AuthenticationSchemes = AuthenticationSchemes.Basic;
-         m_Listener.Realm = "ExceptionReport";
+         // Basic only for a request that brings credentials: Mono's own challenge of one without them
+         // can leave GetContext waiting for good, so Receive sends that challenge itself
+         m_Listener.AuthenticationSchemeSelectorDelegate = delegate( HttpListenerRequest request )
+         {
+            return request.Headers["Authorization"] == null ? AuthenticationSchemes.Anonymous : AuthenticationSchemes.Basic;
+         };
          m_Listener.Start();
          m_Thread = new Thread( new ThreadStart( ReceiveLoop ) );
          m_Thread.IsBackground = true;
@@ -94,13 +98,16 @@ namespace QuoteServer
 
       private void Receive( HttpListenerContext context )
       {
-         // 没有 Authorization 的请求已由 HttpListener 以 401 质询
-         HttpListenerBasicIdentity identity = (HttpListenerBasicIdentity)context.User.Identity;
-         if ( identity.Name != m_Settings.ReportUser || identity.Password != m_Settings.ReportPassword )
+         // 没有 Authorization 的请求（User 为 null）以 401 质询
+         HttpListenerBasicIdentity identity = context.User == null ? null : (HttpListenerBasicIdentity)context.User.Identity;
+         if ( identity == null || identity.Name != m_Settings.ReportUser || identity.Password != m_Settings.ReportPassword )
          {
             context.Response.StatusCode = 401;
             context.Response.AddHeader( "WWW-Authenticate", "Basic realm=\"ExceptionReport\"" );
-            QuoteServerHost.Write( "report refused for user '" + identity.Name + "'" );
+            if ( identity != null )
+            {
+               QuoteServerHost.Write( "report refused for user '" + identity.Name + "'" );
+            }
             return;
          }
          if ( context.Request.HttpMethod != "POST" )
